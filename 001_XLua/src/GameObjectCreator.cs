@@ -1,0 +1,265 @@
+using System.Collections.Generic;
+using MiniJSON;
+using UnityEngine;
+
+public class GameObjectCreator {
+    /// <summary>
+    /// Builds the local player rig as Player &gt; Fighter &gt; FighterRotate &gt; AeroRotate &gt;
+    /// LayerX &gt; {EccentricWheel &gt; Model, Master}. Every node is zeroed so only the root
+    /// carries the world pose.
+    /// </summary>
+    private static GameObject CreateLocalPlayerPlane(string planeName, Vector3 position, Quaternion rotation)
+    {
+
+
+        #region 测试数据
+
+        // In debug builds a non-empty TestPlaneName replaces the requested plane, and the log
+        // below then reports the substituted name.
+        if (MonoSingleton<BeforeGameInfo>.inst.isDebug && !string.IsNullOrEmpty(MonoSingleton<BeforeGameInfo>.inst.TestPlaneName))
+        {
+            planeName = MonoSingleton<BeforeGameInfo>.inst.TestPlaneName;
+        } 
+        #endregion
+
+
+
+
+        var planeActiveName = DataMgrSingleton<PlayerPlanePrefabDataMgr>.Inst.GetPlanePrefabName(planeName);
+        GameObject aeroobj = MonoSingleton<ResourcePool>.inst.LoadResource("Prefabs/FighterPrefabs/" + planeActiveName) as GameObject;
+        GameObject obj = MonoSingleton<ResourcePool>.inst.LoadResource("Prefabs/PlayerPrefab/Player") as GameObject;
+
+        GameObject player = null;
+        GameObject aero = null;
+        GameObject SN = null;
+
+        if (aeroobj != null && obj != null) {
+
+            player = Object.Instantiate(obj, position, rotation) as GameObject;
+            aero = Object.Instantiate(aeroobj) as GameObject;
+
+            GameObject impact = new GameObject("Fighter");
+            impact.transform.parent = player.transform;
+            impact.transform.localPosition = Vector3.zero;
+            impact.transform.localRotation = Quaternion.identity;
+
+            SN = new GameObject("FighterRotate");
+            SN.transform.parent = impact.transform;
+            SN.transform.localPosition = Vector3.zero;
+            SN.transform.localRotation = Quaternion.identity;
+
+            GameObject RollX = new GameObject("AeroRotate");
+            RollX.transform.parent = SN.transform;
+            RollX.transform.localPosition = Vector3.zero;
+            RollX.transform.localRotation = Quaternion.identity;
+
+            GameObject LayerX = new GameObject("LayerX");
+            LayerX.transform.parent = RollX.transform;
+            LayerX.transform.localPosition = Vector3.zero;
+            LayerX.transform.localRotation = Quaternion.identity;
+
+            GameObject PRR01_master = new GameObject("Master");
+
+            GameObject EccentricWheel = new GameObject("EccentricWheel");
+            EccentricWheel.transform.parent = LayerX.transform;
+            // The wheel spins about its forward axis at -50. Because the model sits 0.05 off the
+            // wheel's axis, it traces a small circle.
+            SimpleSpin ss = EccentricWheel.AddComponent<SimpleSpin>();
+            ss.spinAxis = Vector3.forward;
+            ss.speed = -50;
+            EccentricWheel.transform.localPosition = Vector3.zero;
+            EccentricWheel.transform.localRotation = Quaternion.identity;
+            EccentricWheel.transform.localScale = Vector3.one;
+            
+            // Master is a sibling of the wheel and is never spun. SyncRatation links the model
+            // (client) to it (master), which is why they are on separate branches.
+            PRR01_master.transform.parent = LayerX.transform;
+            PRR01_master.transform.localPosition = Vector3.zero;
+            PRR01_master.transform.localRotation = Quaternion.Euler(0, 0, 0);
+            PRR01_master.transform.localScale = Vector3.one;
+
+            aero.name = "Model";
+            SyncRatation sr = aero.AddComponent<SyncRatation>();
+            sr.master = PRR01_master.transform;
+            sr.client = aero.transform;
+
+            aero.transform.parent = EccentricWheel.transform;
+            aero.transform.localPosition = new Vector3(0.05f, 0, 0);
+            aero.transform.localRotation = Quaternion.identity;
+
+            // The Player prefab must carry ExecuteOrder. It runs after the whole hierarchy exists,
+            // so its setup can find every child.
+            ExecuteOrder eo = player.GetComponent<ExecuteOrder>();
+            eo.AwakeExecuteOrder();
+            return player;
+        }
+        else {
+            // Returns null when either prefab fails to load. CreatePlayerPlane does not check for
+            // this and will throw on the broadcast.
+            MyDebug.Debug.LogError(string.Format("{0} not exit ", planeName));
+        }
+        return null;
+    }
+
+    /// <summary>
+    /// createInfo is passed by ref. The camp defaults to ALLIANCE here, and for the local player HP
+    /// and OriginalHP are written back from the spawned unit's properties.
+    /// </summary>
+    public static GameObject CreatePlayerPlane(ref PlayerInfo createInfo, bool isLocal = true) {
+
+
+        var plane = createInfo.GetActivePlane();
+        createInfo.camp = createInfo.camp == Camps.NULL ? Camps.ALLIANCE : createInfo.camp;
+        GameObject playerPlane = null;
+        if (isLocal) {
+            MonoBehaviourSingleton<GameInfo>.inst.currentPlaneName = plane;
+            playerPlane = CreateLocalPlayerPlane(plane, createInfo.position, createInfo.rotation);
+            // The broadcast fires before the name, the list registration and InitUnitManager, so
+            // listeners get a transform whose unit is not yet initialised.
+            Messenger<Transform>.Broadcast("LocalPlaneBorn", playerPlane.transform);
+        }
+        else {
+            var remoteplaneName = UnitCreatorFactory.GetRemotePrefabName(plane);
+            var remotePlayerPlaneObj = MonoSingleton<ResourcePool>.inst.LoadResource("Prefabs/AIFighterPrefabs/" + remoteplaneName) as GameObject;
+
+            playerPlane = Object.Instantiate(remotePlayerPlaneObj, createInfo.position, createInfo.rotation) as GameObject;
+            // Remote planes reuse the AI prefab. AIControl is removed because their movement comes
+            // from the network (SynPlaneAction), not local AI.
+            Object.Destroy(playerPlane.GetComponent<AIControl>());
+        }
+
+        playerPlane.name = createInfo.id;
+
+        UnitManager playerManager = playerPlane.GetComponent<UnitManager>();
+        // Friend or enemy is registered before InitUnitManager, so the unit is already in a
+        // GameInfo list during its own initialisation.
+        AddToList(playerPlane, createInfo.camp, playerManager);
+
+        playerManager.InitUnitManager(isLocal ? UnitType.Player : UnitType.AIPlane, SpecificType.Planes, createInfo.camp,false,createInfo.alias);
+		if (isLocal) {
+			createInfo.OriginalHP = playerManager.unitAction.unitProperty.OriginalHP;
+	        createInfo.HP = playerManager.unitAction.unitProperty.HP;
+
+	        MonoBehaviourSingleton<GameInfo>.inst.Player = playerPlane;
+	        MonoBehaviourSingleton<CameraManager>.inst.mainCamera = Camera.main.camera;
+	        MonoBehaviourSingleton<CameraManager>.inst.ChangToCamera(MonoBehaviourSingleton<CameraManager>.inst.mainCamera);
+        }
+        else {
+            // Remote planes take HP from createInfo, which is the reverse of the local direction.
+            // The cast requires the AI prefab's unitAction to be a SynPlaneAction.
+            playerManager.unitAction.unitProperty.HP = createInfo.HP;
+            playerManager.unitAction.unitProperty.OriginalHP = createInfo.OriginalHP;
+            ((SynPlaneAction)playerManager.unitAction).realityPhotonID = createInfo.photonId;
+        }
+        playerManager.unitAction.id = createInfo.id;
+
+
+
+        return playerPlane;
+    }
+
+    /// <summary>
+    /// Builds an online robot from the AI prefab. Its AI runs only when isLocal is true; otherwise
+    /// the instance stays passive. Returns null if the prefab is missing.
+    /// </summary>
+    public static GameObject CreateVirtualPlayerPlane(ref PlayerInfo createInfo, bool isLocal = true) {
+
+        MyDebug.Debug.Log("createInfo: " + createInfo);
+        var plane = createInfo.GetActivePlane();
+
+        var remoteplaneName = UnitCreatorFactory.GetRemotePrefabName(plane);
+        var remotePlayerPlaneObj = MonoSingleton<ResourcePool>.inst.LoadResource("Prefabs/AIFighterPrefabs/" + remoteplaneName) as GameObject;
+
+        if (remotePlayerPlaneObj != null) {
+            var remotePlayerPlane = Object.Instantiate(remotePlayerPlaneObj, createInfo.position, createInfo.rotation) as GameObject;
+            remotePlayerPlane.name = createInfo.id;
+            UnitManager playerPlaneManager = remotePlayerPlane.GetComponent<UnitManager>();
+            AddToList(remotePlayerPlane, createInfo.camp, playerPlaneManager);
+
+            playerPlaneManager.InitUnitManager(UnitType.AIPlane, SpecificType.RobotPlanes, createInfo.camp,false,createInfo.alias);
+            var aicontrol = remotePlayerPlane.GetComponent<AIControl>();
+
+            PlaneProperty acSpecialAttr = null;
+            CannonProperty cannonSpecialAttr = null;
+            MissileProperty missileSpecialAttr = null;
+            MissileProperty missileGrSpecialAttr = null;
+            TechnologyParaWrapper techParaWrapper = null;
+
+
+            List<string> equipmentsdatalist = Json.Deserialize(createInfo.equipment) as List<string>;
+
+            Dictionary<string, int> uniqueGameId2Level = new Dictionary<string, int>();
+            // technology is a JSON object of id to level. Each value goes through ToString and
+            // int.Parse, so a non-integer value throws. A duplicate id would throw on Add, but a
+            // JSON object is deserialised into a dictionary, so keys arrive already unique.
+            var techList = Json.Deserialize(createInfo.technology) as Dictionary<string, object>;
+            if (techList != null) {
+                foreach (var x in techList) {
+                    uniqueGameId2Level.Add(x.Key, int.Parse(x.Value.ToString()));
+                }
+            }
+
+            PremiumSnapshot premiumSnapshot = new PremiumSnapshot();
+            premiumSnapshot.FromList(Json.Deserialize(createInfo.premiumSnapshot) as List<string>);
+
+
+            // The robot grade depends on the area given in createInfo, not on the plane.
+            var robotPara = DataMgrSingleton<OnlineRobotParaMgr>.Inst.GetOnlineRobotPara(createInfo.area);
+
+            PropertyCfg.ConfigPlane(
+                ref acSpecialAttr, ref missileSpecialAttr,ref missileGrSpecialAttr,
+                ref cannonSpecialAttr, ref techParaWrapper, plane,
+                createInfo.missileName, createInfo.missileGrName,createInfo.cannonName,
+                equipmentsdatalist, uniqueGameId2Level, premiumSnapshot);
+
+
+            var RobotGrade = robotPara.robotGrade;
+
+            aicontrol.SetUnitAction(NpcPlaneAttrType.PvpRobot, playerPlaneManager.unitAction, RobotGrade,
+                SpecificType.RobotPlanes, plane);
+            aicontrol.SetIntelligent(NpcPlaneAttrType.PvpRobot, RobotGrade);
+
+            // Set last, after SetUnitAction and SetIntelligent, so the AI never updates with a
+            // half-configured state.
+            aicontrol.enabled = isLocal;
+
+            return remotePlayerPlane;
+        }
+        else {
+            MyDebug.Debug.LogError(string.Format("Prefab{0} is null", remoteplaneName));
+        }
+        return null;
+    }
+
+    /// <summary>
+    /// Player entries are skipped and return null, because players are built through
+    /// CreatePlayerPlane instead.
+    /// </summary>
+    public static GameObject CreateUnit(UnitPos unitPos) {
+
+
+        if (unitPos.specificType == SpecificType.Player)
+        {
+            return null;
+        }
+        IUnitCreator creator = UnitCreatorFactory.inst.GetCreator(unitPos.specificType);
+        return creator.CreateUnit(unitPos);
+    }
+
+    /// <summary>
+    /// 将玩家放入管理器的list中
+    /// </summary>
+    /// <param name="obj"></param>
+    protected static void AddToList(GameObject obj, Camps camp, UnitManager unitManager) {
+        // Any camp other than the local GameInfo camp counts as an enemy. The else-if test is
+        // always true when reached, so every unit lands in exactly one list.
+        if (camp != MonoBehaviourSingleton<GameInfo>.inst.camp) {
+            obj.tag = "Enemy";
+            MonoBehaviourSingleton<GameInfo>.inst.enemyUnitMangerList.Add(unitManager);
+        }
+        else if (camp == MonoBehaviourSingleton<GameInfo>.inst.camp) {
+            obj.tag = "Friend";
+            MonoBehaviourSingleton<GameInfo>.inst.friendUnitMangerList.Add(unitManager);
+        }
+    }
+}
