@@ -4,7 +4,7 @@ using UnityEngine;
 
 using EZData;
 using EZData.Mail;
-using MyDebug = MyDebug.Debug;
+using Debug = MyDebug.Debug;
 
 /// <summary>
 /// Sprite binding that accepts either a string or an int property at the same path.
@@ -49,7 +49,7 @@ public class NguiSpriteBindingExtend : NguiBinding {
 
 		var context = GetContext(Path);
 		if (context == null) {
-			MyDebug.LogWarning("NguiSpriteBinding.UpdateBinding - context is null");
+			Debug.LogWarning("NguiSpriteBinding.UpdateBinding - context is null");
 			return;
 		}
 

@@ -1,6 +1,6 @@
 using EZData;
 
-using MyDebug = MyDebug.Debug;
+using Debug = MyDebug.Debug;
 
 /// <summary>
 /// Loads a Texture2D from Resources using the bound string as the path.
@@ -32,7 +32,7 @@ public class NguiTextureBindingExtend : NguiBinding {
 
 		var context = GetContext(Path);
 		if (context == null) {
-			MyDebug.LogWarning("NguiTexture.UpdateBinding - context is null");
+			Debug.LogWarning("NguiTexture.UpdateBinding - context is null");
 			return;
 		}
 

@@ -1,6 +1,6 @@
 using UnityEngine;
 
-using MyDebug = MyDebug.Debug;
+using Debug = MyDebug.Debug;
 
 using System.Collections;
 using System.Collections.Generic;
@@ -130,7 +130,7 @@ public class PhotonServerPageLogic : SubPage {
 		while (PhotonNetwork.connectionState == ConnectionState.Disconnecting 
 			|| PhotonNetwork.connectionState == ConnectionState.Connecting 
 			|| PhotonNetwork.connectionState == ConnectionState.InitializingApplication) {
-			MyDebug.Log(PhotonNetwork.connectionState);
+			Debug.Log(PhotonNetwork.connectionState);
 			yield return null;
 		}
 		// Disconnects only when connected to a server other than the selected one.

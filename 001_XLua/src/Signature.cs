@@ -1,5 +1,5 @@
 using UnityEngine;
-using MyDebug = MyDebug.Debug;
+using Debug = MyDebug.Debug;
 
 
 /// <summary>
@@ -19,7 +19,7 @@ public class Signature {
 		        var packageManager = currentActivity.Call<AndroidJavaObject>("getPackageManager");
 		        var ApplicationContext = currentActivity.Call<AndroidJavaObject>("getApplicationContext");
 		        var packageName = ApplicationContext.Call<string>("getPackageName");
-				MyDebug.Log("packageName : " + packageName);
+				Debug.Log("packageName : " + packageName);
 		        // 64 asks the PackageManager for signature data, so the signatures field is
 		        // filled.
 		        var packageInfo = packageManager.Call<AndroidJavaObject>("getPackageInfo", packageName, 64);

@@ -1,4 +1,4 @@
-using MyDebug = MyDebug.Debug;
+using Debug = MyDebug.Debug;
 using Collection = EZData.Collection;
 using Context = EZData.Context;
 using EZData;

@@ -1,0 +1,7 @@
+public enum Camps
+{
+    NULL,
+    Red,
+    Blue,
+    ALLIANCE
+}

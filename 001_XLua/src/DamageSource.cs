@@ -1,0 +1,6 @@
+public enum DamageSource
+{
+    Unknown,
+    Cannon,
+    Missile
+}

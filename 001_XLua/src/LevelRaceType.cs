@@ -1,0 +1,7 @@
+public enum LevelRaceType
+{
+    A,
+    B,
+    S,
+    X
+}

@@ -1,0 +1,29 @@
+// The host: does Unity's part. It loads a scene by name (first argument, default Level0), then runs frames until
+// Application.Quit or the frame limit (--frames N), printing what the scripts log.
+using System;
+using System.Globalization;
+using UnityEngine;
+
+namespace Host
+{
+    public static class Program
+    {
+        public static int Main(string[] args)
+        {
+            CultureInfo.DefaultThreadCurrentCulture = CultureInfo.InvariantCulture;
+            CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
+            string scene = args.Length > 0 && !args[0].StartsWith("--") ? args[0] : "Level0";
+            int frames = 3000;
+            int i = Array.IndexOf(args, "--frames");
+            if (i >= 0 && i + 1 < args.Length) frames = int.Parse(args[i + 1]);
+
+            Scenes.Register();
+            Application.LoadLevel(scene);
+            int ran = Engine.Run(frames);
+            Console.WriteLine(string.Format("[host] {0} frames, {1:F2} s of game time, scene {2}{3}", ran, Time.time,
+                Application.loadedLevelName, Engine.QuitRequested ? ", quit by Application.Quit" : ""));
+            Console.WriteLine("[host] PlayerPrefs Version = " + PlayerPrefs.GetString("Version"));
+            return 0;
+        }
+    }
+}
