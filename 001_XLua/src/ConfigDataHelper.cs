@@ -1,3 +1,5 @@
+using System;
+using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
@@ -6,6 +8,25 @@ using UnityEngine;
 /// </summary>
 public static class ConfigDataHelper
 {
+    private static readonly List<Action> releases = new List<Action>();
+
+    internal static void OnConfigCreated(Action release)
+    {
+        releases.Add(release);
+    }
+
+    /// <summary>
+    /// Releases every loaded table; each loads again from the config files on its next use.
+    /// </summary>
+    public static void ReloadAllConfig()
+    {
+        foreach (Action release in releases)
+        {
+            release();
+        }
+        releases.Clear();
+    }
+
     public static string ReadFileContent(string fileName)
     {
         TextAsset asset = Resources.Load<TextAsset>("Config/" + fileName);

@@ -1,5 +1,6 @@
 /// <summary>
-/// Config table holder: Inst creates the manager and loads its table once.
+/// Config table holder: Inst creates the manager and loads its table once, until
+/// ConfigDataHelper.ReloadAllConfig releases it.
 /// </summary>
 public abstract class DataMgrSingleton<T> where T : DataMgrSingleton<T>, new()
 {
@@ -13,6 +14,7 @@ public abstract class DataMgrSingleton<T> where T : DataMgrSingleton<T>, new()
             {
                 // Stored before loading, so a table that reads another one during load cannot recurse.
                 _inst = new T();
+                ConfigDataHelper.OnConfigCreated(() => _inst = null);
                 _inst.LoadConfig();
             }
             return _inst;

@@ -1,5 +1,4 @@
 using UnityEngine;
-using CarrerSubtask;
 
 /// <summary>
 /// Holds whether one career subtask was met in this match and whether it was newly earned.

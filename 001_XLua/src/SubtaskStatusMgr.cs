@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 using System.Linq;
-using CarrerSubtask;
 
 /// <summary>
 /// Scores a finished career match into per-subtask results and stars, and keeps the last result for
