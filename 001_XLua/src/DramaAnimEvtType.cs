@@ -1,0 +1,7 @@
+/// <summary>
+/// Events a drama camera clip sends while it plays.
+/// </summary>
+public enum DramaAnimEvtType
+{
+    StartDisplayMsg
+}

@@ -1,0 +1,8 @@
+public enum NavalBattleTaskRewardType
+{
+    exp,
+    gold,
+    powerCrystal,
+    powerFragment,
+    powerShard
+}
