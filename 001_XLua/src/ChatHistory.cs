@@ -85,8 +85,7 @@ public class ChatHistoryMgr
         // the cache.
         try
         {
-            DESEncryption encryptor = new DESEncryption();
-            json = encryptor.Decrypt(json, ENCRYPTION_KEY);
+            json = DESEncryption.Decrypt(json, ENCRYPTION_KEY);
             MyDebug.Debug.LogWarning(" === Load chat History :" + json);
 
             if (!string.IsNullOrEmpty(json))
@@ -151,8 +150,7 @@ public class ChatHistoryMgr
 
             string json = Json.Serialize(historyCache);
             MyDebug.Debug.LogWarning(" === SaveHistory:" + json);
-            DESEncryption encryptor = new DESEncryption();
-            json = encryptor.Encrypt(json, ENCRYPTION_KEY);
+            json = DESEncryption.Encrypt(json, ENCRYPTION_KEY);
             TextFileHelper.SaveTextToFile(GetFilePathName(), json);
         }
         catch

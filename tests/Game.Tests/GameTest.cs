@@ -19,6 +19,7 @@ public abstract class GameTest : IDisposable
         Engine.PersistentDataPath = dataPath;
         Engine.Reset();
         MessengerInternal.eventTable.Clear();
+        RongCloud.RongCloudService.Reset();
         Host.Scenes.Register();
         Application.logMessageReceived += OnLog;
     }
