@@ -3,10 +3,10 @@ using System.Collections;
 using UnityEngine;
 
 /// <summary>
-/// A message box with one button. With "block" set in its arguments it is modal: nothing else
+/// A message box with one button, shown as a pop page. With "block" set in its arguments it is modal: nothing else
 /// takes input until it is closed.
 /// </summary>
-public class DialogPage : MonoBehaviour
+public class DialogPage : BasePage
 {
     public string Title;
     public string Message;
@@ -16,13 +16,22 @@ public class DialogPage : MonoBehaviour
 
     public static void Show(string title, string message, string buttonText, Action onTap, Hashtable args)
     {
-        DialogPage page = new GameObject("DialogPage").AddComponent<DialogPage>();
-        page.Title = title;
-        page.Message = message;
-        page.ButtonText = buttonText;
-        page.onTap = onTap;
-        page.Block = args != null && args.ContainsKey("block") && (bool)args["block"];
-        MyDebug.Debug.Log(string.Format("Dialog {0}: {1} [{2}]", title, message, buttonText));
+        Hashtable param = args == null ? new Hashtable() : new Hashtable(args);
+        param["title"] = title;
+        param["message"] = message;
+        param["button"] = buttonText;
+        param["onTap"] = onTap;
+        MonoSingleton<PageController>.inst.ShowPopPage("DialogPage", param);
+    }
+
+    public override void OnBringIn(Hashtable param)
+    {
+        Title = (string)param["title"];
+        Message = (string)param["message"];
+        ButtonText = (string)param["button"];
+        onTap = param["onTap"] as Action;
+        Block = param.ContainsKey("block") && (bool)param["block"];
+        MyDebug.Debug.Log(string.Format("Dialog {0}: {1} [{2}]", Title, Message, ButtonText));
     }
 
     /// <summary>
@@ -30,7 +39,7 @@ public class DialogPage : MonoBehaviour
     /// </summary>
     public void OnTapButton()
     {
-        Destroy(gameObject);
+        Hide();
         if (onTap != null)
         {
             onTap();
