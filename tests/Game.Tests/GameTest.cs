@@ -18,6 +18,7 @@ public abstract class GameTest : IDisposable
         CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
         Engine.PersistentDataPath = dataPath;
         Engine.Reset();
+        LoopbackCloud.Reset();
         MessengerInternal.eventTable.Clear();
         RongCloud.RongCloudService.Reset();
         Host.Scenes.Register();
