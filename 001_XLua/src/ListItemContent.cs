@@ -254,7 +254,7 @@ public class ListItemContent : MonoBehaviour
 	/// </summary>
 	public void RestrictWithinView_Panel(int index)
 	{
-		Vector3 offset = mHorizontal ? new Vector3 (itemSize, 0, 0) : new Vector3 (0, itemSize, 0);
+		Vector3 offset = mHorizontal ? new Vector3 (itemSize, 0, 0) : new Vector3 (0, -itemSize, 0);
 		Bounds itemBounds = new Bounds(this.firstChildBoundsCenter + offset * index, firstChildBoundsSize);
 		var constraint = Vector3.zero;
         var min = (Vector3) itemBounds.min;

@@ -97,7 +97,7 @@ public class NguiTextBindingExtend : NguiBinding {
 	protected virtual void ApplyNewValue(string newValue) {
 		if (_UiLabelReceiver != null) {
 			// Case conversion runs after formatting, so it also affects the localized format text.
-			_UiLabelReceiver.text = Utils.GetTextWithCase(newValue, textCase);
+			_UiLabelReceiver.text = NguiUtils.GetTextWithCase(newValue, textCase);
 		}
 	}
 

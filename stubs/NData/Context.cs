@@ -142,3 +142,8 @@ namespace EZData
         }
     }
 }
+
+// NData's mail (message) part: some bindings import it, none uses a member of it.
+namespace EZData.Mail
+{
+}
