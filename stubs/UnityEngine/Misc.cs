@@ -92,7 +92,7 @@ namespace UnityEngine
     }
 
     /// <summary>No JVM here: an object holds the fields set on it; calls return the default of their type.</summary>
-    public class AndroidJavaObject : IDisposable
+    public partial class AndroidJavaObject : IDisposable
     {
         protected readonly Dictionary<string, object> fields = new Dictionary<string, object>();
         public readonly string className;

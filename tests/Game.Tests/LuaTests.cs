@@ -1,0 +1,69 @@
+using System.Linq;
+using UnityEngine;
+using XLua;
+using Xunit;
+using LuaAPI = XLua.LuaDLL.Lua;
+
+public class LuaTests : GameTest
+{
+    static object[] Lua(string chunk)
+    {
+        return XLuaEnvManager.LuaEnvInst.DoString(chunk);
+    }
+
+    [Fact]
+    public void LuaDrivesAndroidJavaObjectThroughItsWrapper()
+    {
+        object[] r = Lua(@"
+local o = CS.UnityEngine.AndroidJavaObject('java.util.HashMap', 16)
+o:SetString('name', 'ace')
+o:SetInt('count', 5, true)
+return o, o:GetString('name'), o:GetInt('count', true), o:CallInt('size', false)");
+        AndroidJavaObject o = (AndroidJavaObject)r[0];
+        Assert.Equal("java.util.HashMap", o.className);
+        Assert.Equal(new object[] { 16 }, o.constructorArgs);
+        Assert.Equal("ace", o.Get<string>("name"));
+        Assert.Equal(new object[] { "ace", 5, 0 }, r.Skip(1));
+    }
+
+    [Theory]
+    [InlineData("CS.UnityEngine.AndroidJavaObject()", "UnityEngine.AndroidJavaObject constructor")]
+    [InlineData("CS.UnityEngine.AndroidJavaObject('x'):GetInt()", "UnityEngine.AndroidJavaObject.GetInt")]
+    [InlineData("CS.UnityEngine.AndroidJavaObject('x'):SetFloat('f', 1, true, 2)", "UnityEngine.AndroidJavaObject.SetFloat")]
+    public void WrongArgumentCountIsALuaErrorNamingTheWrapper(string call, string name)
+    {
+        LuaException e = Assert.Throws<LuaException>(() => Lua(call));
+        Assert.StartsWith("invalid arguments to " + name + "!", e.Message);
+    }
+
+    [Fact]
+    public void CSharpExceptionComesBackAsALuaErrorAndLeavesTheStack()
+    {
+        LuaEnv env = XLuaEnvManager.LuaEnvInst;
+        int top = LuaAPI.lua_gettop(env.rawL);
+        const string setup = "local o = CS.UnityEngine.AndroidJavaObject('x') o:SetString('s', 'text') ";
+        object[] r = env.DoString(setup + "local a, ok, err, b = 1, pcall(o.GetInt, o, 's') return a, ok, err, 2");
+        Assert.Equal(1, r[0]);
+        Assert.Equal(false, r[1]);
+        Assert.StartsWith("c# exception:System.InvalidCastException", (string)r[2]);
+        Assert.Equal(2, r[3]);
+        LuaException e = Assert.Throws<LuaException>(() => env.DoString(setup + "local n = o:GetInt('s') return n"));
+        Assert.StartsWith("c# exception:System.InvalidCastException", e.Message);
+        Assert.Equal(top, LuaAPI.lua_gettop(env.rawL));
+    }
+
+    [Fact]
+    public void Int64AndFloatKeepTheirValuesAcrossTheBridge()
+    {
+        object[] r = Lua(@"
+local o = CS.UnityEngine.AndroidJavaObject('x')
+o:SetLong('id', 9007199254740993)
+o:SetFloat('ratio', 0.1)
+return o, o:GetLong('id'), o:GetFloat('ratio')");
+        AndroidJavaObject o = (AndroidJavaObject)r[0];
+        Assert.Equal(9007199254740993L, o.Get<long>("id"));
+        Assert.Equal(0.1f, o.Get<float>("ratio"));
+        Assert.Equal(9007199254740993L, r[1]);
+        Assert.Equal(0.1f, (float)(double)r[2]);
+    }
+}
