@@ -167,3 +167,16 @@ public class UIDragObject : MonoBehaviour
 {
     public Transform target;
 }
+
+/// <summary>Sends a message (functionName) to a target object when this widget is clicked.</summary>
+public class UIButtonMessage : MonoBehaviour
+{
+    public GameObject target;
+    public string functionName;
+
+    void OnClick()
+    {
+        GameObject go = target != null ? target : gameObject;
+        go.SendMessage(functionName, gameObject, SendMessageOptions.DontRequireReceiver);
+    }
+}

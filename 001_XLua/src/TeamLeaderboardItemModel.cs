@@ -1,0 +1,6 @@
+/// <summary>
+/// One row of the team leaderboard.
+/// </summary>
+public class TeamLeaderboardItemModel : EZData.Context
+{
+}

@@ -1,0 +1,65 @@
+using UnityEngine;
+using Xunit;
+
+public class PageTests : GameTest
+{
+    static PageController Pages { get { return MonoSingleton<PageController>.inst; } }
+
+    [Fact]
+    public void SwitchPlaneHintShowsItsTextsAndClosesAfterAPlaneChangeOrATap()
+    {
+        BasePage page = Pages.ShowPopPage("WarnSwitchPlanePage", null);
+        Frames(1);
+        Assert.Equal("Swipe the screen to switch planes", page.transform.Find("Msg").GetComponent<UILabel>().text);
+
+        Messenger<string>.Broadcast("ChangePlane", "F16");
+        Frames(5);
+        Assert.True(Pages.IsShown("WarnSwitchPlanePage"));
+        Assert.True(Engine.RunUntil(() => !Pages.IsShown("WarnSwitchPlanePage"), 60));
+        float closedAt = Time.time;
+
+        Pages.ShowPopPage("WarnSwitchPlanePage", null);
+        UICamera.Notify(page.transform.Find("Close").gameObject, "OnClick", null);
+        Assert.False(Pages.IsShown("WarnSwitchPlanePage"));
+        Assert.InRange(closedAt, 0.6f, 0.8f);
+    }
+
+    [Fact]
+    public void LeaderboardCloseHidesItsPage()
+    {
+        Pages.ShowPopPage("TeamLeaderboardPage", null);
+        new TeamLeaderboardModel().ClickClose();
+        Assert.False(Pages.IsShown("TeamLeaderboardPage"));
+    }
+
+    [Fact]
+    public void LanguageDropDownListsTheKnownLanguagesAndSwitchesTheTable()
+    {
+        GameObject go = new GameObject("Language");
+        UIPopupList list = go.AddComponent<UIPopupList>();
+        go.AddComponent<LanguageSelection>();
+        Frames(1);
+        Assert.Equal(new[] { "English", "Chinese" }, list.items);
+        Assert.Equal("English", list.value);
+
+        list.value = "Chinese";
+
+        Assert.Equal("Chinese", Localization.language);
+        Assert.Equal("确定", NguiUtils.LocalizeFormat("OK"));
+    }
+
+    [Fact]
+    public void ClickOnALinkInALabelOpensItsUrl()
+    {
+        UILabel label = Host.Scenes.Place<UILabel>("Help", l => l.width = 200);
+        label.text = "Read [url=https://example.org/help]the help[/url] first";
+        NguiOnClickUrlBinding link = label.gameObject.AddComponent<NguiOnClickUrlBinding>();
+
+        UICamera.lastWorldPosition = new Vector3(-100f + 200f * 7.5f / 19f, 0f, 0f);
+        UICamera.Notify(label.gameObject, "OnClick", null);
+        UICamera.lastWorldPosition = new Vector3(95f, 0f, 0f);
+        UICamera.Notify(label.gameObject, "OnClick", null);
+
+        Assert.Equal(new[] { "OpenURL: https://example.org/help" }, Logs.FindAll(l => l.StartsWith("OpenURL")));
+    }
+}
