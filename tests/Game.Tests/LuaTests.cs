@@ -26,6 +26,26 @@ return o, o:GetString('name'), o:GetInt('count', true), o:CallInt('size', false)
         Assert.Equal(new object[] { "ace", 5, 0 }, r.Skip(1));
     }
 
+    [Fact]
+    public void CSharpCallsLuaThroughTheDelegateBridge()
+    {
+        LuaEnv env = XLuaEnvManager.LuaEnvInst;
+        env.DoString(@"
+function Count(o) return o:GetInt('count') + 1 end
+function Swap(o, p, a, b) return b .. p, a end
+function Fail() error('no fuel') end");
+        AndroidJavaObject plane = new AndroidJavaObject("x");
+        plane.SetInt("count", 41);
+        Assert.Equal(42, env.Global.Get<DelegateBridge>("Count").__Gen_Delegate_Imp38(plane));
+        string a = "a", b = "b";
+        env.Global.Get<DelegateBridge>("Swap").__Gen_Delegate_Imp53(plane, "!", ref a, ref b);
+        Assert.Equal(new[] { "b!", "a" }, new[] { a, b });
+        int top = LuaAPI.lua_gettop(env.rawL);
+        LuaException e = Assert.Throws<LuaException>(() => env.Global.Get<DelegateBridge>("Fail").__Gen_Delegate_Imp56());
+        Assert.Contains("no fuel", e.Message);
+        Assert.Equal(top, LuaAPI.lua_gettop(env.rawL));
+    }
+
     [Theory]
     [InlineData("CS.UnityEngine.AndroidJavaObject()", "UnityEngine.AndroidJavaObject constructor")]
     [InlineData("CS.UnityEngine.AndroidJavaObject('x'):GetInt()", "UnityEngine.AndroidJavaObject.GetInt")]
@@ -59,11 +79,16 @@ return o, o:GetString('name'), o:GetInt('count', true), o:CallInt('size', false)
 local o = CS.UnityEngine.AndroidJavaObject('x')
 o:SetLong('id', 9007199254740993)
 o:SetFloat('ratio', 0.1)
+function Id() return 9007199254740993 end
+function Ratio(o, t) return t == CS.ParameterType.armor and o:GetFloat('ratio') or 0 end
 return o, o:GetLong('id'), o:GetFloat('ratio')");
         AndroidJavaObject o = (AndroidJavaObject)r[0];
         Assert.Equal(9007199254740993L, o.Get<long>("id"));
         Assert.Equal(0.1f, o.Get<float>("ratio"));
         Assert.Equal(9007199254740993L, r[1]);
         Assert.Equal(0.1f, (float)(double)r[2]);
+        LuaTable global = XLuaEnvManager.LuaEnvInst.Global;
+        Assert.Equal(9007199254740993L, global.Get<DelegateBridge>("Id").__Gen_Delegate_Imp56());
+        Assert.Equal(0.1f, global.Get<DelegateBridge>("Ratio").__Gen_Delegate_Imp62(o, ParameterType.armor));
     }
 }

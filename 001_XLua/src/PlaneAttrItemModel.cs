@@ -1,0 +1,3 @@
+public class PlaneAttrItemModel : EZData.Context
+{
+}
