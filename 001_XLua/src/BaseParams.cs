@@ -138,10 +138,10 @@ public abstract class BaseParams
             keyValue.Add("value", (object)curve.keys[i].value);
 
             // JSON cannot hold Infinity, so infinite tangents are written as the string
-            // "Infinity"; float.TryParse reads that back as infinity.
+            // "Infinity" or "-Infinity"; float.TryParse reads that back as infinity.
             if (float.IsInfinity(curve.keys[i].inTangent))
             {
-                keyValue.Add("inTangent", "Infinity");
+                keyValue.Add("inTangent", curve.keys[i].inTangent > 0 ? "Infinity" : "-Infinity");
             }
             else
             {
@@ -150,7 +150,7 @@ public abstract class BaseParams
 
             if (float.IsInfinity(curve.keys[i].outTangent))
             {
-                keyValue.Add("outTangent", "Infinity");
+                keyValue.Add("outTangent", curve.keys[i].outTangent > 0 ? "Infinity" : "-Infinity");
             }
             else
             {

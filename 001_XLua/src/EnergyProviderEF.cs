@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Drains energy at 5 units per second each time ReduceEnergy is called.
+/// Drains energy at 5 units per second each time ReduceEnergy is called, down to zero.
 /// </summary>
 public class EnergyProviderEF : IEnergyProvider {
     private PlayerPlaneAction playerPlaneAction;
@@ -13,8 +13,9 @@ public class EnergyProviderEF : IEnergyProvider {
 
     public bool ReduceEnergy() {
         playerPlaneAction.planeProperty.nowEnergy -= Time.deltaTime * 5;
-        // OutOfEnergy is broadcast on every call while energy is at or below zero.
+        // Energy stops at zero; OutOfEnergy is broadcast on every call while there is none.
         if (playerPlaneAction.planeProperty.nowEnergy <= 0) {
+            playerPlaneAction.planeProperty.nowEnergy = 0;
             Messenger.Broadcast("OutOfEnergy");
             return false;
         }

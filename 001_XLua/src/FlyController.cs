@@ -310,10 +310,6 @@ public class FlyController : MonoBehaviour
         // 一次aerobatic
         isAerobatic = true;
         aerobaticType = type;
-
-        // StartAerobatic is re-broadcast with the same type, after isAerobatic is set, so
-        // OnStartAerobatic ignores it.
-        Messenger<AerobaticType>.Broadcast("StartAerobatic", type);
     }
 
 

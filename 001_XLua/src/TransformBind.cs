@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.Serialization;
-using VL.SG;
 
 public class TransformBind : MonoBehaviour
 {

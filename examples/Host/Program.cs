@@ -19,6 +19,7 @@ namespace Host
 
             Scenes.Register();
             Application.LoadLevel(scene);
+            if (scene == "Level4") Pilot.Fly();
             int ran = Engine.Run(frames);
             Console.WriteLine(string.Format("[host] {0} frames, {1:F2} s of game time, scene {2}{3}", ran, Time.time,
                 Application.loadedLevelName, Engine.QuitRequested ? ", quit by Application.Quit" : ""));

@@ -1,0 +1,9 @@
+/// <summary>
+/// What the player sees while boosting.
+/// </summary>
+public interface ISpeedingEffect
+{
+    void StartSpeedUpEffect();
+
+    void StopSpeedUpEffect();
+}
