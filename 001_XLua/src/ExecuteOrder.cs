@@ -50,6 +50,7 @@ public class ExecuteOrder : MonoBehaviour
 
     public void StartOfExecuteOrder()
     {
+        new FlySystemParamsSetter(new EFFlyCfgDataProvider()).ApplyArgsFromConfigFile(flyController);
         flyController.DoStart();
         if (zoomCameraCombine != null)
         {
