@@ -68,7 +68,7 @@ public static class PhotonNetwork
     public static Room room { get { return peer != null ? peer.room : null; } }
     public static PhotonPlayer player { get { return localPlayer; } }
     public static bool isMasterClient { get { return offline || (room != null && room.masterClientId == localPlayer.ID); } }
-    public static string ServerAddress { get { return peer != null ? peer.server.address + ":" + peer.server.port : "<not connected>"; } }
+    public static string ServerAddress { get { return peer != null ? peer.server.address : "<not connected>"; } }
 
     public static PhotonPlayer[] playerList
     {

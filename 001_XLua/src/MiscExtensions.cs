@@ -1,0 +1,23 @@
+/// <summary>
+/// Small helpers over the online battle tables.
+/// </summary>
+public static class MiscExtensions
+{
+    /// <summary>
+    /// The time between two position updates of a plane whose owner has this ping: the gap of the
+    /// first band the ping fits in, or of the last band above them all.
+    /// </summary>
+    public static float getSerializeviewGapByPing(this PhotonParamMgr param, int ping)
+    {
+        float gap = 0f;
+        foreach (var band in param.SerializeViewGaps)
+        {
+            gap = band.Value;
+            if (ping <= band.Key)
+            {
+                break;
+            }
+        }
+        return gap;
+    }
+}
