@@ -20,5 +20,13 @@ namespace VL
             }
             model.LoadingProgress = to;
         }
+
+        /// <summary>
+        /// Whether a currency is the store's crystal, the diamonds bought for real money.
+        /// </summary>
+        public static bool IsCrystal(CostType type)
+        {
+            return type == CostType.diamond;
+        }
     }
 }
