@@ -1,5 +1,6 @@
 // The host: does Unity's part. It loads a scene by name (first argument, default Level0), then runs frames until
-// Application.Quit or the frame limit (--frames N), printing what the scripts log.
+// Application.Quit or the frame limit (--frames N), printing what the scripts log. --lua-flight [file] applies a Lua
+// flight script to the player's plane after the first frame.
 using System;
 using System.Globalization;
 using UnityEngine;
@@ -20,6 +21,13 @@ namespace Host
             Scenes.Register();
             Application.LoadLevel(scene);
             if (scene == "Level4") Pilot.Fly();
+            int lua = Array.IndexOf(args, "--lua-flight");
+            if (lua >= 0)
+            {
+                Engine.Frame();
+                frames--;
+                LuaFlight.Apply(lua + 1 < args.Length && !args[lua + 1].StartsWith("--") ? args[lua + 1] : null);
+            }
             int ran = Engine.Run(frames);
             Console.WriteLine(string.Format("[host] {0} frames, {1:F2} s of game time, scene {2}{3}", ran, Time.time,
                 Application.loadedLevelName, Engine.QuitRequested ? ", quit by Application.Quit" : ""));

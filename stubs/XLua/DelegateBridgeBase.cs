@@ -38,6 +38,10 @@ namespace XLua
 
         public override Delegate GetDelegateByType(Type type)
         {
+            if (type == typeof(FlySystemParamsSetter.Delegate_ResetFlyParams))
+            {
+                return new FlySystemParamsSetter.Delegate_ResetFlyParams(__Gen_Delegate_Imp38);
+            }
             return null;
         }
     }

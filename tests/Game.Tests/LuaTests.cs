@@ -12,6 +12,17 @@ public class LuaTests : GameTest
     }
 
     [Fact]
+    public void LuaFlightScriptTunesThePlayersPlane()
+    {
+        Application.LoadLevel("Level4");
+        Frames(1);
+        FlyController plane = Object.FindObjectOfType<FlyController>();
+        Assert.Equal(240f, plane.flyParams.planeMaxSpeed);
+        new FlySystemParamsSetter(new EFFlyCfgDataProvider()).ApplyDynamicArgs(plane);
+        Assert.Equal(new[] { 250f, 1.2f, 40f }, new[] { plane.flyParams.planeMaxSpeed, plane.flyParams.sensitivity, plane.agility });
+    }
+
+    [Fact]
     public void LuaDrivesAndroidJavaObjectThroughItsWrapper()
     {
         object[] r = Lua(@"
