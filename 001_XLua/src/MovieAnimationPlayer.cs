@@ -14,6 +14,8 @@ public class MovieAnimationPlayer : MonoSingleton<MovieAnimationPlayer>
     private bool lastFrameIsPlaying = false;
     int index = 0;
     List<string> clipNames = new List<string>();
+    // The Animation added to the movie camera in Init: the clips are added to it and played on it.
+    Animation movieAnimation;
 
     void Start()
     {
@@ -21,15 +23,15 @@ public class MovieAnimationPlayer : MonoSingleton<MovieAnimationPlayer>
     }
 
     /// <summary>
-    /// Acts on the frame this object's Animation stops. It queues the next clip, or ends the movie
-    /// after the last one.
+    /// Acts on the frame the movie camera's Animation stops. It queues the next clip, or ends the
+    /// movie after the last one.
     /// </summary>
     void Update()
     {
-        if (!animation)
+        if (!movieAnimation)
             return;
 
-        if (!animation.isPlaying && lastFrameIsPlaying)
+        if (!movieAnimation.isPlaying && lastFrameIsPlaying)
         {
             index++;
             if (index < clipNames.Count)
@@ -42,7 +44,7 @@ public class MovieAnimationPlayer : MonoSingleton<MovieAnimationPlayer>
                 AnimationEnd();
             }
         }
-        lastFrameIsPlaying = animation.isPlaying;
+        lastFrameIsPlaying = movieAnimation.isPlaying;
     }
 
     /// <summary>
@@ -62,9 +64,9 @@ public class MovieAnimationPlayer : MonoSingleton<MovieAnimationPlayer>
         //加载相机动画
         if (MonoSingleton<CameraManager>.inst.movieCamera.gameObject.animation != null)
         {
-            Destroy(MonoSingleton<CameraManager>.inst.movieCamera.gameObject.animation);
+            Destroy(movieAnimation);
         }
-        MonoSingleton<CameraManager>.inst.movieCamera.gameObject.AddComponent<Animation>();
+        movieAnimation = MonoSingleton<CameraManager>.inst.movieCamera.gameObject.AddComponent<Animation>();
 
         //得到动画固定的名称
         clipNames = new List<string>();
@@ -72,10 +74,10 @@ public class MovieAnimationPlayer : MonoSingleton<MovieAnimationPlayer>
         {
             if (movieInfos[i] == null)
                 break;
-            // The resource path is "Animations/" plus the MovieType name, e.g. MovieType.None
-            // loads "Animations/None".
+            // The resource path is "Animations/" plus the MovieType name, e.g. MovieType.none
+            // loads "Animations/none".
             AnimationClip _clip = Resources.Load("Animations/" + movieInfos[i].movieType) as AnimationClip;
-            MonoSingleton<CameraManager>.inst.movieCamera.gameObject.animation.AddClip(_clip, _clip.name);
+            movieAnimation.AddClip(_clip, _clip.name);
             clipNames.Add(_clip.name);
         }
 
@@ -93,9 +95,9 @@ public class MovieAnimationPlayer : MonoSingleton<MovieAnimationPlayer>
         //摄影机摆设在挂载的父节点容器下面。让其跟着父节点作相应的变化。而不需要作位移计算。
         MonoSingleton<CameraManager>.inst.movieCamera.transform.parent =movieInfos[index].parentTrans;
 
-        // None keeps the movie camera hidden and any other type shows it. It is toggled only on
+        // none keeps the movie camera hidden and any other type shows it. It is toggled only on
         // change, so the broadcasts in ShowMovieCamera fire once per switch.
-        if(movieInfos[index].movieType==MovieType.None)
+        if(movieInfos[index].movieType==MovieType.none)
         {
             //使用主摄影机摆设到父节点处
             if (MonoSingleton<CameraManager>.inst.movieCamera.enabled)
@@ -121,12 +123,12 @@ public class MovieAnimationPlayer : MonoSingleton<MovieAnimationPlayer>
         {
             // The first clip starts at once. Later clips replace the current one through
             // PlayQueued with PlayNow.
-            animation.Play(clipNames[index]);
+            movieAnimation.Play(clipNames[index]);
         }
         //需要播放后续，还是那就下一个动画作为播放的后续
         else
         { 
-            animation.PlayQueued(clipNames[index], QueueMode.PlayNow);
+            movieAnimation.PlayQueued(clipNames[index], QueueMode.PlayNow);
         }
 
     }
@@ -138,7 +140,7 @@ public class MovieAnimationPlayer : MonoSingleton<MovieAnimationPlayer>
     {
         //清除动画，清除摄影机父节点，再让摄影机归零
         MonoSingleton<CameraManager>.inst.movieCamera.transform.parent =null;
-        Destroy(MonoSingleton<CameraManager>.inst.movieCamera.gameObject.animation);
+        Destroy(movieAnimation);
         // "MovieEnd" goes out first. Hiding the camera afterwards clears isInMovie and resumes
         // player movement and damage.
         Messenger.Broadcast("MovieEnd");

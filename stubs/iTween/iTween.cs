@@ -1,4 +1,4 @@
-// Replacement for the iTween script: the members the game calls.
+// Replacement for the iTween script: the members the game calls (MoveTo tweens linearly).
 using System.Collections;
 using UnityEngine;
 
@@ -10,6 +10,33 @@ public class iTween : MonoBehaviour
         Hashtable h = new Hashtable(args.Length / 2);
         for (int i = 0; i + 1 < args.Length; i += 2) h[args[i]] = args[i + 1];
         return h;
+    }
+
+    Vector3 from, to;
+    float duration, elapsed;
+    bool local;
+
+    /// <summary>
+    /// Moves the object to args "position" over args "time" seconds (default 1), in local space when "islocal" is
+    /// true; a later MoveTo on the same object replaces it.
+    /// </summary>
+    public static void MoveTo(GameObject target, Hashtable args)
+    {
+        foreach (iTween old in target.GetComponents<iTween>()) Destroy(old);
+        iTween t = target.AddComponent<iTween>();
+        t.local = args.ContainsKey("islocal") && (bool)args["islocal"];
+        t.from = t.local ? target.transform.localPosition : target.transform.position;
+        t.to = (Vector3)args["position"];
+        t.duration = args.ContainsKey("time") ? System.Convert.ToSingle(args["time"]) : 1f;
+    }
+
+    void Update()
+    {
+        elapsed += Time.deltaTime;
+        Vector3 p = Vector3.Lerp(from, to, duration <= 0f ? 1f : elapsed / duration);
+        if (local) transform.localPosition = p;
+        else transform.position = p;
+        if (elapsed >= duration) Destroy(this);
     }
 
     /// <summary>Draws the path through the points as gizmo lines in the colour given.</summary>
