@@ -6,7 +6,12 @@ public enum Platform
 {
     GooglePlay,
     AppStore,
-    Amazon
+    Amazon,
+    /// <summary>
+    /// The Huawei and Vivo store builds (HWConfig, VivoConfig): no social service.
+    /// </summary>
+    Huawei,
+    Vivo
 }
 
 /// <summary>
@@ -26,7 +31,8 @@ public class GameConfig
 
 /// <summary>
 /// Holds the build's configuration, read from Resources/GameConfig on first use:
-/// {"currentPlatform": name, "CurrentConfig": {"version": text, "URL": text}}.
+/// {"currentPlatform": name, "CurrentConfig": {"version": text, "URL": text}}; the environment
+/// variable GAME_SERVER_URL overrides the URL.
 /// </summary>
 public class GameConfigManager : MonoSingleton<GameConfigManager>
 {
@@ -61,6 +67,12 @@ public class GameConfigManager : MonoSingleton<GameConfigManager>
         Dictionary<string, object> current = root["CurrentConfig"] as Dictionary<string, object>;
         loaded.CurrentConfig.version = (string)current["version"];
         loaded.CurrentConfig.URL = (string)current["URL"];
+        // This machine's setting GAME_SERVER_URL, when set, points the game at another server.
+        string url = System.Environment.GetEnvironmentVariable("GAME_SERVER_URL");
+        if (!string.IsNullOrEmpty(url))
+        {
+            loaded.CurrentConfig.URL = url;
+        }
         return loaded;
     }
 }

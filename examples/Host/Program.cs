@@ -1,6 +1,7 @@
 // The host: does Unity's part. It loads a scene by name (first argument, default Level0), then runs frames until
-// Application.Quit or the frame limit (--frames N), printing what the scripts log. --lua-flight [file] applies a Lua
-// flight script to the player's plane after the first frame.
+// Application.Quit or the frame limit (--frames N), printing what the scripts log and each scene it loads. It runs
+// the game server stand-in meanwhile. --lua-flight [file] applies a Lua flight script to the player's plane after the
+// first frame.
 using System;
 using System.Globalization;
 using UnityEngine;
@@ -19,6 +20,16 @@ namespace Host
             if (i >= 0 && i + 1 < args.Length) frames = int.Parse(args[i + 1]);
 
             Scenes.Register();
+            foreach (string name in new System.Collections.Generic.List<string>(Engine.Scenes.Keys))
+            {
+                Action build = Engine.Scenes[name];
+                Engine.Scenes[name] = () => { Console.WriteLine("[host] scene " + name); build(); };
+            }
+            // The game server stand-in, at the port of the configured server URL (GameConfig.json or GAME_SERVER_URL).
+            // This device's player is a returning one (tutorial done) unless --new-player is given.
+            GameServer.LocalGameServer server = new GameServer.LocalGameServer(
+                new Uri(MonoSingleton<GameConfigManager>.inst.Config.CurrentConfig.URL).Port, Engine.ResourcesPath);
+            if (Array.IndexOf(args, "--new-player") < 0) server.GetAccount(Identifys.UserId).Profile["TutorialStage"] = "[0]";
             Application.LoadLevel(scene);
             if (scene == "Level4") Pilot.Fly();
             int lua = Array.IndexOf(args, "--lua-flight");
@@ -29,6 +40,7 @@ namespace Host
                 LuaFlight.Apply(lua + 1 < args.Length && !args[lua + 1].StartsWith("--") ? args[lua + 1] : null);
             }
             int ran = Engine.Run(frames);
+            server.Dispose();
             Console.WriteLine(string.Format("[host] {0} frames, {1:F2} s of game time, scene {2}{3}", ran, Time.time,
                 Application.loadedLevelName, Engine.QuitRequested ? ", quit by Application.Quit" : ""));
             Console.WriteLine("[host] PlayerPrefs Version = " + PlayerPrefs.GetString("Version"));

@@ -8,6 +8,8 @@ namespace Host
         public static void Register()
         {
             Engine.Scenes["Level0"] = Level0;
+            Engine.Scenes["Level1"] = Level1;
+            Engine.Scenes["Level2"] = Level2;
             Engine.Scenes["Level4"] = Level4;
         }
 
@@ -126,6 +128,20 @@ namespace Host
                 Set(b, "bindType", TransformBind.BindType.Position);
             });
             Place<ModelVisableCtrl>("TutorialMarks", m => Set(m, "displayInGameModes", new[] { GameModes.TUTORIAL }));
+        }
+
+        static void Level1()
+        {
+            NguiRootContext view = new GameObject("View").AddComponent<NguiRootContext>();
+            Place<SDKInit>("SDKInit", null);
+            Place<global::Level1>("Level1", l => l.View = view);
+        }
+
+        static void Level2()
+        {
+            AutoPop autoPop = Place<AutoPop>("AutoPop", null);
+            SocialAccountChecker checker = Place<SocialAccountChecker>("SocialAccountChecker", null);
+            Place<global::Level2>("Level2", l => { l.autoPop = autoPop; l.autoCheck = checker; });
         }
     }
 }

@@ -102,6 +102,7 @@ namespace UnityEngine
 
         public static void Frame()
         {
+            WWW.WaitForAnswers(TimeSpan.FromSeconds(FrameInterval));
             Time.Advance(FrameInterval);
             ProcessLoads();
             MonoBehaviour[] snap = behaviours.ToArray();

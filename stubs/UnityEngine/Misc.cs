@@ -53,6 +53,22 @@ namespace UnityEngine
             this.url = url;
             responseHeaders = new Dictionary<string, string>();
             task = Send(url, postData, headers);
+            lock (pending) pending.Add(task);
+        }
+
+        static readonly List<System.Threading.Tasks.Task> pending = new List<System.Threading.Tasks.Task>();
+
+        /// <summary>While a request is in flight a frame lasts as long as a player's frame (or until an answer is in),
+        /// so frames do not race past the network as they would when run back to back.</summary>
+        internal static void WaitForAnswers(TimeSpan frame)
+        {
+            System.Threading.Tasks.Task[] inFlight;
+            lock (pending)
+            {
+                pending.RemoveAll(t => t.IsCompleted);
+                inFlight = pending.ToArray();
+            }
+            if (inFlight.Length > 0) System.Threading.Tasks.Task.WaitAny(inFlight, frame);
         }
 
         async System.Threading.Tasks.Task Send(string u, byte[] postData, Dictionary<string, string> headers)

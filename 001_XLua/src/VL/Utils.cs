@@ -1,10 +1,28 @@
 using System.Collections;
+using System.Security.Cryptography;
+using System.Text;
 using UnityEngine;
 
 namespace VL
 {
     public static class Utils
     {
+        /// <summary>
+        /// The scene the loading scene (Level3) goes on to.
+        /// </summary>
+        public static string NextLevel { get; private set; }
+
+        /// <summary>
+        /// Goes to the scene through the loading scene: "PreLoadLevel" is broadcast with its name
+        /// first, so scripts of the scene being left can tidy up.
+        /// </summary>
+        public static void LoadLevel(string level)
+        {
+            NextLevel = level;
+            Messenger<string>.Broadcast("PreLoadLevel", level);
+            Application.LoadLevel("Level3");
+        }
+
         /// <summary>
         /// Raises the loading bar by the given amount over the given seconds, never past 1.
         /// </summary>
@@ -27,6 +45,23 @@ namespace VL
         public static bool IsCrystal(CostType type)
         {
             return type == CostType.diamond;
+        }
+
+        /// <summary>
+        /// The MD5 digest of the text's UTF-8 bytes, as 32 lower-case hex digits.
+        /// </summary>
+        public static string Md5Sum(string text)
+        {
+            using (MD5 md5 = MD5.Create())
+            {
+                byte[] hash = md5.ComputeHash(Encoding.UTF8.GetBytes(text));
+                StringBuilder sb = new StringBuilder();
+                foreach (byte b in hash)
+                {
+                    sb.Append(b.ToString("x2"));
+                }
+                return sb.ToString();
+            }
         }
     }
 }

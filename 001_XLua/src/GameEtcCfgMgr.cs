@@ -1,0 +1,38 @@
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Reflection;
+using MiniJSON;
+
+/// <summary>
+/// Single game-wide settings (config "gameEtcCfg", a JSON object of setting name to value); each
+/// setting is the field of the same name.
+/// </summary>
+public class GameEtcCfgMgr : DataMgrSingleton<GameEtcCfgMgr>
+{
+    /// <summary>
+    /// Avatars 1 to this number can be chosen.
+    /// </summary>
+    public int OpenAvatarNum;
+    /// <summary>
+    /// Voice chat is left when a battle starts.
+    /// </summary>
+    public bool DisconnectInBattle;
+    /// <summary>
+    /// Diamonds for sharing a plane the first time.
+    /// </summary>
+    public int SharePlaneReward;
+
+    protected override void LoadConfig()
+    {
+        Dictionary<string, object> settings = (Dictionary<string, object>)Json.Deserialize(ConfigDataHelper.ReadFileContent("gameEtcCfg"));
+        foreach (KeyValuePair<string, object> setting in settings)
+        {
+            FieldInfo field = GetType().GetField(setting.Key);
+            if (field != null)
+            {
+                field.SetValue(this, Convert.ChangeType(setting.Value, field.FieldType, CultureInfo.InvariantCulture));
+            }
+        }
+    }
+}

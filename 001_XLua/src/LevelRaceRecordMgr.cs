@@ -1,0 +1,66 @@
+using System;
+using System.Collections.Generic;
+using MiniJSON;
+
+/// <summary>
+/// The player's progress in each level race class (the profile's TaskClassA/B/S/X records, JSON
+/// {"level": current level, "planes": [chosen plane, ...]}) and this week's races (WeekInfo, JSON
+/// {"week": n}).
+/// </summary>
+public class LevelRaceRecordMgr
+{
+    private static LevelRaceRecordMgr _inst;
+
+    private readonly Dictionary<LevelRaceType, int> levels = new Dictionary<LevelRaceType, int>();
+    private readonly Dictionary<LevelRaceType, List<string>> planes = new Dictionary<LevelRaceType, List<string>>();
+    private int week;
+
+    public static LevelRaceRecordMgr Inst
+    {
+        get
+        {
+            if (_inst == null)
+            {
+                _inst = new LevelRaceRecordMgr();
+            }
+            return _inst;
+        }
+    }
+
+    public void LoadRecord(LevelRaceType type, string json)
+    {
+        levels[type] = 1;
+        planes[type] = new List<string>();
+        Dictionary<string, object> record = Json.Deserialize(json) as Dictionary<string, object>;
+        if (record == null)
+        {
+            return;
+        }
+        levels[type] = Convert.ToInt32(record["level"]);
+        foreach (object plane in (List<object>)record["planes"])
+        {
+            planes[type].Add((string)plane);
+        }
+    }
+
+    public void LoadWeekInfo(string json)
+    {
+        Dictionary<string, object> info = Json.Deserialize(json) as Dictionary<string, object>;
+        week = info == null ? 0 : Convert.ToInt32(info["week"]);
+    }
+
+    public int GetCurLevel(LevelRaceType type)
+    {
+        int level;
+        return levels.TryGetValue(type, out level) ? level : 1;
+    }
+
+    /// <summary>
+    /// The plane chosen for the slot; empty when none is.
+    /// </summary>
+    public string GetChoosePlane(LevelRaceType type, int index)
+    {
+        List<string> chosen;
+        return planes.TryGetValue(type, out chosen) && index < chosen.Count ? chosen[index] : string.Empty;
+    }
+}

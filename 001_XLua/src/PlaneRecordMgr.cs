@@ -1,0 +1,56 @@
+using System;
+using System.Collections.Generic;
+using MiniJSON;
+
+/// <summary>
+/// The planes the player owns (the profile's OwnerPlanes record, a JSON list of plane names), and
+/// those on trial or hired until a server time (TestPlanes, HirePlanes: JSON objects of plane name
+/// to end time).
+/// </summary>
+public class PlaneRecordMgr : Singleton<PlaneRecordMgr>
+{
+    private readonly List<string> ownerPlanes = new List<string>();
+    private readonly Dictionary<string, double> testPlanes = new Dictionary<string, double>();
+    private readonly Dictionary<string, double> hirePlanes = new Dictionary<string, double>();
+
+    public void LoadOwnerPlanes(string json)
+    {
+        ownerPlanes.Clear();
+        List<object> planes = Json.Deserialize(json) as List<object>;
+        if (planes != null)
+        {
+            foreach (object plane in planes)
+            {
+                ownerPlanes.Add((string)plane);
+            }
+        }
+    }
+
+    public void LoadTestPlanes(string json)
+    {
+        LoadTimed(json, testPlanes);
+    }
+
+    public void LoadHirePlanes(string json)
+    {
+        LoadTimed(json, hirePlanes);
+    }
+
+    private static void LoadTimed(string json, Dictionary<string, double> into)
+    {
+        into.Clear();
+        Dictionary<string, object> planes = Json.Deserialize(json) as Dictionary<string, object>;
+        if (planes != null)
+        {
+            foreach (KeyValuePair<string, object> plane in planes)
+            {
+                into[plane.Key] = Convert.ToDouble(plane.Value);
+            }
+        }
+    }
+
+    public List<string> GetOwnerPlanes()
+    {
+        return new List<string>(ownerPlanes);
+    }
+}

@@ -1,0 +1,20 @@
+using UnityEngine;
+
+/// <summary>
+/// Rewarded video ads. No ad network is linked into this build, so after Init no ad is ever ready.
+/// </summary>
+public class VideoAd : MonoSingleton<VideoAd>
+{
+    private bool inited;
+
+    public void Init()
+    {
+        if (inited)
+        {
+            return;
+        }
+        inited = true;
+        DontDestroyOnLoad(gameObject);
+        MyDebug.Debug.Log("VideoAd Init: no ad network");
+    }
+}
