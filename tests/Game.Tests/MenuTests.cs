@@ -28,4 +28,35 @@ public class MenuTests : GameTest
         Assert.Null(movie.transform.parent);
         Assert.False(MissionStateMachine.Inst.isInMovie);
     }
+
+    [Fact]
+    public void SimpleFlightUiShowsSpeedAndHeightAndPassesSwipesAndButtonsOn()
+    {
+        Engine.LoadScene("Level4");
+        FlyController plane = Object.FindObjectOfType<FlyController>();
+        ExtFingerGestures gestures = Host.Scenes.Place<ExtFingerGestures>("Gestures", null);
+        SimpleUI ui = Host.Scenes.Place<SimpleUI>("SimpleUI", u =>
+        {
+            u.spdLabel = new GameObject("Speed").AddComponent<UILabel>();
+            u.altLabel = new GameObject("Height").AddComponent<UILabel>();
+            u.controller = plane;
+        });
+        System.Collections.Generic.List<string> heard = new System.Collections.Generic.List<string>();
+        Messenger<AerobaticType>.AddListener("StartAerobatic", a => heard.Add(a.ToString()));
+        Messenger<bool>.AddListener("UpSpeedAction", on => heard.Add("UpSpeed " + on));
+        Frames(2);
+
+        Assert.Equal(Mathf.RoundToInt(plane.powerSystem.currentSpeed + plane.powerSystem.currentGravitySpeed).ToString(), ui.spdLabel.text);
+        Assert.Equal(Mathf.RoundToInt(plane.planeTrans.position.y).ToString(), ui.altLabel.text);
+
+        gestures.SendMessage("OnSwipe", new SwipeGesture { Direction = FingerGestures.SwipeDirection.UpperLeftDiagonal });
+        gestures.SendMessage("OnSwipe", new SwipeGesture { Direction = FingerGestures.SwipeDirection.Up });
+        ui.PressSpeedUp();
+        ui.ReleaseSpeedUp();
+        Object.Destroy(ui.gameObject);
+        Frames(1);
+        gestures.SendMessage("OnSwipe", new SwipeGesture { Direction = FingerGestures.SwipeDirection.Down });
+
+        Assert.Equal(new[] { "RollLeft", "Climbout", "UpSpeed True", "UpSpeed False" }, heard);
+    }
 }
