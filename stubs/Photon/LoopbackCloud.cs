@@ -165,6 +165,12 @@ public class LoopbackPeer
 
     public Room Room { get { return room; } }
 
+    /// <summary>Makes the PhotonViews of this object this player's: the object is on this player's peer.</summary>
+    public void Hold(UnityEngine.GameObject go)
+    {
+        foreach (PhotonView view in go.GetComponentsInChildren<PhotonView>(true)) view.holder = this;
+    }
+
     /// <summary>Creates a room and joins it as its master client; null if the name is taken.</summary>
     public Room CreateRoom(string name, RoomOptions options, TypedLobby typedLobby)
     {

@@ -325,7 +325,7 @@ public static class PhotonNetwork
             if (!isMessageQueueRunning) return;
             if (m.at > Time.realtimeSinceStartup) continue;
             incoming.Remove(m);
-            if (m.from == null || (m.from == peer && m.from.server.IsRunning)) m.action();
+            if (m.from == null || (m.from.server.IsRunning && (m.from == peer || (!m.from.local && m.from.server.peers.Contains(m.from))))) m.action();
         }
     }
 
@@ -359,16 +359,12 @@ public static class PhotonNetwork
         return true;
     }
 
-    /// <summary>Sends an RPC through the server to the other peers' views with this view id.</summary>
-    internal static void Relay(PhotonView from, string methodName, object[] parameters)
+    internal static LoopbackPeer Peer { get { return peer; } }
+
+    /// <summary>Sends the owner's side of every synchronized view to the other peers' views of its id.</summary>
+    internal static void SerializeViews()
     {
-        if (offline || peer == null || from.viewID == 0) return;
-        foreach (PhotonView view in UnityEngine.Object.FindObjectsOfType<PhotonView>())
-        {
-            if (view == from || view.viewID != from.viewID) continue;
-            PhotonView target = view;
-            Receive(peer, () => { if (target) target.ExecuteRpc(methodName, parameters); });
-        }
+        foreach (PhotonView view in UnityEngine.Object.FindObjectsOfType<PhotonView>()) view.SerializeToCopies();
     }
 
     /// <summary>Drops the connection, the queue and the settings: a fresh client (LoopbackCloud.Reset calls it).</summary>
@@ -393,8 +389,15 @@ public static class PhotonNetwork
 /// <summary>Handles the client's incoming messages each frame (PUN's PhotonMono object).</summary>
 internal class PhotonHandler : MonoBehaviour
 {
+    float nextSerialize;
+
     void Update()
     {
         PhotonNetwork.Dispatch();
+        if (Time.realtimeSinceStartup >= nextSerialize && PhotonNetwork.sendRateOnSerialize > 0)
+        {
+            nextSerialize = Time.realtimeSinceStartup + 1f / PhotonNetwork.sendRateOnSerialize;
+            PhotonNetwork.SerializeViews();
+        }
     }
 }
