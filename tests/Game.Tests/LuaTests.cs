@@ -1,4 +1,6 @@
+using System;
 using System.Linq;
+using GameServer;
 using UnityEngine;
 using XLua;
 using Xunit;
@@ -16,10 +18,40 @@ public class LuaTests : GameTest
     {
         Application.LoadLevel("Level4");
         Frames(1);
-        FlyController plane = Object.FindObjectOfType<FlyController>();
+        FlyController plane = UnityEngine.Object.FindObjectOfType<FlyController>();
         Assert.Equal(240f, plane.flyParams.planeMaxSpeed);
         new FlySystemParamsSetter(new EFFlyCfgDataProvider()).ApplyDynamicArgs(plane);
         Assert.Equal(new[] { 250f, 1.2f, 40f }, new[] { plane.flyParams.planeMaxSpeed, plane.flyParams.sensitivity, plane.agility });
+    }
+
+    [Fact]
+    public void LuaSendsARequestThroughTheGamesClient()
+    {
+        using (LocalGameServer server = new LocalGameServer(0, Engine.ResourcesPath))
+        {
+            Environment.SetEnvironmentVariable("GAME_SERVER_URL", server.Url);
+            try
+            {
+                object[] r = Lua("local c = CS.Client.inst local other = CS.Client() other:Release() "
+                    + "return c:RequestWithoutMask('ChangeAliasAuto', 'Ace'), c:Request(''), other ~= c");
+                Assert.Equal(new object[] { true, false, true }, r);
+                Assert.True(Engine.RunUntil(() => UserProfile.inst.UserAlias == "Ace", 100));
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("GAME_SERVER_URL", null);
+            }
+        }
+    }
+
+    [Fact]
+    public void ProfileLuaDebugRunsThroughLuaScriptMgr()
+    {
+        MonoSingleton<Server>.inst.Dispatch("Test", "[{\"rpc\": \"UpdateUserProfile\", \"data\": "
+            + "\"{\\\"LuaDebug\\\": \\\"CS.UnityEngine.Debug.Log('lua says ' .. 6 * 7)\\\"}\"}]");
+        Assert.Contains("lua says 42", Logs);
+        UserProfile.inst.LuaDebug = "this is no Lua";
+        Assert.Contains(Logs, l => l.StartsWith("Error: LuaDebug: [string \"LuaDebug\"]:1:"));
     }
 
     [Fact]
@@ -58,6 +90,7 @@ function Fail() error('no fuel') end");
     }
 
     [Theory]
+    [InlineData("CS.Client(1)", "Client constructor")]
     [InlineData("CS.UnityEngine.AndroidJavaObject()", "UnityEngine.AndroidJavaObject constructor")]
     [InlineData("CS.UnityEngine.AndroidJavaObject('x'):GetInt()", "UnityEngine.AndroidJavaObject.GetInt")]
     [InlineData("CS.UnityEngine.AndroidJavaObject('x'):SetFloat('f', 1, true, 2)", "UnityEngine.AndroidJavaObject.SetFloat")]
