@@ -56,6 +56,7 @@ namespace Host
             Camera mainCamera = player.GetComponent<FlyController>().cameraTrans.GetComponentInChildren<Camera>();
             Place<CameraManager>("CameraManager", m => { m.mainCamera = mainCamera; m.HUDCamera = hudCamera; });
             Scenery(mainCamera);
+            Place<global::Level4>("Level4", null);
         }
 
         /// <summary>

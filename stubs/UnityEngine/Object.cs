@@ -300,6 +300,7 @@ namespace UnityEngine
         public Renderer renderer { get { return go.renderer; } }
         public Collider collider { get { return go.collider; } }
         public Rigidbody rigidbody { get { return go.rigidbody; } }
+        public NetworkView networkView { get { return GetComponent<NetworkView>(); } }
     }
 
     public class Behaviour : Component

@@ -213,4 +213,31 @@ public class StartupTests : GameTest, IDisposable
         Assert.Equal(1, PlayerPrefs.GetInt(userId + "_SoundOn", 0));
         Assert.Equal("English", PlayerPrefs.GetString(userId + "_Language"));
     }
+
+    [Fact]
+    public void Level4IsReadyOnceLevel3HasLoadedIt()
+    {
+        Engine.LoadScene("Level4");
+        Frames(1);
+        Level4 level4 = MonoSingleton<Level4>.inst;
+        Frames(5);
+        Assert.False(level4.LevelFullReady);
+
+        level4.LevelFullLoaded = true;
+        Frames(3);
+
+        Assert.True(level4.LevelFullReady);
+        Assert.Equal("Level4", LevelManager.CurrentLevel);
+    }
+
+    [Fact]
+    public void AppSettingKeepsTheGameAwakeAndRunningAtItsFrameRate()
+    {
+        Screen.sleepTimeout = SleepTimeout.SystemSetting;
+        Host.Scenes.Place<AppSetting>("AppSetting", a => a.frame = 45);
+
+        Assert.Equal(SleepTimeout.NeverSleep, Screen.sleepTimeout);
+        Assert.True(Application.runInBackground);
+        Assert.Equal(45, Application.targetFrameRate);
+    }
 }
