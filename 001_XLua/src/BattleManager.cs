@@ -2,8 +2,8 @@ using UnityEngine;
 
 /// <summary>
 /// The battle scene's manager: it starts the mission controller of the mode chosen before the
-/// battle (BeforeGameInfo), keeps the mission's state, and posts the result once the controller
-/// has decided it.
+/// battle (BeforeGameInfo), keeps the mission's state, stops the fight clock when the controller
+/// decides the result, and posts the result.
 /// </summary>
 public class BattleManager : MonoSingleton<BattleManager>
 {
@@ -56,7 +56,8 @@ public class BattleManager : MonoSingleton<BattleManager>
             MyDebug.Debug.LogError("Mission result already decided: " + MissionStateMachine.Inst.CurrentState + ", not " + result);
             return;
         }
-        MyDebug.Debug.Log("[battle] mission " + result);
+        FightTimeMgr.Inst.StopTiming();
+        MyDebug.Debug.Log("[battle] mission " + result + " at " + FightTimeMgr.Inst.GameTime + " s");
     }
 
     /// <summary>

@@ -164,10 +164,13 @@ public class FightTimeMgr : MonoBehaviour
 
     private IEnumerator Timing_Ienum()
     {
-        // StopTiming only clears the flag, so the loop ends at the next tick, up to one second
-        // later.
+        // Each second is counted at its end; StopTiming only clears the flag, and the loop ends
+        // at the next tick without counting.
         while (timing)
         {
+            yield return new WaitForSeconds(1f);
+            if (!timing)
+                break;
             if(BattleManager.Inst != null)
             {
                 // The clock is paused while a movie is playing; with no BattleManager it always
@@ -181,7 +184,6 @@ public class FightTimeMgr : MonoBehaviour
             }
 
             CalcDisplayTime();
-            yield return new WaitForSeconds(1f);
         }
     }
 

@@ -22,6 +22,21 @@ public class GameEtcCfgMgr : DataMgrSingleton<GameEtcCfgMgr>
     /// Diamonds for sharing a plane the first time.
     /// </summary>
     public int SharePlaneReward;
+    /// <summary>
+    /// Mission pacing, in seconds: the wait before the first wave and between waves, the start
+    /// delay of a wave, when the mode's name is shown, and the fade-in, sustain and fade-out of
+    /// the info and reward texts.
+    /// </summary>
+    public float FirstWaveWaitTime;
+    public float WaveFixedWaitTime;
+    public float WaveStartDelayTime;
+    public float ShowGameModeDelay;
+    public float TimeInfoFadein;
+    public float TimeInfoSustain;
+    public float TimeInfoFadeout;
+    public float TimeRewardFadein;
+    public float TimeRewardSustain;
+    public float TimeRewardFadeout;
 
     protected override void LoadConfig()
     {

@@ -13,6 +13,7 @@ public class LevelRaceRecordMgr
 
     private readonly Dictionary<LevelRaceType, int> levels = new Dictionary<LevelRaceType, int>();
     private readonly Dictionary<LevelRaceType, List<string>> planes = new Dictionary<LevelRaceType, List<string>>();
+    private readonly Dictionary<LevelRaceType, int> lastLevelWins = new Dictionary<LevelRaceType, int>();
     private int week;
 
     public static LevelRaceRecordMgr Inst
@@ -31,6 +32,7 @@ public class LevelRaceRecordMgr
     {
         levels[type] = 1;
         planes[type] = new List<string>();
+        lastLevelWins.Remove(type);
         Dictionary<string, object> record = Json.Deserialize(json) as Dictionary<string, object>;
         if (record == null)
         {
@@ -53,6 +55,35 @@ public class LevelRaceRecordMgr
     {
         int level;
         return levels.TryGetValue(type, out level) ? level : 1;
+    }
+
+    /// <summary>
+    /// The race of the current level is won: the class goes on to its next level; at its last
+    /// level it stays there, and the wins there are counted.
+    /// </summary>
+    public void CompletedLevelRace(LevelRaceType type)
+    {
+        int level = GetCurLevel(type);
+        if (DataMgrSingleton<LevelRaceDataMgr>.Inst.GetLevelRaceData(type, level + 1) != null)
+        {
+            levels[type] = level + 1;
+        }
+        else
+        {
+            int wins;
+            lastLevelWins.TryGetValue(type, out wins);
+            lastLevelWins[type] = wins + 1;
+        }
+    }
+
+    /// <summary>
+    /// The level is the class's last one and was won before the latest win.
+    /// </summary>
+    public bool IsRepeatLastLevel(LevelRaceType type, int level)
+    {
+        int wins;
+        lastLevelWins.TryGetValue(type, out wins);
+        return DataMgrSingleton<LevelRaceDataMgr>.Inst.GetLevelRaceData(type, level + 1) == null && wins > 1;
     }
 
     /// <summary>

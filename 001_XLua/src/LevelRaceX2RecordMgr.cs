@@ -29,4 +29,16 @@ public class LevelRaceX2RecordMgr
         Dictionary<string, object> record = Json.Deserialize(json) as Dictionary<string, object>;
         level = record == null ? 1 : Convert.ToInt32(record["level"]);
     }
+
+    /// <summary>
+    /// The current level is won: the race goes on to its next level, if the class has one.
+    /// </summary>
+    public void CompletedLevelRace(LevelRaceType type)
+    {
+        LevelRaceX2Data data = DataMgrSingleton<LevelRaceX2DataMgr>.Inst.GetLevelRaceX2Data(type);
+        if (data != null && data.GetLevelData(level + 1) != null)
+        {
+            level++;
+        }
+    }
 }

@@ -49,6 +49,17 @@ public class PlaneRecordMgr : Singleton<PlaneRecordMgr>
         }
     }
 
+    private string currentPlane;
+
+    /// <summary>
+    /// The plane the player flies into battle; the first owned plane until one is chosen.
+    /// </summary>
+    public string CurrentPlane
+    {
+        get { return currentPlane ?? (ownerPlanes.Count > 0 ? ownerPlanes[0] : null); }
+        set { currentPlane = value; }
+    }
+
     public List<string> GetOwnerPlanes()
     {
         return new List<string>(ownerPlanes);

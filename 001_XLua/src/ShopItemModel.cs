@@ -59,7 +59,7 @@ public class ShopItemModel : CommonItemModel
 				// The check uses a single exchange's fromAmount; for example fromAmount 500 needs
 				// at least 500 of fromType.
 				Cost cost=new Cost(erData.fromType, erData.fromAmount);
-				if(CostHelper.IsMoneyEnough(cost, false))
+				if(UserProfile.inst.IsMoneyEnough(cost, false))
 				{
 					MonoSingleton<PageController>.inst.ShowCrystalExchangePage(erData.id, true, 1);
 				}

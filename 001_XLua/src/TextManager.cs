@@ -2,7 +2,8 @@ using UnityEngine;
 
 /// <summary>
 /// The battle's on-screen messages. The autopilot notice stays up from ShowAutoPilotInfo until
-/// DismissAutoPilotInfo; it is logged when it appears or changes.
+/// DismissAutoPilotInfo; it is logged when it appears or changes. The mission's messages (game
+/// info, task, boss, reward and title) are logged as they are shown.
 /// </summary>
 public class TextManager : MonoSingleton<TextManager>
 {
@@ -28,5 +29,33 @@ public class TextManager : MonoSingleton<TextManager>
     public void DismissAutoPilotInfo()
     {
         autoPilotInfo = null;
+    }
+
+    public void ShowGameInfo(string text)
+    {
+        MyDebug.Debug.Log("[text] " + text);
+    }
+
+    public void ShowTaskInfo(string text)
+    {
+        MyDebug.Debug.Log("[task] " + text);
+    }
+
+    public void ShowBossText(string bossName)
+    {
+        MyDebug.Debug.Log("[boss] " + bossName);
+    }
+
+    /// <summary>
+    /// A reward for a kill, e.g. ("xp", 20) shows "+20 xp".
+    /// </summary>
+    public void ShowRewardInfo(string kind, int amount)
+    {
+        MyDebug.Debug.Log("[reward] +" + amount + " " + kind);
+    }
+
+    public void ShowNavalBattleTitle(string title)
+    {
+        MyDebug.Debug.Log("[title] " + title);
     }
 }

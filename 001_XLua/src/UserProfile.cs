@@ -710,4 +710,87 @@ public class UserProfile
 			DataMgrSingleton<LuaScriptMgr>.Inst.DoString(value);			
 		}
 	}
+
+    private int GetMoney(CostType type)
+    {
+        if (type == CostType.gold)
+        {
+            return Gold;
+        }
+        return type == CostType.diamond ? Diamond : 0;
+    }
+
+    private void AddMoney(CostType type, int amount)
+    {
+        if (type == CostType.gold)
+        {
+            Gold += amount;
+        }
+        else if (type == CostType.diamond)
+        {
+            Diamond += amount;
+        }
+    }
+
+    /// <summary>
+    /// Whether the player can pay the cost; with useDiamond, a shortfall may be paid in diamonds at
+    /// the store's exchange rate.
+    /// </summary>
+    public bool IsMoneyEnough(Cost cost, bool useDiamond)
+    {
+        Cost missing = MissingCost(cost);
+        if (missing.CostValue == 0)
+        {
+            return true;
+        }
+        return useDiamond && missing.CostType != CostType.diamond && Diamond >= CalDiamondForMissing(missing);
+    }
+
+    /// <summary>
+    /// How much of the cost the player lacks (0 when enough).
+    /// </summary>
+    public Cost MissingCost(Cost cost)
+    {
+        int have = cost.CostType == CostType.none ? cost.CostValue : GetMoney(cost.CostType);
+        return new Cost(cost.CostType, Mathf.Max(cost.CostValue - have, 0));
+    }
+
+    /// <summary>
+    /// Takes the cost; what the player lacks of it is taken in diamonds.
+    /// </summary>
+    public void ConsumeCost(Cost cost)
+    {
+        Cost missing = MissingCost(cost);
+        AddMoney(cost.CostType, missing.CostValue - cost.CostValue);
+        if (missing.CostValue > 0)
+        {
+            Diamond -= CalDiamondForMissing(missing);
+        }
+    }
+
+    public void Refund(Cost cost)
+    {
+        AddMoney(cost.CostType, cost.CostValue);
+    }
+
+    /// <summary>
+    /// The diamonds that buy the missing amount at the store's cheapest exchange from diamonds.
+    /// </summary>
+    public static int CalDiamondForMissing(Cost missing)
+    {
+        if (missing.CostType == CostType.diamond || missing.CostValue <= 0)
+        {
+            return Mathf.Max(missing.CostValue, 0);
+        }
+        int best = int.MaxValue;
+        foreach (ExchangeRateID id in System.Enum.GetValues(typeof(ExchangeRateID)))
+        {
+            TableTool.ExchangeRateData rate = DataMgrSingleton<ExchangeRateMgr>.Inst.GetExchangeRateData(id);
+            if (rate != null && rate.fromType == CostType.diamond && rate.targetType == missing.CostType)
+            {
+                best = Mathf.Min(best, Mathf.CeilToInt((float)missing.CostValue * rate.fromAmount / rate.targetAmount));
+            }
+        }
+        return best;
+    }
 }
