@@ -16,4 +16,19 @@ public class PointsWall : MonoSingleton<PointsWall>
         DontDestroyOnLoad(gameObject);
         MyDebug.Debug.Log("PointsWall Init: no offer network");
     }
+
+    /// <summary>
+    /// Raised when the wall's offers come or go; with no offer network they never do.
+    /// </summary>
+    public event System.Action onAdAvailabilityChange;
+
+    public bool PointsWallAvailable
+    {
+        get { return false; }
+    }
+
+    public void ShowPointsWall()
+    {
+        MyDebug.Debug.Log("PointsWall: no offer network, nothing to show");
+    }
 }

@@ -3,11 +3,16 @@ using System.Xml.Linq;
 using TableTool;
 
 /// <summary>
-/// The offers of the planes the store pushes ("storePushPlane" table), by plane.
+/// The offers of the planes the store pushes ("storePushPlane" table: the plane, its gift, price and dates).
 /// </summary>
 public class StorePushPlaneDataMgr : DataMgrSingleton<StorePushPlaneDataMgr>
 {
     private readonly Dictionary<string, StorePushPlaneData> offers = new Dictionary<string, StorePushPlaneData>();
+
+    /// <summary>
+    /// The offers in table order.
+    /// </summary>
+    public readonly List<StorePushPlaneData> Offers = new List<StorePushPlaneData>();
 
     protected override void LoadConfig()
     {
@@ -17,9 +22,12 @@ public class StorePushPlaneDataMgr : DataMgrSingleton<StorePushPlaneDataMgr>
             {
                 plane = (string)e.Attribute("name"),
                 gift = (string)e.Attribute("gift"),
-                priceInfo = (string)e.Attribute("priceInfo")
+                priceInfo = (string)e.Attribute("priceInfo"),
+                start = FestivalShopAddDataMgr.ParseDate(e.Attribute("start")),
+                end = FestivalShopAddDataMgr.ParseDate(e.Attribute("end"))
             };
             offers[d.plane] = d;
+            Offers.Add(d);
         }
     }
 

@@ -29,4 +29,36 @@ public class StorePushPlaneRecordMgr
             purchased.Add(plane);
         }
     }
+
+    /// <summary>
+    /// The plane on offer now: the first of the store-push table whose offer runs (by the server's clock) and that
+    /// the player has not bought; null when none.
+    /// </summary>
+    public string GetCurrentPushPlane()
+    {
+        TableTool.StorePushPlaneData offer = OpenOffer();
+        return offer == null ? null : offer.plane;
+    }
+
+    /// <summary>
+    /// Seconds the current offer stays open; below zero when none is open.
+    /// </summary>
+    public double GetOpenSustainSeconds()
+    {
+        TableTool.StorePushPlaneData offer = OpenOffer();
+        return offer == null ? -1 : offer.end - MonoBehaviourSingleton<TimeManager>.inst.ServerTime;
+    }
+
+    private TableTool.StorePushPlaneData OpenOffer()
+    {
+        double now = MonoBehaviourSingleton<TimeManager>.inst.ServerTime;
+        foreach (TableTool.StorePushPlaneData offer in DataMgrSingleton<StorePushPlaneDataMgr>.Inst.Offers)
+        {
+            if (!purchased.Contains(offer.plane) && offer.start <= now && now < offer.end)
+            {
+                return offer;
+            }
+        }
+        return null;
+    }
 }

@@ -23,8 +23,9 @@ public class NguiListItemTemplate : MonoBehaviour
 }
 
 /// <summary>
-/// Shows the collection at Path under this object, one item object per row (made by the NguiListItemTemplate beside
-/// it), kept in order for a UIGrid here; Collection.Center springs the scroll view above to that row.
+/// Shows the collection at Path under this object, one active item object per row (made by the NguiListItemTemplate
+/// beside it, whose template may be a hidden object), kept in order for a UIGrid here; Collection.Center springs the
+/// scroll view above to that row.
 /// </summary>
 public class NguiListBinding : NguiBinding
 {
@@ -69,6 +70,7 @@ public class NguiListBinding : NguiBinding
         GameObject go = GetComponent<NguiListItemTemplate>().Instantiate(item, position);
         if (go == null) return;
         go.transform.SetParent(transform, false);
+        go.SetActive(true);
         items.Insert(position, go);
         for (int i = 0; i < items.Count; i++) items[i].transform.SetSiblingIndex(i);
         UIGrid grid = GetComponent<UIGrid>();
