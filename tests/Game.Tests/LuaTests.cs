@@ -76,6 +76,7 @@ return o, o:GetString('name'), o:GetInt('count', true), o:CallInt('size', false)
         env.DoString(@"
 function Count(o) return o:GetInt('count') + 1 end
 function Swap(o, p, a, b) return b .. p, a end
+function Aim(o) return CS.UnityEngine.Vector3(1, 2.5, o:GetInt('count')) end
 function Fail() error('no fuel') end");
         AndroidJavaObject plane = new AndroidJavaObject("x");
         plane.SetInt("count", 41);
@@ -83,6 +84,7 @@ function Fail() error('no fuel') end");
         string a = "a", b = "b";
         env.Global.Get<DelegateBridge>("Swap").__Gen_Delegate_Imp53(plane, "!", ref a, ref b);
         Assert.Equal(new[] { "b!", "a" }, new[] { a, b });
+        Assert.Equal(new Vector3(1f, 2.5f, 41f), env.Global.Get<DelegateBridge>("Aim").__Gen_Delegate_Imp99(plane));
         int top = LuaAPI.lua_gettop(env.rawL);
         LuaException e = Assert.Throws<LuaException>(() => env.Global.Get<DelegateBridge>("Fail").__Gen_Delegate_Imp56());
         Assert.Contains("no fuel", e.Message);
