@@ -1,7 +1,7 @@
 // The host: does Unity's part. It loads a scene by name (first argument, default Level0), then runs frames until
 // Application.Quit or the frame limit (--frames N), printing what the scripts log and each scene it loads. It runs
 // the game server stand-in meanwhile. --lua-flight [file] applies a Lua flight script to the player's plane after the
-// first frame.
+// first frame. --store opens the main menu's store, prints its rows and taps each kind of row.
 using System;
 using System.Globalization;
 using UnityEngine;
@@ -30,6 +30,7 @@ namespace Host
             GameServer.LocalGameServer server = new GameServer.LocalGameServer(
                 new Uri(MonoSingleton<GameConfigManager>.inst.Config.CurrentConfig.URL).Port, Engine.ResourcesPath);
             if (Array.IndexOf(args, "--new-player") < 0) server.GetAccount(Identifys.UserId).Profile["TutorialStage"] = "[0]";
+            if (Array.IndexOf(args, "--store") >= 0) Shopper.Shop(server.GetAccount(Identifys.UserId));
             Application.LoadLevel(scene);
             if (scene == "Level4") Pilot.Fly();
             int lua = Array.IndexOf(args, "--lua-flight");
