@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// The player's own options on this device (control mode, inverted pitch, DFM), kept in
+/// The player's own options on this device (control mode, inverted pitch, DFM, chat token), kept in
 /// PlayerPrefs under "LocalUserProfile_" keys.
 /// </summary>
 public class LocalUserProfileManager : MonoSingleton<LocalUserProfileManager>
@@ -28,6 +28,20 @@ public class LocalUserProfileManager : MonoSingleton<LocalUserProfileManager>
     {
         get { return GetInt("OpenDFM", 0) != 0; }
         set { SetInt("OpenDFM", value ? 1 : 0); }
+    }
+
+    /// <summary>
+    /// The RongCloud chat token the game server gave (Save writes it to disk).
+    /// </summary>
+    public string Token
+    {
+        get { return PlayerPrefs.GetString(KeyPrefix + "Token", ""); }
+        set { PlayerPrefs.SetString(KeyPrefix + "Token", value); }
+    }
+
+    public void Save()
+    {
+        PlayerPrefs.Save();
     }
 
     public void SetInt(string key, int value)

@@ -57,6 +57,7 @@ public class RCloudChatManager : MonoSingleton<RCloudChatManager> {
     /// </summary>
 	public void Disconnect(){
 		RongCloudBinding.Disconnect ();
+		tempGroupId = null;
 
 		MonoBehaviourSingleton<RCChatMessageHandler>.inst.ClearChatRoomMsg ();
 		MonoBehaviourSingleton<RCChatMessageHandler>.inst.ClearTeamMsg ();

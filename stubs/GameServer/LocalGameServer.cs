@@ -176,7 +176,7 @@ namespace GameServer
                     calls.Add(Call("ResetServerTime", now.ToString(CultureInfo.InvariantCulture)));
                     break;
                 case "GetToken":
-                    if (a.Token == null) a.Token = Guid.NewGuid().ToString("N");
+                    if (a.Token == null) a.Token = RongCloud.RongCloudService.GetToken(a.Profile["id"]);
                     calls.Add(Call("UpdateToken", Json.Serialize(new Dictionary<string, object> { { "code", "200" }, { "token", a.Token } })));
                     break;
                 case "CheckAccount":

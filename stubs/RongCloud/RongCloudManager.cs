@@ -10,7 +10,10 @@ namespace RongCloud
     {
         public static event Action<string> onConnectSuccessEvent;
         public static event Action onTokenIncorrectEvent;
+        // Raised by the real library when its network channel fails; the loopback service has none that can.
+#pragma warning disable 67
         public static event Action<ConnectErrorCode> onConnectFailedEvent;
+#pragma warning restore 67
         public static event Action<ConnectionStatus> onConnectionStatusChangedEvent;
         public static event Action<RCMessage> onReceivedEvent;
         public static event Action<long> onSendMessageSuccessEvent;
