@@ -62,4 +62,36 @@ public class PageTests : GameTest
 
         Assert.Equal(new[] { "OpenURL: https://example.org/help" }, Logs.FindAll(l => l.StartsWith("OpenURL")));
     }
+
+    [Fact]
+    public void PvpChestWidgetShowsProgressAndCountdownAndItsTapsOpenTheirPages()
+    {
+        PvpBonusPkgRecordMgr.inst.LoadRecord("{\"current\": 3, \"target\": 5, \"state\": \"WaitComplete\", \"resetTime\": 0}");
+        UIPvpBonusPkg chest = Host.Scenes.Place<UIPvpBonusPkg>("PvpBonus", null);
+        GameObject progressGo = new GameObject("Progress");
+        progressGo.transform.SetParent(chest.transform, false);
+        UILabel progress = progressGo.AddComponent<UILabel>();
+        progressGo.AddComponent<NGUITextBinding>().Path = "PvpBonusProgress";
+        Frames(1);
+        Assert.Equal("3/5", progress.text);
+        Assert.Equal(0.6f, chest.ProgressValue, 3);
+
+        chest.OnTapBonusBox();
+        Assert.Equal("Win 5 ranked battles to unlock the supply package.", ((ConfirmDialogPage)Pages.GetPage("ConfirmDialogPage")).Message);
+
+        double now = MonoBehaviourSingleton<TimeManager>.inst.ServerTime;
+        PvpBonusPkgRecordMgr.inst.LoadRecord("{\"current\": 0, \"target\": 5, \"state\": \"WaitStart\", \"resetTime\": " + (now + 3725.5).ToString(System.Globalization.CultureInfo.InvariantCulture) + "}");
+        Messenger.Broadcast("PvpBonusPackageReceived");
+        Assert.Equal((int)PvpBonusPkgState.WaitStart, chest.PvpBonusPkgStateIdx);
+        Assert.Equal("01:02:05", chest.PvpBonusTime);
+        chest.OnTapBonusBox();
+        ConfirmDialogPage dialog = (ConfirmDialogPage)Pages.GetPage("ConfirmDialogPage");
+        Assert.Equal("The next supply package starts in\n01:02:05", dialog.Message);
+        Frames(70);
+        Assert.StartsWith("The next supply package starts in\n01:02:0", dialog.Message);
+        Assert.NotEqual("The next supply package starts in\n01:02:05", dialog.Message);
+
+        chest.OnTapReceivePvpBonusBtn();
+        Assert.True(Pages.IsShown("PvpBonusPackagePage"));
+    }
 }

@@ -5,13 +5,13 @@ using GameServer;
 using UnityEngine;
 using Xunit;
 
-/// <summary>The store page as the game shows it, with a game server stand-in of its own and a fresh profile.</summary>
-public class StoreTests : GameTest, IDisposable
+/// <summary>The store and share pages as the game shows them, with a game server stand-in of its own and a fresh profile.</summary>
+public class ShopAndShareTests : GameTest, IDisposable
 {
     readonly LocalGameServer server = new LocalGameServer(0, Engine.ResourcesPath);
     readonly LocalGameServer.Account account;
 
-    public StoreTests()
+    public ShopAndShareTests()
     {
         Environment.SetEnvironmentVariable("GAME_SERVER_URL", server.Url);
         typeof(UserProfile).GetField("_inst", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
@@ -107,5 +107,26 @@ public class StoreTests : GameTest, IDisposable
         Assert.Equal(holiday ? "300" : "500", Text(store, "Plane/Price"));
         Assert.Equal(pushLayout, model.StorePush.LayoutIdx);
         Assert.Matches("^Ends in:[0-9]{2,}:[0-9]{2}:[0-9]{2}$", model.StorePush.Expire);
+    }
+
+    [Fact]
+    public void SharePageShowsThePictureAndTheFirstShareEarnsTheReward()
+    {
+        Texture2D picture = new Texture2D(4, 4);
+        BasePage page = Pages.ShowPopPage("SharePage", UIDataUtils.Hash("texture", picture));
+        Frames(1);
+        Assert.Same(picture, page.transform.Find("Picture").GetComponent<UITexture>().mainTexture);
+        Assert.Equal("+" + server.SharePlaneReward, Text(page.transform, "Reward"));
+        Assert.False(page.transform.Find("Shared").GetComponent<UIWidget>().enabled);
+        page.transform.Find("Message").GetComponent<UIInput>().value = "My plane";
+
+        Tap(page.transform.Find("Share"));
+        Assert.False(Pages.IsShown("SharePage"));
+        Assert.True(Engine.RunUntil(() => UserProfile.inst.SharedPlane == 1, 120));
+
+        Assert.Equal(server.SharePlaneReward, UserProfile.inst.Diamond);
+        ConfirmDialogPage dialog = (ConfirmDialogPage)Pages.GetPage("ConfirmDialogPage");
+        Assert.Equal("Your picture is shared.", dialog.Message);
+        Assert.Single(System.IO.Directory.GetFiles(System.IO.Path.Combine(Application.persistentDataPath, "SharedPosts"), "*.txt"));
     }
 }
