@@ -11,7 +11,7 @@ public class BeforeGameInfo : MonoSingleton<BeforeGameInfo>
     public bool PvpMode;
     public bool IsIndependentCombat;
     public LevelRaceType levelRaceType;
-    public string TerrainName;
+    public TerrainNames? TerrainName;
     public string TestPlaneName;
     public bool isDebug;
 

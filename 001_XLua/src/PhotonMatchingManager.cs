@@ -46,12 +46,13 @@ public class PhotonMatchingManager : MonoSingleton<PhotonMatchingManager> {
 
     public string ServerAddress {
         get {
+            string chosen = PlayerPrefs.GetString("PhotonAddress");
+            if (!string.IsNullOrEmpty(chosen)) {
+                return chosen;
+            }
             int index = MyPingManager.GetMinPingIndex();
             index = index < 0 ? 0 : index;
-            string addr = ServerSettings.FindServerAddressForRegion(index);
-            PlayerPrefs.SetString("PhotonAddress", addr);
-            PlayerPrefs.Save();
-            return addr;
+            return ServerSettings.FindServerAddressForRegion(index);
         }
         set {
             PlayerPrefs.SetString("PhotonAddress", value);

@@ -12,6 +12,38 @@ public class PlaneRecordMgr : Singleton<PlaneRecordMgr>
     private readonly List<string> ownerPlanes = new List<string>();
     private readonly Dictionary<string, double> testPlanes = new Dictionary<string, double>();
     private readonly Dictionary<string, double> hirePlanes = new Dictionary<string, double>();
+    private readonly string[] pvpPlanes = new string[3];
+
+    /// <summary>
+    /// The three planes taken into a PvP fight. A slot not set holds the owned plane at its place,
+    /// going round the owned planes when there are fewer than three.
+    /// </summary>
+    public string Plane1
+    {
+        get { return PvpPlane(0); }
+        set { pvpPlanes[0] = value; }
+    }
+
+    public string Plane2
+    {
+        get { return PvpPlane(1); }
+        set { pvpPlanes[1] = value; }
+    }
+
+    public string Plane3
+    {
+        get { return PvpPlane(2); }
+        set { pvpPlanes[2] = value; }
+    }
+
+    private string PvpPlane(int slot)
+    {
+        if (!string.IsNullOrEmpty(pvpPlanes[slot]))
+        {
+            return pvpPlanes[slot];
+        }
+        return ownerPlanes.Count > 0 ? ownerPlanes[slot % ownerPlanes.Count] : string.Empty;
+    }
 
     public void LoadOwnerPlanes(string json)
     {

@@ -21,16 +21,17 @@ public class TerrainManager : MonoSingleton<TerrainManager>
     /// </summary>
     public bool IsTerrainLoaded
     {
-        get { return string.IsNullOrEmpty(MonoSingleton<BeforeGameInfo>.inst.TerrainName) || CurrentTerrain() != null; }
+        get { return !MonoSingleton<BeforeGameInfo>.inst.TerrainName.HasValue || CurrentTerrain() != null; }
     }
 
     private GameObject CurrentTerrain()
     {
-        string name = MonoSingleton<BeforeGameInfo>.inst.TerrainName;
-        if (string.IsNullOrEmpty(name))
+        TerrainNames? chosen = MonoSingleton<BeforeGameInfo>.inst.TerrainName;
+        if (!chosen.HasValue)
         {
             return null;
         }
+        string name = chosen.Value.ToString();
         GameObject terrain;
         if (!terrains.TryGetValue(name, out terrain) || terrain == null)
         {

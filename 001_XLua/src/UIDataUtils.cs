@@ -72,6 +72,11 @@ public static class UIDataUtils
         return LanguageManager.inst.GetValue("GameMode_" + mode);
     }
 
+    public static string GetPhotonServerAlias(CloudServerRegion region)
+    {
+        return LanguageManager.inst.GetValue("PhotonServer_" + region);
+    }
+
     public static string GetNavalBattleMissionName_UppderCase(int missionID)
     {
         return LanguageManager.inst.GetValue("NavalBattleMission_" + missionID).ToUpperInvariant();

@@ -85,8 +85,13 @@ public class LoopbackCloud
         foreach (LoopbackPeer peer in peers.ToArray()) peer.Event(eventCode, content, 0);
     }
 
-    /// <summary>The rooms of this server as a lobby lists them.</summary>
-    public RoomInfo[] Rooms(string appVersion, TypedLobby lobby)
+    /// <summary>The rooms of this server as a lobby of this app id and game version lists them.</summary>
+    public RoomInfo[] Rooms(string appID, string gameVersion, TypedLobby lobby)
+    {
+        return Rooms(LoopbackPeer.AppVersion(appID, gameVersion), lobby);
+    }
+
+    internal RoomInfo[] Rooms(string appVersion, TypedLobby lobby)
     {
         return rooms.FindAll(r => r.appVersion == appVersion && r.lobby.SameAs(lobby) && r.visible).ConvertAll(RoomInfo.Listing).ToArray();
     }
@@ -148,10 +153,16 @@ public class LoopbackPeer
     internal Room room;
     internal TypedLobby lobby;
 
-    /// <summary>Connects another player to the server, with the app version its game sends.</summary>
-    public LoopbackPeer(LoopbackCloud server, string appVersion, string playerName)
-        : this(server, appVersion, new PhotonPlayer(false, -1, playerName), false)
+    /// <summary>Connects another player to the server, with the app id and game version its game sends.</summary>
+    public LoopbackPeer(LoopbackCloud server, string appID, string gameVersion, string playerName)
+        : this(server, AppVersion(appID, gameVersion), new PhotonPlayer(false, -1, playerName), false)
     {
+    }
+
+    /// <summary>Players meet only within one app id and game version.</summary>
+    internal static string AppVersion(string appID, string gameVersion)
+    {
+        return appID + "/" + gameVersion;
     }
 
     internal LoopbackPeer(LoopbackCloud server, string appVersion, PhotonPlayer player, bool local)

@@ -128,7 +128,7 @@ public static class PhotonNetwork
                 Callback("OnFailedToConnectToPhoton", DisconnectCause.ExceptionOnConnect);
                 return;
             }
-            peer = new LoopbackPeer(server, appID + "_" + gameVersion, localPlayer, true);
+            peer = new LoopbackPeer(server, LoopbackPeer.AppVersion(appID, gameVersion), localPlayer, true);
             Receive(peer, () =>
             {
                 state = ConnectionState.Connected;
@@ -291,13 +291,16 @@ public static class PhotonNetwork
         return AllocateViewID(Math.Max(0, localPlayer.ID));
     }
 
-    /// <summary>A free view id of this owner (0: the scene, allocated by the master client): owner * 1000 + 1..999.</summary>
+    /// <summary>A free view id of this owner (0: the scene, allocated by the master client): owner * 1000 + 1..999, not
+    /// given before nor held by a view.</summary>
     public static int AllocateViewID(int ownerId)
     {
+        HashSet<int> held = new HashSet<int>();
+        foreach (PhotonView view in UnityEngine.Object.FindObjectsOfType<PhotonView>()) held.Add(view.viewID);
         for (int n = 1; n < MAX_VIEW_IDS; n++)
         {
             int id = ownerId * MAX_VIEW_IDS + n;
-            if (allocatedViewIds.Add(id)) return id;
+            if (!held.Contains(id) && allocatedViewIds.Add(id)) return id;
         }
         throw new Exception("AllocateViewID() failed: owner " + ownerId + " is out of view ids");
     }

@@ -24,6 +24,14 @@ namespace VL
         }
 
         /// <summary>
+        /// Any of the battle terrains, each as likely.
+        /// </summary>
+        public static TerrainNames GenerateRandomTerrain()
+        {
+            return (TerrainNames)Random.Range(0, System.Enum.GetValues(typeof(TerrainNames)).Length);
+        }
+
+        /// <summary>
         /// Raises the loading bar by the given amount over the given seconds, never past 1.
         /// </summary>
         public static IEnumerator LoadingProgressEffect(LoadingModel model, float progress, float time)
