@@ -59,4 +59,31 @@ public class MenuTests : GameTest
 
         Assert.Equal(new[] { "RollLeft", "Climbout", "UpSpeed True", "UpSpeed False" }, heard);
     }
+
+    [Fact]
+    public void DoubleTapInTheAreaTogglesTheCloseUpCameraAndPage()
+    {
+        typeof(TutorialMgr).GetField("_inst", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
+        Host.Scenes.Place<Camera>("UICamera", c => c.orthographic = true).gameObject.AddComponent<UICamera>();
+        FingerRect area = Host.Scenes.Place<FingerRect>("Area", r => r.size = new Vector2(1f, 1f));
+        Camera camera3d = new GameObject("Camera3D").AddComponent<Camera>();
+        CameraCloseUp closeUp = Host.Scenes.Place<CameraCloseUp>("CloseUp", c => { c.fingerRect = area; c.camera3d = camera3d; });
+        ExtFingerGestures gestures = Host.Scenes.Place<ExtFingerGestures>("Gestures", null);
+        PageController pages = MonoSingleton<PageController>.inst;
+        pages.ShowBasePage("MainPage");
+        Vector2 centre = new Vector2(Screen.width / 2f, Screen.height / 2f);
+
+        gestures.SendMessage("OnDoubleTap", new TapGesture { StartPosition = Vector2.zero });
+        Assert.False(closeUp.IsCloseUp);
+        gestures.SendMessage("OnDoubleTap", new TapGesture { StartPosition = centre });
+        Assert.True(closeUp.IsCloseUp);
+        Assert.True(pages.IsCloseUpPageActive);
+        Frames(40);
+        Assert.Equal(new Vector3(0f, 0f, 110f), camera3d.transform.localPosition);
+        Assert.Equal(1, PlayerPrefs.GetInt("LocalUserProfile_DoubleClickSwitchCloseUp"));
+
+        gestures.SendMessage("OnDoubleTap", new TapGesture { StartPosition = centre });
+        Assert.False(closeUp.IsCloseUp);
+        Assert.True(pages.IsMainPageActive);
+    }
 }
