@@ -58,6 +58,10 @@ public class BindingTests : GameTest
         UISlider slider = Widget<UISlider>(view, "Slider");
         Bind<NGUISliderBinding>(slider, "Value");
         Bind<NguiNameBinding>(Widget<UIWidget>(view, "Named"), "Name").Format = "row_{0}";
+        int notified = 0;
+        NguiBindingEvtNotify notify = Bind<NguiBindingEvtNotify>(Widget<UIWidget>(view, "Notify"), "Name");
+        notify.ignoreFirst = true;
+        notify.onChange.Add(new EventDelegate(() => notified++));
 
         view.AddComponent<NguiRootContext>().SetContext(model);
         Frames(1);
@@ -72,6 +76,7 @@ public class BindingTests : GameTest
         model.NameProperty.SetValue("b");
         Assert.False(box.enabled);
         Assert.Equal("icon_b", icon.spriteName);
+        Assert.Equal(1, notified);
 
         slider.value = 0.25f;
         Frames(1);
