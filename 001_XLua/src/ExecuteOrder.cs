@@ -48,8 +48,13 @@ public class ExecuteOrder : MonoBehaviour
         flyController.modelAeroTrans = aeroRotate;
     }
 
+    /// <summary>
+    /// Run by the plane's unit init, which has just added the PlayerPlaneAction (GameObjectCreator runs
+    /// AwakeExecuteOrder before the unit exists).
+    /// </summary>
     public void StartOfExecuteOrder()
     {
+        playerPlaneAction = GetComponent<PlayerPlaneAction>();
         new FlySystemParamsSetter(new EFFlyCfgDataProvider()).ApplyArgsFromConfigFile(flyController);
         flyController.DoStart();
         if (zoomCameraCombine != null)

@@ -37,6 +37,10 @@ public class GameEtcCfgMgr : DataMgrSingleton<GameEtcCfgMgr>
     public float TimeRewardFadein;
     public float TimeRewardSustain;
     public float TimeRewardFadeout;
+    /// <summary>
+    /// Missile lock distances are scaled by this in online battles.
+    /// </summary>
+    public float PvpMissileLockDisScale = 1;
 
     protected override void LoadConfig()
     {

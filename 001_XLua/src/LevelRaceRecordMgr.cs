@@ -94,4 +94,28 @@ public class LevelRaceRecordMgr
         List<string> chosen;
         return planes.TryGetValue(type, out chosen) && index < chosen.Count ? chosen[index] : string.Empty;
     }
+
+    private List<LevelRaceDiff> aiDifficulties;
+
+    /// <summary>
+    /// The AI difficulty for the player's current level in the race class: the table's row of the mode and class
+    /// with the highest level not above it (none: no bonus).
+    /// </summary>
+    public LevelRaceDiff GetAiDifficult(GameModes mode, LevelRaceType type)
+    {
+        if (aiDifficulties == null)
+        {
+            aiDifficulties = ConfigDataHelper.ReadJson<List<LevelRaceDiff>>("levelRaceDiff");
+        }
+        int level = GetCurLevel(type);
+        LevelRaceDiff found = new LevelRaceDiff();
+        foreach (LevelRaceDiff diff in aiDifficulties)
+        {
+            if (diff.Mode == mode && diff.RaceType == type && diff.Level <= level && diff.Level >= found.Level)
+            {
+                found = diff;
+            }
+        }
+        return found;
+    }
 }

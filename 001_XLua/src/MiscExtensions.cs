@@ -1,3 +1,5 @@
+using UnityEngine;
+
 /// <summary>
 /// Small helpers over the online battle tables.
 /// </summary>
@@ -19,5 +21,16 @@ public static class MiscExtensions
             }
         }
         return gap;
+    }
+
+    /// <summary>Whether the object lies in front of the camera and inside its view (no camera: not in view).</summary>
+    public static bool IsObjInCameraView(this Transform obj, Camera camera)
+    {
+        if (camera == null)
+        {
+            return false;
+        }
+        Vector3 viewport = camera.WorldToViewportPoint(obj.position);
+        return viewport.z > 0 && viewport.x >= 0 && viewport.x <= 1 && viewport.y >= 0 && viewport.y <= 1;
     }
 }

@@ -40,8 +40,10 @@ public class PlayerInfo
     public Vector3 position;
     public Quaternion rotation = Quaternion.identity;
 
+    /// <summary>The local player of an offline battle (named "Player").</summary>
     public PlayerInfo(string plane, Vector3 position, Quaternion rotation)
     {
+        id = "Player";
         plane1 = plane;
         this.position = position;
         this.rotation = rotation;

@@ -32,4 +32,20 @@ public class PvpController : MonoBehaviour
     {
         MonoSingleton<HUDPageLogic>.inst.UpdateTime(time);
     }
+
+    /// <summary>
+    /// Whether an opponent's link lags (the copy of its plane has had no update for a while): the local side then
+    /// judges its missiles' hits itself.
+    /// </summary>
+    public bool DelayAffectMissile()
+    {
+        foreach (PlaneTransformSync sync in FindObjectsOfType<PlaneTransformSync>())
+        {
+            if (sync.RemotePlaneDelaying)
+            {
+                return true;
+            }
+        }
+        return false;
+    }
 }

@@ -58,4 +58,23 @@ public class TextManager : MonoSingleton<TextManager>
     {
         MyDebug.Debug.Log("[title] " + title);
     }
+
+    /// <summary>Whether the missile warning is on screen (it shows for the interval between two warning beeps).</summary>
+    public bool MissileWarningShown
+    {
+        get { return Time.time < missileWarningEnd; }
+    }
+
+    private float missileWarningEnd = float.MinValue;
+
+    /// <summary>The damage an aerobatic move took off a missile hit.</summary>
+    public void ShowReduceDamge(string text)
+    {
+        MyDebug.Debug.Log("[HUD] " + text);
+    }
+
+    public void ShowMissileWarning(float duration)
+    {
+        missileWarningEnd = Time.time + duration;
+    }
 }

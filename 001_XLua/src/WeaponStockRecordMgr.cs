@@ -13,6 +13,7 @@ public abstract class WeaponStockRecordMgr<T> where T : WeaponStockRecordMgr<T>,
 
     private string activeWeapon = string.Empty;
     private readonly Dictionary<string, int> amounts = new Dictionary<string, int>();
+    private readonly Dictionary<string, int> consumed = new Dictionary<string, int>();
 
     public static T Inst
     {
@@ -31,6 +32,7 @@ public abstract class WeaponStockRecordMgr<T> where T : WeaponStockRecordMgr<T>,
     public void LoadWeapon(string json)
     {
         amounts.Clear();
+        consumed.Clear();
         activeWeapon = string.Empty;
         Dictionary<string, object> record = Json.Deserialize(json) as Dictionary<string, object>;
         object section;
@@ -55,5 +57,43 @@ public abstract class WeaponStockRecordMgr<T> where T : WeaponStockRecordMgr<T>,
     {
         int amount;
         return amounts.TryGetValue(weaponName, out amount) ? amount : 0;
+    }
+
+    /// <summary>
+    /// The weapon to fly with: the active one while any of it is left after this battle's use, else the free
+    /// weapon of the type.
+    /// </summary>
+    public string GetActiveWeaponTrim()
+    {
+        if (!string.IsNullOrEmpty(activeWeapon) && GetAmountLeftWithConsume(activeWeapon) > 0)
+        {
+            return activeWeapon;
+        }
+        WeaponAttrMgr weapons = DataMgrSingleton<WeaponAttrMgr>.Inst;
+        return Type == WeaponType.Cannon ? weapons.FreeCannon : Type == WeaponType.Missile ? weapons.FreeMissile : weapons.FreeMissileGr;
+    }
+
+    /// <summary>Counts rounds used in battle; free weapons are never used up.</summary>
+    public void ConsumeWeapon(string weaponName, int count)
+    {
+        if (DataMgrSingleton<WeaponAttrMgr>.Inst.IsFreeWeapon(weaponName))
+        {
+            return;
+        }
+        int used;
+        consumed.TryGetValue(weaponName, out used);
+        consumed[weaponName] = used + count;
+    }
+
+    /// <summary>Rounds left less those used in battle; a free weapon has no end (int.MaxValue).</summary>
+    public int GetAmountLeftWithConsume(string weaponName)
+    {
+        if (DataMgrSingleton<WeaponAttrMgr>.Inst.IsFreeWeapon(weaponName))
+        {
+            return int.MaxValue;
+        }
+        int used;
+        consumed.TryGetValue(weaponName, out used);
+        return GetAmountLeft(weaponName) - used;
     }
 }

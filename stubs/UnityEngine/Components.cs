@@ -336,7 +336,9 @@ namespace UnityEngine
         public static Collider[] OverlapSphere(Vector3 p, float r, int layerMask) { return new Collider[0]; }
         public static bool Linecast(Vector3 a, Vector3 b) { return false; }
         public static bool Linecast(Vector3 a, Vector3 b, int layerMask) { return false; }
-        public static void IgnoreLayerCollision(int a, int b, bool ignore) { }
+        /// <summary>The layer collision matrix (a project setting): pairs of layers whose colliders never meet.</summary>
+        public static void IgnoreLayerCollision(int a, int b, bool ignore = true) { Triggers.IgnoreLayers(a, b, ignore); }
+        public static bool GetIgnoreLayerCollision(int a, int b) { return Triggers.Ignored(a, b); }
     }
     public static class Physics2D
     {

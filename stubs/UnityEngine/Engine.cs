@@ -40,6 +40,7 @@ namespace UnityEngine
             foreach (GameObject go in objects.ToArray()) if (go.transform.parentTransform == null) DestroyNow(go, false);
             objects.Clear(); behaviours.Clear(); coroutines.Clear(); invokes.Clear(); pendingDestroy.Clear(); pendingLoads.Clear();
             QuitRequested = false;
+            Triggers.Reset();
             loadedLevelName = ""; loadedLevel = 0;
             Time.Reset();
             Input.Reset();
@@ -114,6 +115,7 @@ namespace UnityEngine
                     if (r is IEnumerator) StartCoroutine(b, (IEnumerator)r, "Start");
                 }
             foreach (MonoBehaviour b in snap) if (Eligible(b) && b.started) CallMessage(b, "FixedUpdate", null, false);
+            Triggers.Step();
             foreach (MonoBehaviour b in snap) if (Eligible(b) && b.started) CallMessage(b, "Update", null, false);
             RunInvokes();
             RunCoroutines(false);
@@ -213,6 +215,7 @@ namespace UnityEngine
 
         internal static void ActivationChanged(GameObject go, bool nowActive)
         {
+            Triggers.Forget(go);
             List<MonoBehaviour> list = new List<MonoBehaviour>();
             Collect(go.transform, typeof(MonoBehaviour), true, list);
             foreach (MonoBehaviour b in list)

@@ -245,7 +245,7 @@ namespace UnityEngine
     [Serializable]
     public class AnimationCurve
     {
-        System.Collections.Generic.List<Keyframe> list = new System.Collections.Generic.List<Keyframe>();
+        [SerializeField] System.Collections.Generic.List<Keyframe> list = new System.Collections.Generic.List<Keyframe>();
         public WrapMode preWrapMode, postWrapMode;
         public AnimationCurve() { }
         public AnimationCurve(params Keyframe[] keys) { this.keys = keys; }

@@ -221,7 +221,8 @@ namespace UnityEngine
                 for (int i = 0; i < items.Count; i++) a.SetValue(items[i], i);
                 return a;
             }
-            return JsonSerializer.Deserialize(v.GetRawText(), type);
+            // Serializable classes fill their public fields, as Unity's serializer does.
+            return JsonSerializer.Deserialize(v.GetRawText(), type, new JsonSerializerOptions { IncludeFields = true });
         }
     }
 }

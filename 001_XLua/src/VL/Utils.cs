@@ -5,7 +5,7 @@ using UnityEngine;
 
 namespace VL
 {
-    public static class Utils
+    public static partial class Utils
     {
         /// <summary>
         /// The scene the loading scene (Level3) goes on to.

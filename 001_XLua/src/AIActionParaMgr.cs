@@ -1,0 +1,29 @@
+using System.Collections.Generic;
+
+public class AIActionParaMgr : DataMgrSingleton<AIActionParaMgr>
+{
+    private List<AIActionPara> dataList = new List<AIActionPara>();
+
+    protected override void LoadConfig()
+    {
+        dataList = ConfigDataHelper.ReadJson<List<AIActionPara>>("AIActionPara");
+    }
+
+    /// <summary>The row of the type with the highest level not above the grade, or the type's first row.</summary>
+    public AIActionPara GetAIActionPara(NpcPlaneAttrType attrType, int grade)
+    {
+        AIActionPara found = null;
+        foreach (AIActionPara para in dataList)
+        {
+            if (para.Type != attrType)
+            {
+                continue;
+            }
+            if (found == null || (para.Level <= grade && (found.Level > grade || para.Level > found.Level)))
+            {
+                found = para;
+            }
+        }
+        return found;
+    }
+}
