@@ -1,7 +1,7 @@
 // The host: does Unity's part. It loads a scene by name (first argument, default Level0), then runs frames until
 // Application.Quit or the frame limit (--frames N), printing what the scripts log and each scene it loads. It runs
 // the game server stand-in meanwhile. --lua-flight [file] applies a Lua flight script to the player's plane after the
-// first frame. --store opens the main menu's store, prints its rows and taps each kind of row.
+// first frame. pvp starts an online match in the main menu (Online.cs).
 using System;
 using System.Globalization;
 using UnityEngine;
@@ -14,7 +14,7 @@ namespace Host
         {
             CultureInfo.DefaultThreadCurrentCulture = CultureInfo.InvariantCulture;
             CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
-            string scene = args.Length > 0 && !args[0].StartsWith("--") ? args[0] : "Level0";
+            string scene = args.Length > 0 && !args[0].StartsWith("--") && args[0] != "pvp" ? args[0] : "Level0";
             int frames = 3000;
             int i = Array.IndexOf(args, "--frames");
             if (i >= 0 && i + 1 < args.Length) frames = int.Parse(args[i + 1]);
@@ -30,7 +30,7 @@ namespace Host
             GameServer.LocalGameServer server = new GameServer.LocalGameServer(
                 new Uri(MonoSingleton<GameConfigManager>.inst.Config.CurrentConfig.URL).Port, Engine.ResourcesPath);
             if (Array.IndexOf(args, "--new-player") < 0) server.GetAccount(Identifys.UserId).Profile["TutorialStage"] = "[0]";
-            if (Array.IndexOf(args, "--store") >= 0) Shopper.Shop(server.GetAccount(Identifys.UserId));
+            if (Array.IndexOf(args, "pvp") >= 0) Online.StartMatchInMainMenu(args);
             Application.LoadLevel(scene);
             if (scene == "Level4") Pilot.Fly();
             int lua = Array.IndexOf(args, "--lua-flight");
