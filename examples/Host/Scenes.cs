@@ -10,6 +10,7 @@ namespace Host
             Engine.Scenes["Level0"] = Level0;
             Engine.Scenes["Level1"] = Level1;
             Engine.Scenes["Level2"] = Level2;
+            Engine.Scenes["Level3"] = Level3;
             Engine.Scenes["Level4"] = Level4;
         }
 
@@ -143,6 +144,15 @@ namespace Host
             AutoPop autoPop = Place<AutoPop>("AutoPop", null);
             SocialAccountChecker checker = Place<SocialAccountChecker>("SocialAccountChecker", null);
             Place<global::Level2>("Level2", l => { l.autoPop = autoPop; l.autoCheck = checker; });
+        }
+
+        /// <summary>
+        /// The loading scene between the main menu and a battle: its loading view and Level3.
+        /// </summary>
+        static void Level3()
+        {
+            NguiRootContext view = new GameObject("View").AddComponent<NguiRootContext>();
+            Place<global::Level3>("Level3", l => l.View = view);
         }
     }
 }
