@@ -189,4 +189,58 @@ public class OnlineTests : GameTest
 
         Assert.Equal(joins, PhotonNetwork.room == room);
     }
+
+    [Fact]
+    public void TheFightEndsWonWhenTheOnlyOpponentLeaves()
+    {
+        LoopbackCloud cloud = Cloud();
+        PhotonMatchingManager matching = Pvp(GameModes.PHOTON_VER_1V1);
+        Join(matching);
+        LoopbackPeer bob = new LoopbackPeer(cloud, AppId, Version, "Bob");
+        bob.JoinRoom(PhotonNetwork.room.name);
+        Frames(3);
+        PhotonView view = matching.GetComponent<PhotonView>();
+        string json = new PlayerInfo("8", bob.player.ID.ToString(), "Bob", "", "", "", "1", "F-16", "F-16", "F-16", "", "", "", 0, 0, 1, null, null, null).ToString();
+        view.RPC("OnRequestJoinRoom", PhotonTargets.MasterClient, bob.player, json, false);
+        view.RPC("ReadyToFight", PhotonTargets.MasterClient, bob.player);
+        Assert.Equal(RoomStatus.Matching, Data.GetRoomStatus());
+        PvpController pvp = new GameObject("PvpController").AddComponent<PvpController>();
+        Frames(2);
+
+        bob.LeaveRoom();
+        Frames(5);
+
+        Assert.False(pvp.IsFighting);
+        Assert.Equal(PvpResult.Win, pvp.Result);
+        Assert.True(PVPFightRecordMgr.Inst.GetRecord().isWin);
+    }
+
+    [Fact]
+    public void PausingDuringTheFightRecordsAForfeit()
+    {
+        new GameObject("PvpController").AddComponent<PvpController>();
+        new GameObject("EscapeMonitor").AddComponent<EscapeMonitor>();
+        Frames(2);
+
+        Engine.Pause(true);
+
+        PVPFightRecord record = PVPFightRecordMgr.Inst.GetRecord();
+        Assert.True(record.isEscape);
+        Assert.False(record.isWin);
+    }
+
+    [Theory]
+    [InlineData(GameModes.PHOTON_VER_1V1, 150)]
+    [InlineData(GameModes.PHOTON_VER_2V2, 180)]
+    public void TheFightClockEndsTheFightAtTheModesLength(GameModes mode, int seconds)
+    {
+        MonoSingleton<BeforeGameInfo>.inst.GameMode = mode;
+        PvpController pvp = new GameObject("PvpController").AddComponent<PvpController>();
+
+        Assert.False(Engine.RunUntil(() => !pvp.IsFighting, (seconds - 2) * 30));
+        Assert.True(Engine.RunUntil(() => !pvp.IsFighting, 4 * 30));
+
+        Assert.Equal(PvpResult.Planish, pvp.Result);
+        Assert.Equal(seconds, FightTimeMgr.Inst.GameTime, 0);
+    }
 }
