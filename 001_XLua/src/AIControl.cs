@@ -253,7 +253,7 @@ public class AIControl : MonoBehaviour
 
         // A boss gains a per-level bonus by its plane nature: Attack raises agility by 2% per
         // level (level 5 gives ×1.10), and Defense raises armor by 5% per level.
-        if (specType == SpecificType.Boss)
+        if (specType == SpecificType.BossPlanes)
         {
             PlaneParameter pp = DataMgrSingleton<PlaneParameterMgr>.Inst.GetPlaneParameter(planeName);
             switch (pp.Nature)
@@ -324,7 +324,7 @@ public class AIControl : MonoBehaviour
     {
         float damageAdd = 0f;
 
-        if (specType == SpecificType.Boss)
+        if (specType == SpecificType.BossPlanes)
         {
             PlaneParameter pp = DataMgrSingleton<PlaneParameterMgr>.Inst.GetPlaneParameter(planeName);
             switch (pp.Nature)
@@ -369,7 +369,7 @@ public class AIControl : MonoBehaviour
         float damageAdd = 0f;
         float traceAngleAdd = 0f;
 
-        if (specType == SpecificType.Boss)
+        if (specType == SpecificType.BossPlanes)
         {
             PlaneParameter pp = DataMgrSingleton<PlaneParameterMgr>.Inst.GetPlaneParameter(planeName);
             switch (pp.Nature)

@@ -45,14 +45,14 @@ public class GameInfo : MonoBehaviourSingleton<GameInfo>
     public override void Init()
     {
         // Online modes take the camp from Photon player data; every other mode puts the player on
-        // Blue.
+        // ALLIANCE, the camp GameObjectCreator gives a player whose info names none.
         if(MonoSingleton<BeforeGameInfo>.inst.GameMode == GameModes.PHOTON_VER_1V1 || MonoSingleton<BeforeGameInfo>.inst.GameMode == GameModes.PHOTON_VER_2V2)
         {
             camp = MonoBehaviourSingleton<PhotonDataMgr>.inst.GetMyPlayerCamp();
         }
         else
         {
-            camp = Camps.Blue;
+            camp = Camps.ALLIANCE;
         }
     }
 

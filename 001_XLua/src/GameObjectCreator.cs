@@ -135,7 +135,7 @@ public class GameObjectCreator {
         // GameInfo list during its own initialisation.
         AddToList(playerPlane, createInfo.camp, playerManager);
 
-        playerManager.InitUnitManager(isLocal ? UnitType.Player : UnitType.AIPlane, SpecificType.Planes, createInfo.camp,false,createInfo.alias);
+        playerManager.InitUnitManager(isLocal ? UnitType.PlayerPlane : UnitType.RemotePlayerPlane, SpecificType.Planes, createInfo.camp,false,createInfo.alias);
 		if (isLocal) {
 			createInfo.OriginalHP = playerManager.unitAction.unitProperty.OriginalHP;
 	        createInfo.HP = playerManager.unitAction.unitProperty.HP;
@@ -186,7 +186,9 @@ public class GameObjectCreator {
             TechnologyParaWrapper techParaWrapper = null;
 
 
-            List<string> equipmentsdatalist = Json.Deserialize(createInfo.equipment) as List<string>;
+            // JSON arrays come back as lists of objects.
+            List<object> equipmentJson = Json.Deserialize(createInfo.equipment) as List<object>;
+            List<string> equipmentsdatalist = equipmentJson == null ? null : equipmentJson.ConvertAll(x => x.ToString());
 
             Dictionary<string, int> uniqueGameId2Level = new Dictionary<string, int>();
             // technology is a JSON object of id to level. Each value goes through ToString and
@@ -200,7 +202,8 @@ public class GameObjectCreator {
             }
 
             PremiumSnapshot premiumSnapshot = new PremiumSnapshot();
-            premiumSnapshot.FromList(Json.Deserialize(createInfo.premiumSnapshot) as List<string>);
+            List<object> premiumJson = Json.Deserialize(createInfo.premiumSnapshot) as List<object>;
+            premiumSnapshot.FromList(premiumJson == null ? null : premiumJson.ConvertAll(x => x.ToString()));
 
 
             // The robot grade depends on the area given in createInfo, not on the plane.
@@ -215,11 +218,10 @@ public class GameObjectCreator {
 
             var RobotGrade = robotPara.robotGrade;
 
-            aicontrol.SetUnitAction(NpcPlaneAttrType.PvpRobot, playerPlaneManager.unitAction, RobotGrade,
-                SpecificType.RobotPlanes, plane);
+            aicontrol.SetRobotUnitAction(playerPlaneManager.unitAction, acSpecialAttr, cannonSpecialAttr, missileSpecialAttr);
             aicontrol.SetIntelligent(NpcPlaneAttrType.PvpRobot, RobotGrade);
 
-            // Set last, after SetUnitAction and SetIntelligent, so the AI never updates with a
+            // Set last, after SetRobotUnitAction and SetIntelligent, so the AI never updates with a
             // half-configured state.
             aicontrol.enabled = isLocal;
 

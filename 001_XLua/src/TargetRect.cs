@@ -1,5 +1,4 @@
 using UnityEngine;
-using DataConfig;
 
 /// <summary>
 /// HUD frame that follows one world unit on screen; InitTarget must run before LateUpdate positions
@@ -168,7 +167,7 @@ public class TargetRect : MonoBehaviour
 
         // For plane types the alias passed in is kept, except in the tutorial, where it is
         // replaced by a localized label. Every other type gets an empty alias.
-        if (specificType == SpecificType.RobotPlanes || specificType == SpecificType.BossPlanes || specificType == SpecificType.Player || specificType == SpecificType.None
+        if (specificType == SpecificType.RobotPlanes || specificType == SpecificType.BossPlanes || specificType == SpecificType.Player
             || specificType == SpecificType.LevelRacePlane || specificType == SpecificType.LevelRaceX2Plane
 			|| specificType == SpecificType.AWEnemyPlane || specificType == SpecificType.AWPartnerPlane)
         {
@@ -182,12 +181,8 @@ public class TargetRect : MonoBehaviour
             SetAlias(string.Empty);
         }
 
-        // Unnamed AI planes, batteries and enemy planes of the AW type show no health bar.
-        if(specificType == SpecificType.None && unitType == UnitType.AIPlane)
-        {
-            bloodBar.gameObject.SetActive(false);
-        }
-        else if (specificType == SpecificType.CannonBattery || specificType == SpecificType.MissileBattery || specificType == SpecificType.AWEnemyPlane)
+        // Batteries and enemy planes of the AW type show no health bar.
+        if (specificType == SpecificType.CannonBattery || specificType == SpecificType.MissileBattery || specificType == SpecificType.AWEnemyPlane)
         {
             bloodBar.gameObject.SetActive(false);
         }

@@ -172,7 +172,7 @@ public abstract class UnitActionBase : NetMonoBehaviour
 
         // The player's own unit gets no target rectangle. DestroyGameInfoData only unspawns one
         // for non-player units, so these two branches have to stay consistent.
-        if (unitType == UnitType.Player)
+        if (unitType == UnitType.PlayerPlane)
         {
             Messenger<GameObject>.Broadcast("PlayerInit", this.gameObject);
             FightOperateController.Inst.SetPlayer(gameObject);
@@ -323,7 +323,7 @@ public abstract class UnitActionBase : NetMonoBehaviour
 
         Messenger<string>.Broadcast("PlaneDestroy", gameObject.name);
 
-        if (unitType == UnitType.Player)
+        if (unitType == UnitType.PlayerPlane)
         {
             Messenger.Broadcast("PlayerDestroy");
         }

@@ -45,7 +45,7 @@ public class UnitManager : MonoBehaviour
     public void InitUnitManager(UnitType unitType, SpecificType specificType, Camps camp, bool isTarget, string alias = "")
     {
         //判断单位类型并添加组件
-        if (unitType == UnitType.Player)
+        if (unitType == UnitType.PlayerPlane)
         {
             unitAction = gameObject.AddComponent<PlayerPlaneAction>();
         }
@@ -119,7 +119,7 @@ public class UnitManager : MonoBehaviour
         //刷新血量显示
         hpRate = 1;
 
-        if (unitAction.unitType == UnitType.Player && unitAction.unitProperty.armorRecoverPerSec > 0)
+        if (unitAction.unitType == UnitType.PlayerPlane && unitAction.unitProperty.armorRecoverPerSec > 0)
         {
             // Only players that have armour regeneration refresh their health ratio every second,
             // starting after 1 second.
@@ -162,7 +162,7 @@ public class UnitManager : MonoBehaviour
 
         hpRate = Mathf.Max(hpRate, 0);
 
-        if (unitAction.unitType == UnitType.Player)
+        if (unitAction.unitType == UnitType.PlayerPlane)
         {
             Messenger<float>.Broadcast("PlayerRefreshHpRate", hpRate);
         }

@@ -13,6 +13,7 @@ namespace Host
 
         int move;
         float nextMoveTime = 11f;
+        float startTime;
         bool boosted, released;
 
         public static void Fly()
@@ -25,6 +26,7 @@ namespace Host
 
         void OnEnable()
         {
+            startTime = Time.timeSinceLevelLoad;
             Messenger<AerobaticType>.AddListener("StartAerobatic", OnStartAerobatic);
             Messenger<AerobaticType, float>.AddListener("EndingAerobatic", OnEndingAerobatic);
             Messenger.AddListener("OutOfEnergy", OnOutOfEnergy);
@@ -43,7 +45,7 @@ namespace Host
         {
             FlyController plane = FindObjectOfType<FlyController>();
             if (plane == null) return;
-            float t = Time.timeSinceLevelLoad;
+            float t = Time.timeSinceLevelLoad - startTime;
 
             // Tilt right for a turn, then hold the device level again (the plane levels itself), then pull up.
             Input.acceleration = t >= 2f && t < 5f ? new Vector3(0.2f, 0f, -0.98f)
@@ -87,7 +89,7 @@ namespace Host
         void OnEndingAerobatic(AerobaticType type, float left)
         {
             Console.WriteLine(string.Format("[flight] EndingAerobatic {0} ({1:F1} s left)", type, left));
-            nextMoveTime = Time.timeSinceLevelLoad + 2f + left;
+            nextMoveTime = Time.timeSinceLevelLoad - startTime + 2f + left;
         }
 
         void OnOutOfEnergy() { Console.WriteLine("[flight] OutOfEnergy"); }

@@ -32,7 +32,7 @@ namespace Host
             if (Array.IndexOf(args, "--new-player") < 0) server.GetAccount(Identifys.UserId).Profile["TutorialStage"] = "[0]";
             if (Array.IndexOf(args, "pvp") >= 0) Online.StartMatchInMainMenu(args);
             Application.LoadLevel(scene);
-            if (scene == "Level4") Pilot.Fly();
+            if (scene == "Level4") Battle.Fight();
             int lua = Array.IndexOf(args, "--lua-flight");
             if (lua >= 0)
             {

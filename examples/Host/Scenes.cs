@@ -5,8 +5,12 @@ namespace Host
 {
     public static class Scenes
     {
+        /// <summary>The layer of shells and missiles; the project's collision matrix lets them pass each other.</summary>
+        public const int WeaponLayer = 8;
+
         public static void Register()
         {
+            Physics.IgnoreLayerCollision(WeaponLayer, WeaponLayer);
             Engine.Scenes["Level0"] = Level0;
             Engine.Scenes["Level1"] = Level1;
             Engine.Scenes["Level2"] = Level2;
@@ -33,13 +37,6 @@ namespace Host
             f.SetValue(target, value);
         }
 
-        static Transform Child(Transform parent, string name)
-        {
-            Transform t = new GameObject(name).transform;
-            t.SetParent(parent, false);
-            return t;
-        }
-
         static void Level0()
         {
             NguiRootContext view = new GameObject("View").AddComponent<NguiRootContext>();
@@ -47,67 +44,33 @@ namespace Host
         }
     
         /// <summary>
-        /// The battle scene: its cameras, the HUD's stick, the scenery, and the player's plane.
+        /// The battle scene: its cameras, the HUD (reticle, stick, the panel target frames go on), the battle's managers
+        /// and pools (made by Level3 once the scene has loaded), the player's plane made by GameObjectCreator at the
+        /// default birth point, the scenery and the scene's Level4 script.
         /// </summary>
         static void Level4()
         {
             Camera hudCamera = new GameObject("HUDCamera").AddComponent<Camera>();
+            Transform anchor = new GameObject("Anchor").transform;
+            anchor.parent = new GameObject("HUDPanel").transform;
+            Place<ReticleSystem>("Reticle", r =>
+            {
+                r.transform.parent = anchor;
+                r.aimLevelTrans = new GameObject("AimLevel").transform;
+                r.aimReticleTrans = new GameObject("AimReticle").transform;
+                r.aimReticleCenterTrans = new GameObject("AimReticleCenter").transform;
+                r.aimLevelTrans.parent = r.aimReticleTrans.parent = r.aimReticleCenterTrans.parent = r.transform;
+            });
             new GameObject("HUD").AddComponent<JoyStickControl>();
-            GameObject player = PlayerPlane(new Vector3(0f, 1500f, 0f), Quaternion.identity);
-            Camera mainCamera = player.GetComponent<FlyController>().cameraTrans.GetComponentInChildren<Camera>();
-            Place<CameraManager>("CameraManager", m => { m.mainCamera = mainCamera; m.HUDCamera = hudCamera; });
-            Scenery(mainCamera);
+            new GameObject("BattleManager").AddComponent<BattleManager>();
+            new GameObject("ExplosionManager").AddComponent<ExplosionManager>();
+            Place<CameraManager>("CameraManager", m => m.HUDCamera = hudCamera);
+            MonoSingleton<PoolManager>.inst.CreatePoolInBattle();
+            PlayerInfo player = new PlayerInfo("F-16", NpcBirthPointMgr.GetPlayerDefaultBirthPos(), Quaternion.identity);
+            player.camp = MonoBehaviourSingleton<GameInfo>.inst.camp;
+            GameObjectCreator.CreatePlayerPlane(ref player);
+            Scenery(Camera.main);
             Place<global::Level4>("Level4", null);
-        }
-
-        /// <summary>
-        /// The local player's plane as the player prefab holds it (ExecuteOrder, FlyController and its
-        /// [Serializable] parts, the camera rig), with the model rig GameObjectCreator builds under it; then
-        /// ExecuteOrder's Awake and Start steps, as GameObjectCreator and the unit's init call them.
-        /// </summary>
-        public static GameObject PlayerPlane(Vector3 position, Quaternion rotation)
-        {
-            GameObject player = new GameObject("Player");
-            player.SetActive(false);
-            player.transform.position = position;
-            player.transform.rotation = rotation;
-            ExecuteOrder executeOrder = player.AddComponent<ExecuteOrder>();
-            FlyController fly = player.AddComponent<FlyController>();
-            fly.aero = player.AddComponent<AeroController>();
-            player.AddComponent<DFMStateMachine>();
-            player.AddComponent<PlayerPlaneAction>().planeProperty = new PlaneProperty { maxEnergy = 100f, nowEnergy = 100f };
-
-            fly.inputSystem = new InputSystemEF { inputAcceleration = new InputAcceleration() };
-            fly.flySystem = new FlySystem();
-            fly.balanceSystem = new BalanceSystem();
-            fly.pilotSystem = new AutoPilotSystem();
-            fly.powerSystem = new PowerSystem();
-            fly.followSystem = new CameraFollowSystem();
-            fly.aeroManager = new AeroManager();
-            fly.flyParams = new FlyParams();
-            fly.horizRollArgs = new HorizRollArgs();
-            fly.flipFlopArgs = new FlipFlopArgs();
-            fly.climboutArgs = new ClimboutArgs();
-
-            fly.cameraParentTrans = Child(player.transform, "cameraParent");
-            fly.cameraAeroTrans = Child(fly.cameraParentTrans, "cameraAero");
-            fly.cameraTrans = Child(fly.cameraAeroTrans, "camera");
-            Transform eye = Child(fly.cameraTrans, "Main Camera");
-            eye.localPosition = new Vector3(0f, 6f, -28f);
-            eye.gameObject.tag = "MainCamera";
-            eye.gameObject.AddComponent<Camera>();
-            eye.gameObject.AddComponent<ZoomCameraCombine>();
-            GameObject speedLines = Child(eye, "SpeedLines").gameObject;
-            speedLines.SetActive(false);
-            eye.gameObject.AddComponent<SpeedLineManager>().speedLines = speedLines;
-            player.SetActive(true);
-
-            Transform layerX = Child(Child(Child(Child(player.transform, "Fighter"), "FighterRotate"), "AeroRotate"), "LayerX");
-            Child(Child(layerX, "EccentricWheel"), "Model");
-            Child(layerX, "Master");
-            executeOrder.AwakeExecuteOrder();
-            executeOrder.StartOfExecuteOrder();
-            return player;
         }
 
         /// <summary>The battle scene's decorations.</summary>

@@ -75,7 +75,8 @@ public class FlightTests : GameTest
         Assert.Equal(PowerState.AdjustFromSpeedUp, plane.powerState);
         Assert.False(lines.isActive);
         Assert.InRange(plane.powerSystem.currentSpeed, 179f, 182f);
-        Assert.Equal(90f, Energy.nowEnergy, 1);
+        // Off boost the plane regenerates its energy (5 a second) back to full.
+        Assert.Equal(100f, Energy.nowEnergy, 1);
 
         FightOperateController.Inst.SpeedingDown();
         Frames(60);
@@ -92,9 +93,11 @@ public class FlightTests : GameTest
         Messenger.AddListener("OutOfEnergy", () => outOfEnergy++);
         Energy.nowEnergy = 1f;
         FightOperateController.Inst.SpeedingUp();
-        Frames(90);
+        Assert.True(Engine.RunUntil(() => outOfEnergy > 0, 90));
+        // Empty, then regenerating from the same frame on, off boost.
+        Assert.InRange(Energy.nowEnergy, 0f, 0.2f);
+        Frames(60);
 
-        Assert.Equal(0f, Energy.nowEnergy);
         Assert.Equal(1, outOfEnergy);
         Assert.Equal(PowerState.Normal, plane.powerState);
         Assert.False(Object.FindObjectOfType<SpeedLineManager>().isActive);

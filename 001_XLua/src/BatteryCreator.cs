@@ -1,0 +1,27 @@
+using UnityEngine;
+
+/// <summary>
+/// Makes a ground battery: its prefab (Prefabs/GroundPrefabs/ by unitCode, else by its kind) at the unit's place,
+/// registered on its side, with its battery action armed for its grade.
+/// </summary>
+public class BatteryCreator : GameObjectCreator, IUnitCreator
+{
+    public GameObject CreateUnit(UnitPos unitPos)
+    {
+        string prefabName = string.IsNullOrEmpty(unitPos.unitCode) ? unitPos.specificType.ToString() : unitPos.unitCode;
+        GameObject prefab = MonoSingleton<ResourcePool>.inst.LoadResource("Prefabs/GroundPrefabs/" + prefabName) as GameObject;
+        if (prefab == null)
+        {
+            return null;
+        }
+
+        GameObject battery = Object.Instantiate(prefab, unitPos.position, unitPos.rotation) as GameObject;
+        battery.name = unitPos.specificType + "_" + battery.GetInstanceID();
+        UnitManager unitManager = battery.GetComponent<UnitManager>();
+        AddToList(battery, unitPos.camp, unitManager);
+        unitManager.InitUnitManager(UnitType.AIGround, unitPos.specificType, unitPos.camp, unitPos.isTarget);
+        unitManager.unitAction.id = battery.name;
+        unitManager.unitAction.SetGrade(unitPos.grade);
+        return battery;
+    }
+}
