@@ -45,6 +45,30 @@ public class LuaTests : GameTest
     }
 
     [Fact]
+    public void LuaTunesACannonShellThroughItsWrapper()
+    {
+        GameObject shell = new GameObject("Shell");
+        BulletMove bullet = shell.AddComponent<BulletMove>();
+        bullet.myTransform = shell.transform;
+        bullet.myCollider = shell.AddComponent<BoxCollider>();
+        LuaEnv env = XLuaEnvManager.LuaEnvInst;
+        env.DoString(@"
+function Fire(b)
+    local p = CS.CannonProperty()
+    p.damage, p.speed, p.distance, p.colliderSize = 12, 1000, 1500, 4
+    b:InitBullet(b.myTransform, p, true)
+    b.damage = b.damage * 2
+    b:MoveForward()
+    return b.flyTime
+end");
+        Assert.Equal(1.5f, env.Global.Get<DelegateBridge>("Fire").__Gen_Delegate_Imp89(bullet));
+        Assert.Equal(24f, bullet.damage);
+        Assert.Equal("Shell", bullet.damageName);
+        Assert.True(bullet.isLocal);
+        Assert.Equal(Vector3.one * 4f, bullet.myCollider.size);
+    }
+
+    [Fact]
     public void ProfileLuaDebugRunsThroughLuaScriptMgr()
     {
         MonoSingleton<Server>.inst.Dispatch("Test", "[{\"rpc\": \"UpdateUserProfile\", \"data\": "
@@ -93,6 +117,7 @@ function Fail() error('no fuel') end");
 
     [Theory]
     [InlineData("CS.Client(1)", "Client constructor")]
+    [InlineData("CS.BulletMove(true)", "BulletMove constructor")]
     [InlineData("CS.UnityEngine.AndroidJavaObject()", "UnityEngine.AndroidJavaObject constructor")]
     [InlineData("CS.UnityEngine.AndroidJavaObject('x'):GetInt()", "UnityEngine.AndroidJavaObject.GetInt")]
     [InlineData("CS.UnityEngine.AndroidJavaObject('x'):SetFloat('f', 1, true, 2)", "UnityEngine.AndroidJavaObject.SetFloat")]

@@ -9,6 +9,7 @@ namespace XLua.CSObjectWrap
     {
         public static void Init(ObjectTranslator translator)
         {
+            translator.DelayWrapLoader(typeof(BulletMove), BulletMoveWrap.__Register);
             translator.DelayWrapLoader(typeof(Client), ClientWrap.__Register);
             translator.DelayWrapLoader(typeof(UnityEngine.AndroidJavaObject), UnityEngineAndroidJavaObjectWrap.__Register);
         }
