@@ -1,6 +1,7 @@
 // Stand-in for the game's HTTP server, listening on 127.0.0.1 only. A request is a form post (event, uid, args as a
 // JSON array); the answer is the list of calls the client's Server runs, [{"rpc": name, "data": text}], made from
-// what was sent and the accounts kept here in memory. The login checks the signing-key modulus the client sends.
+// what was sent and the accounts kept here in memory. The login checks the signing-key modulus the client sends;
+// purchases are charged at the prices of the game's weapon table.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -32,6 +33,8 @@ namespace GameServer
         readonly object gate = new object();
         readonly Dictionary<string, Account> accounts = new Dictionary<string, Account>();
         readonly Dictionary<string, string> socialBindings = new Dictionary<string, string>();
+        /// <summary>The game's weapon table's wares ("WaresList": [{"Time", "Cost": {"CostType", "CostValue"}}]) by type/code.</summary>
+        readonly Dictionary<string, List<object>> wares = new Dictionary<string, List<object>>();
         int nextId = 10001;
 
         public int Port { get; private set; }
@@ -55,6 +58,12 @@ namespace GameServer
             Port = port;
             Dictionary<string, object> etc = Json.Deserialize(File.ReadAllText(Path.Combine(resourcesPath, "Config", "gameEtcCfg.json"))) as Dictionary<string, object>;
             SharePlaneReward = Convert.ToInt32(etc["SharePlaneReward"]);
+            Dictionary<string, object> weapons = Json.Deserialize(File.ReadAllText(Path.Combine(resourcesPath, "Config", "WeaponAttr.json"))) as Dictionary<string, object>;
+            foreach (object weapon in (List<object>)weapons["Weapons"])
+            {
+                Dictionary<string, object> w = (Dictionary<string, object>)weapon;
+                if (w.ContainsKey("WaresList")) wares[(string)w["WType"] + "/" + (string)w["Code"]] = (List<object>)w["WaresList"];
+            }
             listener.Prefixes.Add("http://127.0.0.1:" + port + "/");
             listener.Start();
             Task.Run(Serve);
@@ -204,6 +213,21 @@ namespace GameServer
                     a.MonthlyReceivedDay = today;
                     calls.Add(Update(a, "Diamond", (Int(a, "Diamond") + MonthlyDailyDiamond).ToString(CultureInfo.InvariantCulture),
                         "Monthly", Json.Serialize(new Dictionary<string, object> { { "days", a.MonthlyDays }, { "received", true } })));
+                    break;
+                case "PurchaseCannon":
+                case "PurchaseMissile":
+                    List<object> list;
+                    int index;
+                    if (!wares.TryGetValue(ev.Substring("Purchase".Length) + "/" + Arg(args, 0), out list)
+                        || !int.TryParse(Arg(args, 1), NumberStyles.Integer, CultureInfo.InvariantCulture, out index) || index < 0 || index >= list.Count)
+                    {
+                        calls.Add(Call("ShowError", "PurchaseFailed"));
+                        break;
+                    }
+                    Dictionary<string, object> cost = (Dictionary<string, object>)((Dictionary<string, object>)list[index])["Cost"];
+                    string money = (string)cost["CostType"] == "diamond" ? "Diamond" : "Gold";
+                    int left = Int(a, money) - Convert.ToInt32(cost["CostValue"]);
+                    calls.Add(left < 0 ? Call("ShowError", "NotEnoughMoney") : Update(a, money, left.ToString(CultureInfo.InvariantCulture)));
                     break;
                 case "PostReputation":
                     Dictionary<string, object> rep = (Dictionary<string, object>)Json.Deserialize(a.Profile["Reputation"]);

@@ -215,6 +215,26 @@ public class StartupTests : GameTest, IDisposable
     }
 
     [Fact]
+    public void Level3TakesTheGameToTheBattleAndBackToTheMenu()
+    {
+        MonoSingleton<BeforeGameInfo>.inst.TerrainName = TerrainNames.HD;
+        VL.Utils.LoadLevel("Level4");
+        Assert.True(Engine.RunUntil(() => MonoSingleton<Level4>.Exist(), 120));
+        Assert.False(PhotonNetwork.isMessageQueueRunning);
+        Assert.Equal(SleepTimeout.NeverSleep, Screen.sleepTimeout);
+        Assert.True(Engine.RunUntil(() => MonoSingleton<Level4>.inst.LevelFullReady, 300));
+        GameObject mainPart = GameObject.Find("HD").transform.Find("MainPart").gameObject;
+        Assert.True(mainPart.activeSelf);
+        Assert.Null(UnityEngine.Object.FindObjectOfType<Level3>());
+
+        VL.Utils.LoadLevel("Level2");
+        Assert.True(Engine.RunUntil(() => Application.loadedLevelName == "Level2", 300));
+        Assert.False(mainPart.activeSelf);
+        Assert.Equal(ScreenOrientation.AutoRotation, Screen.orientation);
+        Assert.Equal(30, Application.targetFrameRate);
+    }
+
+    [Fact]
     public void Level4IsReadyOnceLevel3HasLoadedIt()
     {
         Engine.LoadScene("Level4");
@@ -228,6 +248,20 @@ public class StartupTests : GameTest, IDisposable
 
         Assert.True(level4.LevelFullReady);
         Assert.Equal("Level4", LevelManager.CurrentLevel);
+    }
+
+    [Theory]
+    [InlineData(GameModes.PHOTON_VER_1V1, Camps.Red)]
+    [InlineData(GameModes.PHOTON_VER_2V2, Camps.Red)]
+    [InlineData(GameModes.BOSS, Camps.ALLIANCE)]
+    public void GameInfoTakesThePlayersCampFromPhotonInOnlineModes(GameModes mode, Camps camp)
+    {
+        MonoSingleton<BeforeGameInfo>.inst.GameMode = mode;
+        PhotonDataMgr photon = MonoBehaviourSingleton<PhotonDataMgr>.inst;
+        photon.SetUpMyPlayerInfo();
+        photon.AllocateCamp(photon.MyPlayerInfo.photonId);
+
+        Assert.Equal(camp, MonoBehaviourSingleton<GameInfo>.inst.camp);
     }
 
     [Fact]
