@@ -23,6 +23,7 @@ public class AIPlaneCreator : GameObjectCreator, IUnitCreator
         AddToList(plane, unitPos.camp, unitManager);
         unitManager.InitUnitManager(UnitType.AIPlane, unitPos.specificType, unitPos.camp, unitPos.isTarget, attr.Alias);
         unitManager.unitAction.id = plane.name;
+        unitManager.unitAction.SetGrade(unitPos.grade);
 
         AIControl aiControl = plane.GetComponent<AIControl>();
         aiControl.SetUnitAction(attrType, unitManager.unitAction, unitPos.grade, unitPos.specificType, planeName);

@@ -1,9 +1,10 @@
+using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
 /// The battle scene's manager: it starts the mission controller of the mode chosen before the
 /// battle (BeforeGameInfo), keeps the mission's state, stops the fight clock when the controller
-/// decides the result, and posts the result.
+/// decides the result, and posts the result to the player's profile.
 /// </summary>
 public class BattleManager : MonoSingleton<BattleManager>
 {
@@ -37,6 +38,49 @@ public class BattleManager : MonoSingleton<BattleManager>
     void Awake()
     {
         MissionStateMachine.NewMission();
+        switch (MonoSingleton<BeforeGameInfo>.inst.GameMode)
+        {
+            case GameModes.BOSS:
+                gameObject.AddComponent<BossController>();
+                break;
+            case GameModes.CANNON_ONLY:
+                gameObject.AddComponent<CannonOnlyController>();
+                break;
+            case GameModes.DUEL:
+                gameObject.AddComponent<DuelController>();
+                break;
+            case GameModes.SURVIVAL:
+                gameObject.AddComponent<SurvivalController>();
+                break;
+            case GameModes.LEVEL_RACE:
+                gameObject.AddComponent<LevelRaceController>();
+                break;
+            case GameModes.LEVEL_RACE_X2:
+                gameObject.AddComponent<LevelRaceX2Controller>();
+                break;
+            case GameModes.LABS_NAVAL_BATTLE:
+                gameObject.AddComponent<NavalBattleController>();
+                break;
+            case GameModes.PHOTON_VER_1V1:
+            case GameModes.PHOTON_VER_2V2:
+                gameObject.AddComponent<PvpController>();
+                break;
+        }
+    }
+
+    /// <summary>
+    /// Whether any unit of the list is a mission target still alive.
+    /// </summary>
+    public bool IsMissionTargetExist(List<UnitManager> units)
+    {
+        foreach (UnitManager unit in units)
+        {
+            if (unit != null && unit.unitAction.isTarget && !unit.IsDied)
+            {
+                return true;
+            }
+        }
+        return false;
     }
 
     public void MissionComplete()
@@ -61,7 +105,7 @@ public class BattleManager : MonoSingleton<BattleManager>
     }
 
     /// <summary>
-    /// Posts what the battle earned; a mission posts its result once.
+    /// Posts what the battle earned to the player's profile; a mission posts its result once.
     /// </summary>
     public void PostGameResult()
     {
@@ -71,6 +115,12 @@ public class BattleManager : MonoSingleton<BattleManager>
             return;
         }
         FightStatusDataMgr status = MonoSingleton<FightStatusDataMgr>.inst;
+        UserProfile profile = UserProfile.inst;
+        profile.Gold += status.RewardGold;
+        profile.Exp += status.RewardExp;
+        profile.PowerFragment += status.RewardPowerFragment;
+        profile.PowerShard += status.RewardPowerShard;
+        profile.PowerCrystal += status.RewardPowerCrystal;
         MyDebug.Debug.Log("[battle] result " + MissionStateMachine.Inst.CurrentState + ": " + status);
     }
 }

@@ -70,6 +70,8 @@ public class CannonOnlyController : BaseMissionController
 
     void NextWave()
     {
+        if (!isFighting)
+            return;
         currentWave++;
         // Calls past MaxWave do nothing, so an extra queued NextWave cannot spawn a wave.
         if (currentWave <= waveData.MaxWave)

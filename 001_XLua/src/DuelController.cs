@@ -244,7 +244,7 @@ public class DuelController : BaseMissionController
             RewardCraystal(duelData.NpcLev);
             MonoSingleton<TextManager>.inst.ShowRewardInfo("xp", duelData.Exp);
 
-            Messenger<int>.Broadcast("RefeshKills", scoreData.kills);
+            Messenger<int>.Broadcast("RefreshKills", scoreData.kills);
         }
         else if (attackName == npcObjName)
         {

@@ -171,6 +171,10 @@ public class LevelRaceController : BaseMissionController
     #region 委托回调方法
     void OnAIDestroyByMission(UnitManager unitManager)
     {
+        if (!isFighting)
+        {
+            return;
+        }
         // 获取经验
         int exp = raceData.Exp;
         fightStatus.AddRewardExp(exp);
@@ -194,6 +198,10 @@ public class LevelRaceController : BaseMissionController
 
     void OnPlayerDestroy()
     {
+        if (!isFighting)
+        {
+            return;
+        }
         life--;
         if (life <= 0)
         {

@@ -227,6 +227,10 @@ public class LevelRaceX2Controller : BaseMissionController
     #region 委托回调方法
     void OnAIDestroyByMission(UnitManager unitManager)
     {
+        if (!isFighting)
+        {
+            return;
+        }
         existNPCNum--;
 
         int insID = unitManager.gameObject.GetInstanceID();

@@ -269,6 +269,8 @@ public class NavalBattleController : BaseMissionController
 	private void CompleteLastSubtask ()
 	{
 		HideWaringTime ();
+		isFighting = false;
+		CancelInvoke ();
 		bool isMissionCompleted = NavalBattleRecordMgr.Inst.IsMissionLevelPassedIncludeThisBout (missionID, missionLevel);
 		if (isMissionCompleted) {
 			battleMgr.MissionComplete ();
@@ -706,6 +708,8 @@ public class NavalBattleController : BaseMissionController
 	
 	private void OnPlayerDestroy ()
 	{
+		if (!isFighting)
+			return;
 		life--;
 		// With zero chosen planes, life goes negative on the first death and still fails the
 		// mission.

@@ -105,6 +105,7 @@ public class SurvivalController : BaseMissionController
         }
         else
         {
+            isFighting = false;
             battleMgr.MissionComplete();
             battleMgr.PostGameResult();
         }
@@ -229,7 +230,7 @@ public class SurvivalController : BaseMissionController
 
     void OnAIDestroyByMission(UnitManager unitManager)
     {
-        UnitAction unitAction = unitManager.unitAction;
+        UnitActionBase unitAction = unitManager.unitAction;
         int grade = unitAction.GetGrade();
         int exp = DataMgrSingleton<SurvivalWaveDataMgr>.Inst.GetKillExp(grade);
         fightStatus.AddRewardExp(exp);

@@ -12,6 +12,15 @@ public class WeaponAttr
     public Dictionary<WeaponEffectAttr, float> Attr = new Dictionary<WeaponEffectAttr, float>();
     public WeaponParam Param = new WeaponParam();
     public float MaxTraceAngle;
+    /// <summary>
+    /// The ways to rent the weapon (none for a free one).
+    /// </summary>
+    public List<WeaponWares> WaresList = new List<WeaponWares>();
+
+    public bool IsFree
+    {
+        get { return DataMgrSingleton<WeaponAttrMgr>.Inst.IsFreeWeapon(Code); }
+    }
 
     public float GetAttrValueOrDefault(WeaponEffectAttr type)
     {

@@ -35,6 +35,16 @@ public class WeaponAttrMgr : DataMgrSingleton<WeaponAttrMgr>
         return weapon == null ? 0 : weapon.MaxTraceAngle;
     }
 
+    public List<string> CannonNames
+    {
+        get { return Weapons.FindAll(w => w.WType == WeaponType.Cannon).ConvertAll(w => w.Code); }
+    }
+
+    public List<string> MissileNames
+    {
+        get { return Weapons.FindAll(w => w.WType == WeaponType.Missile).ConvertAll(w => w.Code); }
+    }
+
     public bool IsFreeWeapon(string code)
     {
         return code == FreeCannon || code == FreeMissile || code == FreeMissileGr;

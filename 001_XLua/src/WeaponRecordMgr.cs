@@ -179,14 +179,14 @@ public class WeaponRecordMgr : MonoBehaviour {
 		// The outgoing weapon's stored time is zeroed, so a switch forfeits whatever it had left,
 		// and the start time is re-stamped for the newcomer.
 		cannonTimeLeft[activeCannon] = 0.0;
-		activeCannonTime = ServersTime.Inst.ServerTime;
+		activeCannonTime = MonoBehaviourSingleton<TimeManager>.inst.ServerTime;
 		activeCannon = _newCannonName;
 		BroadcastMsgAfterSwitchCannon();
 	}
 	
 	private void SwitchMissile(string _newMissileName) {
 		missileTimeLeft[activeMissile] = 0.0;
-		activeMissileTime = ServersTime.Inst.ServerTime;
+		activeMissileTime = MonoBehaviourSingleton<TimeManager>.inst.ServerTime;
 		activeMissile = _newMissileName;
 		BroadcastMsgAfterSwitchMissile();
 	}
@@ -285,7 +285,7 @@ public class WeaponRecordMgr : MonoBehaviour {
 		}
 		double timeLeft = 0.0;
 		if (IsWeaponActive(_weaponName)) {
-			double timeActive = ServersTime.Inst.ServerTime - _timeStart;
+			double timeActive = MonoBehaviourSingleton<TimeManager>.inst.ServerTime - _timeStart;
 			timeLeft = _timeLeft - timeActive;
 		} else {
 			timeLeft = _timeLeft;
@@ -345,10 +345,10 @@ public class WeaponRecordMgr : MonoBehaviour {
 			double timeLeft = GetWeaponTimeLeft(weaponName);
 			weaponRecord[weaponName] = timeLeft + time;
 			if (attr.WType == WeaponType.Cannon) {
-				activeCannonTime = ServersTime.Inst.ServerTime;
+				activeCannonTime = MonoBehaviourSingleton<TimeManager>.inst.ServerTime;
 			}
 			else if (attr.WType == WeaponType.Missile){
-				activeMissileTime = ServersTime.Inst.ServerTime;
+				activeMissileTime = MonoBehaviourSingleton<TimeManager>.inst.ServerTime;
 			}
 		}
 		UpdateTimeLeft();

@@ -1,7 +1,8 @@
 // The host: does Unity's part. It loads a scene by name (first argument, default Level0), then runs frames until
 // Application.Quit or the frame limit (--frames N), printing what the scripts log and each scene it loads. It runs
 // the game server stand-in meanwhile. --lua-flight [file] applies a Lua flight script to the player's plane after the
-// first frame. pvp starts an online match in the main menu (Online.cs).
+// first frame. pvp starts an online match in the main menu (Online.cs). Level4 <mode> <mission> plays a mission
+// (Mission.cs; up to 30000 frames unless --frames is given).
 using System;
 using System.Globalization;
 using UnityEngine;
@@ -31,8 +32,10 @@ namespace Host
                 new Uri(MonoSingleton<GameConfigManager>.inst.Config.CurrentConfig.URL).Port, Engine.ResourcesPath);
             if (Array.IndexOf(args, "--new-player") < 0) server.GetAccount(Identifys.UserId).Profile["TutorialStage"] = "[0]";
             if (Array.IndexOf(args, "pvp") >= 0) Online.StartMatchInMainMenu(args);
+            bool mission = scene == "Level4" && Mission.Setup(args);
+            if (mission && i < 0) frames = 30000;
             Application.LoadLevel(scene);
-            if (scene == "Level4") Battle.Fight();
+            if (scene == "Level4" && !mission) Battle.Fight();
             int lua = Array.IndexOf(args, "--lua-flight");
             if (lua >= 0)
             {

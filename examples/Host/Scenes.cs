@@ -46,7 +46,8 @@ namespace Host
         /// <summary>
         /// The battle scene: its cameras, the HUD (reticle, stick, the panel target frames go on), the battle's managers
         /// and pools (made by Level3 once the scene has loaded), the player's plane made by GameObjectCreator at the
-        /// default birth point, the scenery and the scene's Level4 script.
+        /// default birth point with the scenery around its camera (unless the chosen mode's mission controller makes
+        /// the player), and the scene's Level4 script.
         /// </summary>
         static void Level4()
         {
@@ -62,14 +63,18 @@ namespace Host
                 r.aimLevelTrans.parent = r.aimReticleTrans.parent = r.aimReticleCenterTrans.parent = r.transform;
             });
             new GameObject("HUD").AddComponent<JoyStickControl>();
-            new GameObject("BattleManager").AddComponent<BattleManager>();
+            BattleManager battle = new GameObject("BattleManager").AddComponent<BattleManager>();
             new GameObject("ExplosionManager").AddComponent<ExplosionManager>();
             Place<CameraManager>("CameraManager", m => m.HUDCamera = hudCamera);
             MonoSingleton<PoolManager>.inst.CreatePoolInBattle();
-            PlayerInfo player = new PlayerInfo("F-16", NpcBirthPointMgr.GetPlayerDefaultBirthPos(), Quaternion.identity);
-            player.camp = MonoBehaviourSingleton<GameInfo>.inst.camp;
-            GameObjectCreator.CreatePlayerPlane(ref player);
-            Scenery(Camera.main);
+            // A mission's controller brings the player in itself.
+            if (battle.GetComponent<BaseMissionController>() == null)
+            {
+                PlayerInfo player = new PlayerInfo("F-16", NpcBirthPointMgr.GetPlayerDefaultBirthPos(), Quaternion.identity);
+                player.camp = MonoBehaviourSingleton<GameInfo>.inst.camp;
+                GameObjectCreator.CreatePlayerPlane(ref player);
+                Scenery(Camera.main);
+            }
             Place<global::Level4>("Level4", null);
         }
 
