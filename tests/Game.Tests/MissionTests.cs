@@ -251,6 +251,15 @@ public class MissionTests : GameTest, IDisposable
     }
 
     [Fact]
+    public void RobotNamesAvoidTheLastPicks()
+    {
+        Table("antiWarshipRobotName.csv", "Falcon,Viper\n");
+        UnityEngine.Random.InitState(1);
+        AntiWarshipDataMgr names = DataMgrSingleton<AntiWarshipDataMgr>.Inst;
+        Assert.NotEqual(names.GetRandomRobotName(), names.GetRandomRobotName());
+    }
+
+    [Fact]
     public void FightClockCountsDownWholeSecondsPausesInAMovieAndTimesOut()
     {
         BattleManager battle = Host.Scenes.Place<BattleManager>("BattleManager", null);
@@ -274,6 +283,23 @@ public class MissionTests : GameTest, IDisposable
 
 public class ProfileTests : GameTest
 {
+    [Fact]
+    public void AShortfallIsPaidInDiamondsOnlyWhenAllowed()
+    {
+        UserProfile profile = UserProfile.inst;
+        profile.Gold = 100;
+        profile.Diamond = 5;
+        Cost cost = new Cost(CostType.gold, 500);
+
+        Assert.False(profile.IsMoneyEnough(cost, false));
+        Assert.True(profile.IsMoneyEnough(cost, true));
+        Assert.Equal(400, profile.MissingCost(cost).CostValue);
+        profile.ConsumeCost(cost);
+        Assert.Equal(0, profile.Gold);
+        Assert.Equal(1, profile.Diamond);
+        Assert.False(profile.IsMoneyEnough(new Cost(CostType.gold, 200), true));
+    }
+
     [Theory]
     [InlineData(150, 0, true)]
     [InlineData(150, 120, true)]
@@ -286,5 +312,62 @@ public class ProfileTests : GameTest
         MonoBehaviourSingleton<TimeManager>.inst.ResetServerTime(now);
         UserProfile.inst.ReceiveGiftATime = received;
         Assert.Equal(visible, gifts.GiftAVisible);
+    }
+}
+
+/// <summary>Timed weapon rentals, with a game server stand-in of its own for the purchase request.</summary>
+public class WeaponRentalTests : GameTest, IDisposable
+{
+    readonly GameServer.LocalGameServer server = new GameServer.LocalGameServer(0, Engine.ResourcesPath);
+
+    public WeaponRentalTests()
+    {
+        Environment.SetEnvironmentVariable("GAME_SERVER_URL", server.Url);
+    }
+
+    void IDisposable.Dispose()
+    {
+        Dispose();
+        server.Dispose();
+        Environment.SetEnvironmentVariable("GAME_SERVER_URL", null);
+    }
+
+    [Fact]
+    public void ARentedCannonCountsDownIsRefundedAndGivesWayToTheFreeOneWhenItRunsOut()
+    {
+        TimeManager clock = MonoBehaviourSingleton<TimeManager>.inst;
+        WeaponRecordMgr weapons = WeaponRecordMgr.Inst;
+        clock.ResetServerTime(1000);
+        weapons.LoadCannonTimeLeftRecord(new Dictionary<string, int> { { "BGUN", 43200 }, { "AGUN", 500 } });
+        weapons.LoadMissileTimeLeftRecord(new Dictionary<string, int>());
+        weapons.LoadActiveCannonRecord("BGUN:1000");
+        weapons.LoadActiveMissileRecord("STDM:1000");
+
+        Assert.Equal(43200, weapons.GetWeaponTimeLeft("BGUN"));
+        Assert.Equal(0, weapons.GetWeaponTimeLeft("AGUN"));
+        Assert.Equal(10, weapons.GetRefund("BGUN").CostValue);
+
+        clock.ResetServerTime(1000 + 43195);
+        Assert.False(Engine.RunUntil(() => weapons.GetActiveCannon() != "BGUN", 4 * 30));
+        Assert.True(Engine.RunUntil(() => weapons.GetActiveCannon() == "AGUN", 3 * 30));
+        Assert.Equal(0, weapons.GetRefund("BGUN").CostValue);
+    }
+
+    [Fact]
+    public void BuyingAMissileAddsItsTimeSwitchesToItAndAsksTheServer()
+    {
+        server.GetAccount(Identifys.UserId).Profile["Gold"] = "1000";
+        MonoBehaviourSingleton<TimeManager>.inst.ResetServerTime(1000);
+        WeaponRecordMgr weapons = WeaponRecordMgr.Inst;
+        weapons.LoadMissileTimeLeftRecord(new Dictionary<string, int> { { "LRDM", 100 } });
+        weapons.LoadActiveMissileRecord("STDM:1000");
+        int bought = Statistics.inst.BuyMissileCount;
+
+        weapons.PurchaseWeapon("LRDM", 0);
+
+        Assert.Equal("LRDM", weapons.GetActiveMissile());
+        Assert.Equal(3700, weapons.GetWeaponTimeLeft("LRDM"), 0);
+        Assert.Equal(bought + 1, Statistics.inst.BuyMissileCount);
+        Assert.True(Engine.RunUntil(() => UserProfile.inst.Gold == 500, 60));
     }
 }
