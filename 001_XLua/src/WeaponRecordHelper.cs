@@ -12,4 +12,12 @@ public static class WeaponRecordHelper
     {
         Snapshot = new WeaponSnapshot { cannon = CannonRecordMgr.Inst.GetActiveWeapon(), missile = MissileRecordMgr.Inst.GetActiveWeapon() };
     }
+
+    /// <summary>
+    /// Buys the weapon's wares (by index in its wares list) for the record of its type.
+    /// </summary>
+    public static void PurchaseWeapon(string weaponName, int waresID)
+    {
+        WeaponRecordMgr.Inst.PurchaseWeapon(weaponName, waresID);
+    }
 }

@@ -90,8 +90,8 @@ public class WeaponRefundPageLogic : MonoBehaviourContext
             CostVal = 0;
         }
 
-        // Every type other than CANNON gets the missile texts.
-        if(attr.WType == WeaponType.CANNON)
+        // Every type other than Cannon gets the missile texts.
+        if(attr.WType == WeaponType.Cannon)
         {
             Title = MonoSingleton<LanguageManager>.inst.GetValue("ChangeCannon");
             Warn = MonoSingleton<LanguageManager>.inst.GetValue("ChangeCannonWarn");

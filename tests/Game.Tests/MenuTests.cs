@@ -86,4 +86,40 @@ public class MenuTests : GameTest
         Assert.False(closeUp.IsCloseUp);
         Assert.True(pages.IsMainPageActive);
     }
+
+    [Fact]
+    public void MenuPlaneCarriesTheActiveMissilesAndSwitchesThemOnRequest()
+    {
+        MissileRecordMgr.Inst.LoadWeapon("{\"Missile\": {\"active\": \"LRDM\", \"amount\": {\"LRDM\": 4}}}");
+        MissileGrRecordMgr.Inst.LoadWeapon("{\"MissileGr\": {\"active\": \"STGM\", \"amount\": {\"STGM\": 2}}}");
+        GameObject plane = new GameObject("MenuPlane");
+        plane.transform.localScale = new Vector3(2f, 2f, 2f);
+        foreach (string slot in new[] { "ML0", "MR0", "ML1", "MR1" }) new GameObject(slot).transform.SetParent(plane.transform, false);
+        ChangeMissileInMenu missiles = plane.AddComponent<ChangeMissileInMenu>();
+        try
+        {
+            missiles.Init("F-16");
+            Transform left = plane.transform.Find("ML0");
+            Assert.Equal("LRDM(Clone)", left.GetChild(0).name);
+            Assert.Equal(new Vector3(0.5f, 0.5f, 0.5f), left.GetChild(0).localScale);
+            Assert.Equal("STGM(Clone)", plane.transform.Find("MR1").GetChild(0).name);
+            Assert.Equal(10, left.GetChild(0).gameObject.layer);
+
+            Messenger<string>.Broadcast("SwitchMissileInMenu", "STDM");
+            Assert.False(left.Find("LRDM(Clone)").gameObject.activeSelf);
+            Assert.True(left.Find("STDM(Clone)").gameObject.activeSelf);
+        }
+        finally
+        {
+            MissileRecordMgr.Inst.LoadWeapon(null);
+            MissileGrRecordMgr.Inst.LoadWeapon(null);
+        }
+
+        MissileModelManager models = plane.AddComponent<MissileModelManager>();
+        models.missileModels = new[] { new GameObject("LRDM"), new GameObject("STDM") };
+        models.SetMissileModel("STDM");
+        Assert.False(models.missileModels[0].activeSelf);
+        models.MissileModelVisible = false;
+        Assert.False(models.missileModels[1].activeSelf);
+    }
 }

@@ -1,3 +1,4 @@
+using System.Collections;
 using UnityEngine;
 using Xunit;
 
@@ -93,5 +94,56 @@ public class PageTests : GameTest
 
         chest.OnTapReceivePvpBonusBtn();
         Assert.True(Pages.IsShown("PvpBonusPackagePage"));
+    }
+
+    /// <summary>The player flies the missile LRDM with a bit over 12 of its last wares' 24 hours left (a refund of 10 diamonds) and opens the swap to the cannon BGUN's first wares (500 gold).</summary>
+    WeaponRefundPageLogic SwapDialog(int gold, int diamond)
+    {
+        typeof(UserProfile).GetField("_inst", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
+        UserProfile.inst.Gold = gold;
+        UserProfile.inst.Diamond = diamond;
+        double now = MonoBehaviourSingleton<TimeManager>.inst.ServerTime;
+        WeaponRecordMgr.Inst.LoadMissileTimeLeftRecord(new System.Collections.Generic.Dictionary<string, int> { { "LRDM", 43300 } });
+        WeaponRecordMgr.Inst.LoadActiveMissileRecord("LRDM:" + now.ToString("F0", System.Globalization.CultureInfo.InvariantCulture));
+        WeaponRefundPageLogic page = Host.Scenes.Place<WeaponRefundPageLogic>("WeaponRefundPage", null);
+        page.RefreshPage("LRDM", "BGUN", 0);
+        return page;
+    }
+
+    [Fact]
+    public void WeaponSwapShowsThePriceAndWithEnoughGoldRefundsTheOldAndBuysTheNew()
+    {
+        WeaponRefundPageLogic page = SwapDialog(600, 0);
+        Assert.Equal(500, page.CostVal);
+        Assert.Equal("Icon_gold", page.CostIcon);
+        Assert.Equal("Change cannon", page.Title);
+        Assert.Equal("Weapon_BGUN", page.NewWeaponIcon);
+
+        page.OnTapOK();
+
+        Assert.Equal(100, UserProfile.inst.Gold);
+        Assert.Equal(10, UserProfile.inst.Diamond);
+        Assert.Equal("BGUN", WeaponRecordMgr.Inst.GetActiveCannon());
+    }
+
+    [Fact]
+    public void WeaponSwapShortOfGoldAsksForMoreThenPaysTheRestInDiamonds()
+    {
+        WeaponRefundPageLogic page = SwapDialog(300, 1);
+        page.OnTapOK();
+        Hashtable ask = Pages.GetPage("NeedMoreMoneyPage").data;
+        Assert.Equal("200 gold", ask["cost"].ToString());
+        Assert.Equal("AGUN", WeaponRecordMgr.Inst.GetActiveCannon());
+
+        System.Action retry = (System.Action)ask["retry"];
+        retry();
+        Assert.Equal("2 diamond", Pages.GetPage("NeedMoreMoneyPage").data["cost"].ToString());
+        Assert.Equal(300, UserProfile.inst.Gold);
+
+        UserProfile.inst.Diamond = 2;
+        retry();
+        Assert.Equal(0, UserProfile.inst.Gold);
+        Assert.Equal(10, UserProfile.inst.Diamond);
+        Assert.Equal("BGUN", WeaponRecordMgr.Inst.GetActiveCannon());
     }
 }
