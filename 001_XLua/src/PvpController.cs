@@ -10,15 +10,20 @@ using UnityEngine;
 /// leaving when the device's address changed). The end is posted as the battle's result and kept
 /// as the PVP fight record; the reputation held back when the fight began is given back unless
 /// this side left. The HUD shows the clock the fight clock hands in.
+/// Each peer builds every player's plane: its own, the copies of the other real players' planes,
+/// and the robots (flown by the master client's AI, passive copies elsewhere), each camp on its
+/// side of the field with the plane's PhotonView on the player's view id; a player whose plane is
+/// destroyed comes back in the next of its planes.
 /// </summary>
-public class PvpController : MonoBehaviour
+public class PvpController : BaseMissionController
 {
     public const int PlanesPerPlayer = 3;
+    private const float RespawnDelay = 3f;
+    private const float BirthDistance = 1500f;
+    private const float BirthSpacing = 200f;
 
     private static PvpController instance;
 
-    private bool isFighting;
-    private BattleManager battleMgr;
 
     private int myScore;
     private int enemyScore;
@@ -56,10 +61,13 @@ public class PvpController : MonoBehaviour
     /// The fight begins: the clock counts from the server's time now (FightTimeMgr's PvP
     /// branch: 150 s for 1v1, 180 s for 2v2).
     /// </summary>
-    private void MissionStart()
+    protected override void MissionStart()
     {
-        battleMgr = BattleManager.Inst;
-        isFighting = true;
+        base.MissionStart();
+        foreach (PlayerInfo player in Players())
+        {
+            CreatePlane(player);
+        }
         FightTimeMgr.Inst.SetPvpBeginTime(PhotonNetwork.time);
     }
 
@@ -161,6 +169,100 @@ public class PvpController : MonoBehaviour
         {
             Finish(camp == MonoBehaviourSingleton<PhotonDataMgr>.inst.GetMyPlayerCamp() ? PvpResult.Lose : PvpResult.Win, false, false);
         }
+        else if (lost + 1 < PlanesPerPlayer)
+        {
+            StartCoroutine(Respawn(destroyedName));
+        }
+    }
+
+    private IEnumerator Respawn(string id)
+    {
+        yield return new WaitForSeconds(RespawnDelay);
+        foreach (PlayerInfo p in Players())
+        {
+            if (p.id == id && isFighting)
+            {
+                CreatePlane(p);
+            }
+        }
+    }
+
+    /// <summary>
+    /// The player's next plane (the first, or the one after those it lost) on its camp's side of
+    /// the field, with the PhotonView of its view id and the pose sync.
+    /// </summary>
+    private void CreatePlane(PlayerInfo player)
+    {
+        PhotonDataMgr data = MonoBehaviourSingleton<PhotonDataMgr>.inst;
+        PlayerInfo info = new PlayerInfo(player.ToString());
+        int lost;
+        planesLost.TryGetValue(info.id, out lost);
+        info.activePlane = lost;
+        if (string.IsNullOrEmpty(info.GetActivePlane()))
+        {
+            MyDebug.Debug.LogError("Player " + info.alias + " has no plane to fly");
+            return;
+        }
+        info.camp = CampOf(info.id);
+        int side = info.camp == Camps.Red ? -1 : 1;
+        info.position = NpcBirthPointMgr.GetPlayerDefaultBirthPos() + new Vector3(side * BirthDistance, 0f, SlotOf(info) * BirthSpacing);
+        info.rotation = Quaternion.LookRotation(new Vector3(-side, 0f, 0f));
+
+        GameObject plane;
+        if (data.IsVirtualPlayer(info.photonId))
+        {
+            plane = GameObjectCreator.CreateVirtualPlayerPlane(ref info, PhotonNetwork.isMasterClient);
+        }
+        else if (info.photonId == data.MyPlayerInfo.photonId)
+        {
+            plane = GameObjectCreator.CreatePlayerPlane(ref info, true);
+        }
+        else
+        {
+            // The copy starts with the HP the plane has before its owner's upgrades; the owner's
+            // damage and repair messages keep it in step from then on.
+            PlaneProperty planeProperty = null;
+            MissileProperty toAir = null;
+            MissileProperty toGround = null;
+            CannonProperty cannon = null;
+            TechnologyParaWrapper technology = null;
+            PropertyCfg.ConfigPlane(ref planeProperty, ref toAir, ref toGround, ref cannon, ref technology, info.GetActivePlane(),
+                info.missileName, info.missileGrName, info.cannonName, null, null, new PremiumSnapshot());
+            info.HP = planeProperty.HP;
+            info.OriginalHP = planeProperty.OriginalHP;
+            plane = GameObjectCreator.CreatePlayerPlane(ref info, false);
+        }
+        if (plane == null)
+        {
+            return;
+        }
+        MyDebug.Debug.Log("[pvp] " + info.alias + " (" + info.camp + ") flies " + info.GetActivePlane());
+        PhotonView view = plane.GetComponent<PhotonView>() ?? plane.AddComponent<PhotonView>();
+        view.viewID = info.viewID;
+        if (plane.GetComponent<PlaneTransformSync>() == null)
+        {
+            plane.AddComponent<PlaneTransformSync>();
+        }
+    }
+
+    /// <summary>
+    /// The player's place within its camp, in the order of the players.
+    /// </summary>
+    private int SlotOf(PlayerInfo player)
+    {
+        int slot = 0;
+        foreach (PlayerInfo p in Players())
+        {
+            if (p.id == player.id)
+            {
+                break;
+            }
+            if (CampOf(p.id) == player.camp)
+            {
+                slot++;
+            }
+        }
+        return slot;
     }
 
     /// <summary>

@@ -30,7 +30,11 @@ namespace Host
             // This device's player is a returning one (tutorial done) unless --new-player is given.
             GameServer.LocalGameServer server = new GameServer.LocalGameServer(
                 new Uri(MonoSingleton<GameConfigManager>.inst.Config.CurrentConfig.URL).Port, Engine.ResourcesPath);
-            if (Array.IndexOf(args, "--new-player") < 0) server.GetAccount(Identifys.UserId).Profile["TutorialStage"] = "[0]";
+            if (Array.IndexOf(args, "--new-player") < 0)
+            {
+                server.GetAccount(Identifys.UserId).Profile["TutorialStage"] = "[0]";
+                server.GetAccount(Identifys.UserId).Profile["OwnerPlanes"] = "[\"F-16\", \"Su-27\"]";
+            }
             if (Array.IndexOf(args, "pvp") >= 0) Online.StartMatchInMainMenu(args);
             bool mission = scene == "Level4" && Mission.Setup(args);
             if (mission && i < 0) frames = 30000;

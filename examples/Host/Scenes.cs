@@ -65,6 +65,7 @@ namespace Host
             new GameObject("HUD").AddComponent<JoyStickControl>();
             BattleManager battle = new GameObject("BattleManager").AddComponent<BattleManager>();
             new GameObject("ExplosionManager").AddComponent<ExplosionManager>();
+            new GameObject("EscapeMonitor").AddComponent<EscapeMonitor>();
             Place<CameraManager>("CameraManager", m => m.HUDCamera = hudCamera);
             MonoSingleton<PoolManager>.inst.CreatePoolInBattle();
             // A mission's controller brings the player in itself.

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using ExitGames.Client.Photon;
 using UnityEngine;
 using Xunit;
@@ -22,6 +23,7 @@ public class OnlineTests : GameTest
         UserProfile.inst.UserAlias = "Ace";
         UserProfile.inst.VSPoint = 0;
         UserProfile.inst.SeasonVSPoint = 0;
+        UserProfile.inst.OwnerPlanes = "[\"F-16\"]";
         MonoSingleton<BeforeGameInfo>.inst.PvpMode = true;
         MonoSingleton<BeforeGameInfo>.inst.GameMode = mode;
         Messenger<string>.AddListener("PreLoadLevel", level => loaded = level);
@@ -190,8 +192,15 @@ public class OnlineTests : GameTest
         Assert.Equal(joins, PhotonNetwork.room == room);
     }
 
+    /// <summary>Waits until the match's Fight has loaded the battle: its PvP controller, this player's plane, the loading scene gone.</summary>
+    static PvpController Battle()
+    {
+        Assert.True(Engine.RunUntil(() => PvpController.Exist && MonoBehaviourSingleton<GameInfo>.inst.Player != null && !Object.FindObjectOfType<Level3>(), 2000));
+        return PvpController.Inst;
+    }
+
     [Fact]
-    public void TheFightEndsWonWhenTheOnlyOpponentLeaves()
+    public void TheBattleBuildsEachPlayersPlaneAndEndsWonWhenTheOnlyOpponentLeaves()
     {
         LoopbackCloud cloud = Cloud();
         PhotonMatchingManager matching = Pvp(GameModes.PHOTON_VER_1V1);
@@ -200,12 +209,17 @@ public class OnlineTests : GameTest
         bob.JoinRoom(PhotonNetwork.room.name);
         Frames(3);
         PhotonView view = matching.GetComponent<PhotonView>();
-        string json = new PlayerInfo("8", bob.player.ID.ToString(), "Bob", "", "", "", "1", "F-16", "F-16", "F-16", "", "", "", 0, 0, 1, null, null, null).ToString();
-        view.RPC("OnRequestJoinRoom", PhotonTargets.MasterClient, bob.player, json, false);
+        PlayerInfo bobInfo = new PlayerInfo("8", bob.player.ID.ToString(), "Bob", "", "", "", "1", "Su-27", "F-16", "F-16", "AGUN", "STDM", "STGM", 0, 0, 1, null, null, null);
+        bobInfo.viewID = bob.player.ID * PhotonNetwork.MAX_VIEW_IDS + 1;
+        view.RPC("OnRequestJoinRoom", PhotonTargets.MasterClient, bob.player, bobInfo.ToString(), false);
         view.RPC("ReadyToFight", PhotonTargets.MasterClient, bob.player);
-        Assert.Equal(RoomStatus.Matching, Data.GetRoomStatus());
-        PvpController pvp = new GameObject("PvpController").AddComponent<PvpController>();
-        Frames(2);
+        PvpController pvp = Battle();
+
+        GameObject copy = GameObject.Find("8");
+        Assert.Equal(bob.player.ID.ToString(), copy.GetComponent<SynPlaneAction>().realityPhotonID);
+        Assert.Equal(bobInfo.viewID, copy.GetComponent<PhotonView>().viewID);
+        Assert.Equal("Enemy", copy.tag);
+        Assert.True(MonoBehaviourSingleton<GameInfo>.inst.Player.GetComponent<PhotonView>().isMine);
 
         bob.LeaveRoom();
         Frames(5);
@@ -213,34 +227,90 @@ public class OnlineTests : GameTest
         Assert.False(pvp.IsFighting);
         Assert.Equal(PvpResult.Win, pvp.Result);
         Assert.True(PVPFightRecordMgr.Inst.GetRecord().isWin);
-    }
-
-    [Fact]
-    public void PausingDuringTheFightRecordsAForfeit()
-    {
-        new GameObject("PvpController").AddComponent<PvpController>();
-        new GameObject("EscapeMonitor").AddComponent<EscapeMonitor>();
-        Frames(2);
-
-        Engine.Pause(true);
-
-        PVPFightRecord record = PVPFightRecordMgr.Inst.GetRecord();
-        Assert.True(record.isEscape);
-        Assert.False(record.isWin);
+        Assert.True(copy == null);
     }
 
     [Theory]
     [InlineData(GameModes.PHOTON_VER_1V1, 150)]
     [InlineData(GameModes.PHOTON_VER_2V2, 180)]
-    public void TheFightClockEndsTheFightAtTheModesLength(GameModes mode, int seconds)
+    public void OfflineAPauseRecordsAForfeitAndTheClockEndsTheFightAtTheModesLength(GameModes mode, int seconds)
     {
-        MonoSingleton<BeforeGameInfo>.inst.GameMode = mode;
-        PvpController pvp = new GameObject("PvpController").AddComponent<PvpController>();
+        Input.acceleration = new Vector3(0f, 0f, -1f);
+        Assert.True(Pvp(mode).ConnectToServer(true));
+        PvpController pvp = Battle();
+        Assert.Equal(PhotonMatchingManager.GetMaxPlayerCount(mode), Object.FindObjectsOfType<UnitManager>().Length);
+        foreach (AIControl ai in Object.FindObjectsOfType<AIControl>()) ai.enabled = false;
+
+        Engine.Pause(true);
+        Assert.True(PVPFightRecordMgr.Inst.GetRecord().isEscape);
+        Engine.Pause(false);
 
         Assert.False(Engine.RunUntil(() => !pvp.IsFighting, (seconds - 2) * 30));
         Assert.True(Engine.RunUntil(() => !pvp.IsFighting, 4 * 30));
-
         Assert.Equal(PvpResult.Planish, pvp.Result);
         Assert.Equal(seconds, FightTimeMgr.Inst.GameTime, 0);
+    }
+
+    static int Spawned(string pool)
+    {
+        return MonoSingleton<PoolManager>.inst.Pools[pool].SpawnedCount;
+    }
+
+    [Fact]
+    public void TheCopyOfAPlaneOnTheOtherPeerActsOnItsRpcsAndSendsItsHitsBack()
+    {
+        LoopbackCloud cloud = Cloud();
+        PhotonNetwork.ConnectToMaster(cloud.address, 5055, AppId, Version);
+        Assert.True(Engine.RunUntil(() => PhotonNetwork.connectionState == ConnectionState.Connected, 30));
+        PhotonNetwork.CreateRoom("duel", new RoomOptions { maxPlayers = 2 }, null);
+        Assert.True(Engine.RunUntil(() => PhotonNetwork.inRoom, 30));
+        LoopbackPeer bob = new LoopbackPeer(cloud, AppId, Version, "Bob");
+        bob.JoinRoom("duel");
+        Input.acceleration = new Vector3(0f, 0f, -1f);
+        Engine.LoadScene("Level4");
+        GameObject player = MonoBehaviourSingleton<GameInfo>.inst.Player;
+        PlayerPlaneAction action = player.GetComponent<PlayerPlaneAction>();
+        int viewId = PhotonNetwork.AllocateViewID();
+        player.AddComponent<PhotonView>().viewID = viewId;
+        // This player's plane as Bob's peer shows it.
+        PlayerInfo info = new PlayerInfo("F-16", player.transform.position + new Vector3(0f, 0f, -600f), Quaternion.identity)
+            { id = "AceOnBob", photonId = PhotonNetwork.player.ID.ToString(), camp = Camps.Red, HP = 300.05f, OriginalHP = 300.05f };
+        GameObject copy = GameObjectCreator.CreatePlayerPlane(ref info, false);
+        copy.AddComponent<PhotonView>().viewID = viewId;
+        bob.Hold(copy);
+        SynPlaneAction syn = copy.GetComponent<SynPlaneAction>();
+        UnitPos pos = new UnitPos { specificType = SpecificType.Planes, planeAttrType = NpcPlaneAttrType.Normal, grade = 1, isTarget = true, camp = Camps.Red,
+            position = player.transform.position + new Vector3(0f, 0f, 1000f), rotation = player.transform.rotation };
+        GameObject enemy = GameObjectCreator.CreateUnit(pos);
+        enemy.GetComponent<AIControl>().enabled = false;
+        System.Func<int> copyShells = () => Object.FindObjectsOfType<BulletMove>().Count(b => b.damageName == copy.name);
+        Frames(1);
+
+        Messenger<bool>.Broadcast("CannonPress", true);
+        Assert.True(Engine.RunUntil(() => copyShells() > 0, 10));
+        Messenger<bool>.Broadcast("CannonPress", false);
+        Frames(45);
+        Assert.Equal(0, copyShells());
+
+        Assert.True(Engine.RunUntil(() => action.LockedTarget == enemy.transform, 65));
+        Messenger.Broadcast("MissileFire1");
+        Frames(3);
+        Assert.Equal(1, Spawned("MissilePool"));
+        Assert.True(Engine.RunUntil(() => Spawned("MissilePool") == 2, 5));
+
+        Messenger.Broadcast("FlameTracer");
+        Assert.True(Engine.RunUntil(() => Spawned("FlameTracerPool") == 2, 5));
+
+        action.ApplyDamage("Bob", 50f, DamageSource.Missile);
+        Assert.True(Engine.RunUntil(() => syn.planeProperty.HP < 251f, 5));
+        syn.ApplyDamage("Bob", 30f, DamageSource.Cannon);
+        Assert.True(Engine.RunUntil(() => action.planeProperty.HP < 221f && syn.planeProperty.HP < 221f, 10));
+        Assert.Equal(220.05f, action.planeProperty.HP, 2);
+
+        action.planeProperty.armorRecoverPerSec = 10f;
+        Assert.True(Engine.RunUntil(() => syn.planeProperty.HP > 225f, 90));
+
+        action.ApplyDamage("Bob", 1000f, DamageSource.Missile);
+        Assert.True(Engine.RunUntil(() => copy == null, 10));
     }
 }
