@@ -2,7 +2,8 @@
 // Application.Quit or the frame limit (--frames N), printing what the scripts log and each scene it loads. It runs
 // the game server stand-in meanwhile. --lua-flight [file] applies a Lua flight script to the player's plane after the
 // first frame. pvp starts an online match in the main menu (Online.cs). Level4 <mode> <mission> plays a mission
-// (Mission.cs; up to 30000 frames unless --frames is given).
+// (Mission.cs; up to 30000 frames unless --frames is given). --store opens the main menu's store, prints its rows and
+// taps each kind of row (Shopper.cs).
 using System;
 using System.Globalization;
 using UnityEngine;
@@ -36,6 +37,7 @@ namespace Host
                 server.GetAccount(Identifys.UserId).Profile["OwnerPlanes"] = "[\"F-16\", \"Su-27\"]";
             }
             if (Array.IndexOf(args, "pvp") >= 0) Online.StartMatchInMainMenu(args);
+            if (Array.IndexOf(args, "--store") >= 0) Shopper.Shop(server.GetAccount(Identifys.UserId));
             bool mission = scene == "Level4" && Mission.Setup(args);
             if (mission && i < 0) frames = 30000;
             Application.LoadLevel(scene);
