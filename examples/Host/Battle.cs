@@ -110,7 +110,7 @@ namespace Host
         /// Tilts the device toward where the target will be when a shell gets there: right for a point to the right,
         /// back for one above.
         /// </summary>
-        internal static void Aim(Transform player, Transform target, float targetSpeed)
+        static void Aim(Transform player, Transform target, float targetSpeed)
         {
             float flight = Vector3.Distance(player.position, target.position) / DataMgrSingleton<PlaneCommonAttr>.Inst.CannonSpeed;
             Vector3 local = player.InverseTransformPoint(target.position + target.forward * targetSpeed * flight);

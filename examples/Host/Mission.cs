@@ -1,7 +1,8 @@
 // The host's scripted player for a mission (Level4 <mode> <mission> [--race A|B|S|X]): before the battle scene loads it
-// sets the mode and mission as the menu would, and the player's planes; then it flies at the nearest enemy target,
-// tilting the device toward it and holding the cannon trigger while it is in the sights, prints the player's kills
-// and deaths, and quits two seconds after the mission has posted its result.
+// sets the mode and mission as the menu would, and the player's planes; then it flies at the nearest enemy target
+// (planes before ground targets),
+// tilting the device toward it (pulling up when low) and holding the cannon trigger while it is in the sights, prints
+// the player's kills and deaths and the career stars, and quits two seconds after the mission has posted its result.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -91,7 +92,7 @@ namespace Host
             {
                 Vector3 toTarget = target.transform.position - player.transform.position;
                 inSights = toTarget.magnitude < 1000f && Vector3.Angle(player.transform.forward, toTarget) < 15f;
-                Battle.Aim(player.transform, target.transform, target.GetSpeed());
+                Steer(player.transform, AimPoint(player.transform, target));
             }
             if (inSights != pressed)
             {
@@ -123,12 +124,47 @@ namespace Host
             }
             foreach (UnitManager unit in MonoBehaviourSingleton<GameInfo>.inst.enemyUnitMangerList)
             {
-                if (unit != null && unit.unitAction.isTarget && (nearest == null || Distance(player, unit) < Distance(player, nearest)))
+                if (unit != null && unit.unitAction.isTarget && (nearest == null || Rank(player, unit) < Rank(player, nearest)))
                 {
                     nearest = unit;
                 }
             }
             return nearest;
+        }
+
+        /// <summary>
+        /// Where to fly: back up to a safe height when low; level toward a ground target until near it; else where the
+        /// target will be when a shell gets there.
+        /// </summary>
+        static Vector3 AimPoint(Transform player, UnitManager target)
+        {
+            Vector3 flatForward = Vector3.ProjectOnPlane(player.forward, Vector3.up).normalized;
+            if (player.position.y < 500f)
+            {
+                return player.position + flatForward * 1000f + Vector3.up * 400f;
+            }
+            Vector3 to = target.transform.position - player.position;
+            if (target.GetComponent<AIControl>() == null && new Vector2(to.x, to.z).magnitude > 2500f)
+            {
+                return new Vector3(target.transform.position.x, Mathf.Max(player.position.y, 1200f), target.transform.position.z);
+            }
+            float flight = to.magnitude / DataMgrSingleton<PlaneCommonAttr>.Inst.CannonSpeed;
+            return target.transform.position + target.transform.forward * target.GetSpeed() * flight;
+        }
+
+        /// <summary>Tilts the device toward the point: right for a point to the right, back for one above.</summary>
+        static void Steer(Transform player, Vector3 point)
+        {
+            Vector3 local = player.InverseTransformPoint(point);
+            float yaw = Mathf.Atan2(local.x, local.z) * Mathf.Rad2Deg;
+            float pitch = Mathf.Atan2(local.y, new Vector2(local.x, local.z).magnitude) * Mathf.Rad2Deg;
+            Input.acceleration = new Vector3(Mathf.Clamp(yaw / 10f, -1f, 1f) * 0.35f, -Mathf.Clamp(pitch / 10f, -1f, 1f) * 0.35f, -1f).normalized;
+        }
+
+        /// <summary>Planes come before ground targets, then the nearer first.</summary>
+        static float Rank(GameObject player, UnitManager unit)
+        {
+            return Distance(player, unit) + (unit.GetComponent<AIControl>() == null ? 100000f : 0f);
         }
 
         static float Distance(GameObject player, UnitManager unit)
