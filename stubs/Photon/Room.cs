@@ -72,11 +72,6 @@ public class RoomInfo
         info.properties = room.LobbyProperties();
         return info;
     }
-
-    public override string ToString()
-    {
-        return "Room '" + roomName + "' " + playerCount + "/" + maxPlayerCount + (isOpen ? " open" : " closed") + (isVisible ? " visible" : " hidden");
-    }
 }
 
 public class Room : RoomInfo
@@ -112,12 +107,6 @@ public class Room : RoomInfo
     {
         get { return isVisible; }
         set { isVisible = value; server.RoomListChanged(this); }
-    }
-
-    public new int maxPlayers
-    {
-        get { return maxPlayerCount; }
-        set { maxPlayerCount = value; server.RoomListChanged(this); }
     }
 
     public override int playerCount { get { return playerList.Count; } }
