@@ -3,7 +3,8 @@
 // the game server stand-in meanwhile. --lua-flight [file] applies a Lua flight script to the player's plane after the
 // first frame. pvp starts an online match in the main menu (Online.cs). Level4 <mode> <mission> plays a mission
 // (Mission.cs; up to 30000 frames unless --frames is given). --store opens the main menu's store, prints its rows and
-// taps each kind of row (Shopper.cs).
+// taps each kind of row (Shopper.cs). --chat [text] chats on the main
+// menu (ChatPage.cs).
 using System;
 using System.Globalization;
 using UnityEngine;
@@ -40,6 +41,8 @@ namespace Host
             if (Array.IndexOf(args, "--store") >= 0) Shopper.Shop(server.GetAccount(Identifys.UserId));
             bool mission = scene == "Level4" && Mission.Setup(args);
             if (mission && i < 0) frames = 30000;
+            int chat = Array.IndexOf(args, "--chat");
+            if (chat >= 0) ChatPage.Setup(server, chat + 1 < args.Length && !args[chat + 1].StartsWith("--") ? args[chat + 1] : "Hello");
             Application.LoadLevel(scene);
             if (scene == "Level4" && !mission) Battle.Fight();
             int lua = Array.IndexOf(args, "--lua-flight");
