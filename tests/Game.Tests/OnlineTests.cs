@@ -313,4 +313,29 @@ public class OnlineTests : GameTest
         action.ApplyDamage("Bob", 1000f, DamageSource.Missile);
         Assert.True(Engine.RunUntil(() => copy == null, 10));
     }
+
+    [Fact]
+    public void TheRegionPageSortsRegionsByPingAndPickingOneChangesTheServer()
+    {
+        string american = ServerSettings.FindServerAddressForRegion(CloudServerRegion.American);
+        LoopbackCloud.Start(american, 5055, 150);
+        LoopbackCloud.Start(ServerSettings.FindServerAddressForRegion(CloudServerRegion.China), 5055, 40);
+        PhotonServerPageLogic page = (PhotonServerPageLogic)MonoSingleton<PageController>.inst.ShowPopPage("PhotonServerPage", null);
+        PhotonServerModel model = (PhotonServerModel)page.View.GetContext();
+
+        Assert.True(Engine.RunUntil(() => !MyPingManager.Running() && model.Table.GetItem(0).Selected, 100));
+        Assert.Equal("China", model.Table.GetItem(0).ItemName);
+        Assert.Equal("America", model.Table.GetItem(1).ItemName);
+
+        model.Table.GetItem(1).Click();
+        ConfirmDialogPage dialog = Object.FindObjectOfType<ConfirmDialogPage>();
+        Assert.Equal(LanguageManager.inst.GetValue("PhotonBadPingWarnning"), dialog.Message);
+        dialog.OnTapOk();
+
+        Assert.Equal(american, MonoSingleton<PhotonMatchingManager>.inst.ServerAddress);
+        Assert.True(model.Table.GetItem(1).Selected);
+        Assert.True(Pvp(GameModes.PHOTON_VER_1V1).ConnectToServer(true));
+        Assert.True(Engine.RunUntil(() => PhotonNetwork.inRoom, 100));
+        Assert.Equal(american, PhotonNetwork.ServerAddress);
+    }
 }
