@@ -12,18 +12,6 @@ public class AIActionParaMgr : DataMgrSingleton<AIActionParaMgr>
     /// <summary>The row of the type with the highest level not above the grade, or the type's first row.</summary>
     public AIActionPara GetAIActionPara(NpcPlaneAttrType attrType, int grade)
     {
-        AIActionPara found = null;
-        foreach (AIActionPara para in dataList)
-        {
-            if (para.Type != attrType)
-            {
-                continue;
-            }
-            if (found == null || (para.Level <= grade && (found.Level > grade || para.Level > found.Level)))
-            {
-                found = para;
-            }
-        }
-        return found;
+        return AIPlaneAttrMgr.FindLevelRow(dataList, x => x.Type, x => x.Level, attrType, grade);
     }
 }

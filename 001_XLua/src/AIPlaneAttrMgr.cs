@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 
 public class AIPlaneAttrMgr : DataMgrSingleton<AIPlaneAttrMgr>
@@ -9,19 +10,24 @@ public class AIPlaneAttrMgr : DataMgrSingleton<AIPlaneAttrMgr>
         dataList = ConfigDataHelper.ReadJson<List<AIPlaneAttr>>("AIPlaneAttr");
     }
 
-    /// <summary>The row of the type with the highest level not above the given one, or the type's first row.</summary>
     public AIPlaneAttr GetAIPlaneAttr(NpcPlaneAttrType attrType, int level)
     {
-        AIPlaneAttr found = null;
-        foreach (AIPlaneAttr attr in dataList)
+        return FindLevelRow(dataList, x => x.Type, x => x.Level, attrType, level);
+    }
+
+    /// <summary>The row of the type with the highest level not above the given one, or the type's first row.</summary>
+    internal static T FindLevelRow<T>(List<T> rows, Func<T, NpcPlaneAttrType> typeOf, Func<T, int> levelOf, NpcPlaneAttrType attrType, int level) where T : class
+    {
+        T found = null;
+        foreach (T row in rows)
         {
-            if (attr.Type != attrType)
+            if (typeOf(row) != attrType)
             {
                 continue;
             }
-            if (found == null || (attr.Level <= level && (found.Level > level || attr.Level > found.Level)))
+            if (found == null || (levelOf(row) <= level && (levelOf(found) > level || levelOf(row) > levelOf(found))))
             {
-                found = attr;
+                found = row;
             }
         }
         return found;

@@ -62,11 +62,11 @@ public class MovieAnimationPlayer : MonoSingleton<MovieAnimationPlayer>
             return false;
         }
         //加载相机动画
-        if (MonoSingleton<CameraManager>.inst.movieCamera.gameObject.animation != null)
+        if (MonoBehaviourSingleton<CameraManager>.inst.movieCamera.gameObject.animation != null)
         {
             Destroy(movieAnimation);
         }
-        movieAnimation = MonoSingleton<CameraManager>.inst.movieCamera.gameObject.AddComponent<Animation>();
+        movieAnimation = MonoBehaviourSingleton<CameraManager>.inst.movieCamera.gameObject.AddComponent<Animation>();
 
         //得到动画固定的名称
         clipNames = new List<string>();
@@ -93,14 +93,14 @@ public class MovieAnimationPlayer : MonoSingleton<MovieAnimationPlayer>
     {   
         //让摄影机坐标系一用附着一个transform对象上面，让摄影机跟随该对象作相应的位置变换.
         //摄影机摆设在挂载的父节点容器下面。让其跟着父节点作相应的变化。而不需要作位移计算。
-        MonoSingleton<CameraManager>.inst.movieCamera.transform.parent =movieInfos[index].parentTrans;
+        MonoBehaviourSingleton<CameraManager>.inst.movieCamera.transform.parent =movieInfos[index].parentTrans;
 
         // none keeps the movie camera hidden and any other type shows it. It is toggled only on
         // change, so the broadcasts in ShowMovieCamera fire once per switch.
         if(movieInfos[index].movieType==MovieType.none)
         {
             //使用主摄影机摆设到父节点处
-            if (MonoSingleton<CameraManager>.inst.movieCamera.enabled)
+            if (MonoBehaviourSingleton<CameraManager>.inst.movieCamera.enabled)
             {
                 ShowMovieCamera(false);
             }
@@ -109,7 +109,7 @@ public class MovieAnimationPlayer : MonoSingleton<MovieAnimationPlayer>
         else
         {
             //使用特殊动画，激活特殊摄影机
-            if (!MonoSingleton<CameraManager>.inst.movieCamera.enabled)
+            if (!MonoBehaviourSingleton<CameraManager>.inst.movieCamera.enabled)
             {
                 ShowMovieCamera(true);
             }
@@ -139,7 +139,7 @@ public class MovieAnimationPlayer : MonoSingleton<MovieAnimationPlayer>
     public void AnimationEnd()
     {
         //清除动画，清除摄影机父节点，再让摄影机归零
-        MonoSingleton<CameraManager>.inst.movieCamera.transform.parent =null;
+        MonoBehaviourSingleton<CameraManager>.inst.movieCamera.transform.parent =null;
         Destroy(movieAnimation);
         // "MovieEnd" goes out first. Hiding the camera afterwards clears isInMovie and resumes
         // player movement and damage.
@@ -178,11 +178,11 @@ public class MovieAnimationPlayer : MonoSingleton<MovieAnimationPlayer>
     {
         if (val)
         {
-            MonoSingleton<CameraManager>.inst.ShowMovieCamera();
+            MonoBehaviourSingleton<CameraManager>.inst.ShowMovieCamera();
         }
         else
         {
-            MonoSingleton<CameraManager>.inst.UnShowMovieCamera();
+            MonoBehaviourSingleton<CameraManager>.inst.UnShowMovieCamera();
         }
 
         MonoSingleton<SkyBoxController>.inst.Refresh();

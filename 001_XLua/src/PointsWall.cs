@@ -4,15 +4,8 @@
 /// </summary>
 public class PointsWall : MonoSingleton<PointsWall>
 {
-    private bool inited;
-
     public void Init()
     {
-        if (inited)
-        {
-            return;
-        }
-        inited = true;
         DontDestroyOnLoad(gameObject);
         MyDebug.Debug.Log("PointsWall Init: no offer network");
     }

@@ -5,15 +5,8 @@ using UnityEngine;
 /// </summary>
 public class VideoAd : MonoSingleton<VideoAd>
 {
-    private bool inited;
-
     public void Init()
     {
-        if (inited)
-        {
-            return;
-        }
-        inited = true;
         DontDestroyOnLoad(gameObject);
         MyDebug.Debug.Log("VideoAd Init: no ad network");
     }

@@ -93,15 +93,15 @@ public class WeaponRefundPageLogic : MonoBehaviourContext
         // Every type other than Cannon gets the missile texts.
         if(attr.WType == WeaponType.Cannon)
         {
-            Title = MonoSingleton<LanguageManager>.inst.GetValue("ChangeCannon");
-            Warn = MonoSingleton<LanguageManager>.inst.GetValue("ChangeCannonWarn");
-            RefundHint = MonoSingleton<LanguageManager>.inst.GetValue("ChangeCannonHint");
+            Title = MonoBehaviourSingleton<LanguageManager>.inst.GetValue("ChangeCannon");
+            Warn = MonoBehaviourSingleton<LanguageManager>.inst.GetValue("ChangeCannonWarn");
+            RefundHint = MonoBehaviourSingleton<LanguageManager>.inst.GetValue("ChangeCannonHint");
         }
         else
         {
-            Title = MonoSingleton<LanguageManager>.inst.GetValue("ChangeMissile");
-            Warn = MonoSingleton<LanguageManager>.inst.GetValue("ChangeMissileWarn");
-            RefundHint = MonoSingleton<LanguageManager>.inst.GetValue("ChangeMissileHint");
+            Title = MonoBehaviourSingleton<LanguageManager>.inst.GetValue("ChangeMissile");
+            Warn = MonoBehaviourSingleton<LanguageManager>.inst.GetValue("ChangeMissileWarn");
+            RefundHint = MonoBehaviourSingleton<LanguageManager>.inst.GetValue("ChangeMissileHint");
         }
 
         OldWeaponIcon = UIDataUtils.GetWeaponSprite(activeWeaponName);

@@ -5,31 +5,8 @@ using System;
 using UnityEngine;
 
 /// <summary>Binds the property at Path as text (a property of any type shows as text); ApplyNewValue gets each value.</summary>
-public class TextBinding : NguiBinding
+public class TextBinding : NguiPropertyBinding<string>
 {
-    EZData.Property<string> property;
-
-    protected override void Bind()
-    {
-        EZData.Context context = GetContext(Path);
-        property = context == null ? null : context.FindProperty<string>(Path, this);
-        if (property != null) property.OnChange += OnChange;
-    }
-
-    protected override void Unbind()
-    {
-        if (property != null) property.OnChange -= OnChange;
-        property = null;
-    }
-
-    protected override void OnChange()
-    {
-        if (property != null) ApplyNewValue(property.GetValue());
-    }
-
-    protected virtual void ApplyNewValue(string newValue)
-    {
-    }
 }
 
 public class BooleanBinding : NguiBooleanBinding

@@ -82,15 +82,15 @@ public class NguiBinding : MonoBehaviour, EZData.IBinding
     }
 }
 
-/// <summary>Binds a bool property; ApplyNewValue gets each value.</summary>
-public class NguiBooleanBinding : NguiBinding
+/// <summary>Binds the property of type T at Path; ApplyNewValue gets each value.</summary>
+public class NguiPropertyBinding<T> : NguiBinding
 {
-    EZData.Property<bool> property;
+    protected EZData.Property<T> property;
 
     protected override void Bind()
     {
         EZData.Context context = GetContext(Path);
-        property = context == null ? null : context.FindProperty<bool>(Path, this);
+        property = context == null ? null : context.FindProperty<T>(Path, this);
         if (property != null) property.OnChange += OnChange;
     }
 
@@ -105,9 +105,14 @@ public class NguiBooleanBinding : NguiBinding
         if (property != null) ApplyNewValue(property.GetValue());
     }
 
-    protected virtual void ApplyNewValue(bool newValue)
+    protected virtual void ApplyNewValue(T newValue)
     {
     }
+}
+
+/// <summary>Binds a bool property; ApplyNewValue gets each value.</summary>
+public class NguiBooleanBinding : NguiPropertyBinding<bool>
+{
 }
 
 /// <summary>
@@ -163,31 +168,16 @@ public abstract class NguiPollingCustomBoundsNumericBinding : PollingCustomBound
 }
 
 /// <summary>Binds a Vector3 property both ways: changes go to the object, and the object's value is polled back.</summary>
-public abstract class NguiPollingVector3Binding : NguiBinding
+public abstract class NguiPollingVector3Binding : NguiPropertyBinding<Vector3>
 {
-    EZData.Property<Vector3> property;
     Vector3? last;
 
     protected abstract Vector3 GetValue();
     protected abstract void SetValue(Vector3 value);
 
-    protected override void Bind()
+    protected override void ApplyNewValue(Vector3 newValue)
     {
-        EZData.Context context = GetContext(Path);
-        property = context == null ? null : context.FindProperty<Vector3>(Path, this);
-        if (property != null) property.OnChange += OnChange;
-    }
-
-    protected override void Unbind()
-    {
-        if (property != null) property.OnChange -= OnChange;
-        property = null;
-    }
-
-    protected override void OnChange()
-    {
-        if (property == null) return;
-        SetValue(property.GetValue());
+        SetValue(newValue);
         last = GetValue();
     }
 
