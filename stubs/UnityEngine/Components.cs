@@ -12,8 +12,6 @@ namespace UnityEngine
         public bool orthographic;
         public int cullingMask = -1;
         public Color backgroundColor;
-        public RenderTexture targetTexture;
-        public Rect rect = new Rect(0, 0, 1, 1);
         public static Camera main
         {
             get
@@ -57,20 +55,9 @@ namespace UnityEngine
         public Vector3 ScreenToWorldPoint(Vector3 s) { return ViewportToWorldPoint(new Vector3(s.x / Screen.width, s.y / Screen.height, s.z)); }
         public Vector3 ScreenToViewportPoint(Vector3 s) { return new Vector3(s.x / Screen.width, s.y / Screen.height, s.z); }
         public Vector3 ViewportToScreenPoint(Vector3 v) { return new Vector3(v.x * Screen.width, v.y * Screen.height, v.z); }
-        public Ray ScreenPointToRay(Vector3 s)
-        {
-            Vector3 far = ScreenToWorldPoint(new Vector3(s.x, s.y, 1f));
-            return new Ray(transform.position, far - transform.position);
-        }
         public void Render() { }
     }
 
-    public struct Ray
-    {
-        public Vector3 origin, direction;
-        public Ray(Vector3 origin, Vector3 direction) { this.origin = origin; this.direction = direction.normalized; }
-        public Vector3 GetPoint(float d) { return origin + direction * d; }
-    }
 
     public class Shader : Object
     {
@@ -110,16 +97,8 @@ namespace UnityEngine
         public int sortingOrder;
     }
     public class MeshRenderer : Renderer { }
-    public class SkinnedMeshRenderer : Renderer { public Mesh sharedMesh; }
     public class TrailRenderer : Renderer { public float time, startWidth, endWidth; }
-    public class LineRenderer : Renderer
-    {
-        public void SetPosition(int i, Vector3 p) { }
-        public void SetVertexCount(int n) { }
-        public void SetWidth(float a, float b) { }
-    }
-    public class ParticleRenderer : Renderer { }
-    public class MeshFilter : Component { public Mesh mesh, sharedMesh; }
+    public class MeshFilter : Component { }
     public class Light : Behaviour { public float intensity = 1f, range = 10f; public Color color = Color.white; }
     public class Skybox : Behaviour { public Material material; }
 
@@ -142,14 +121,12 @@ namespace UnityEngine
     }
 
     public class AudioListener : Behaviour { public static float volume = 1f; public static bool pause; }
-    public enum AudioRolloffMode { Logarithmic, Linear, Custom }
     public class AudioSource : Behaviour
     {
         public AudioClip clip;
         public float volume = 1f, pitch = 1f, time, minDistance = 1f, maxDistance = 500f, spatialBlend, panStereo, dopplerLevel = 1f;
         public bool loop, playOnAwake = true, mute, ignoreListenerVolume, ignoreListenerPause;
         public int priority = 128;
-        public AudioRolloffMode rolloffMode;
         public bool isPlaying { get; private set; }
         public void Play() { isPlaying = clip != null; }
         public void Play(ulong delay) { Play(); }
@@ -171,9 +148,7 @@ namespace UnityEngine
         public WrapMode wrapMode;
         public bool legacy = true;
         public void SetCurve(string path, Type type, string property, AnimationCurve curve) { }
-        public void AddEvent(AnimationEvent e) { }
     }
-    public class AnimationEvent { public float time; public string functionName, stringParameter; public float floatParameter; public int intParameter; }
     public class AnimationState
     {
         public AnimationClip clip;
@@ -254,52 +229,25 @@ namespace UnityEngine
         public IEnumerator GetEnumerator() { return states.ToArray().GetEnumerator(); }
     }
 
-    public class Animator : Behaviour
-    {
-        readonly Dictionary<string, object> parameters = new Dictionary<string, object>();
-        public float speed = 1f;
-        public bool applyRootMotion;
-        public void SetBool(string n, bool v) { parameters[n] = v; }
-        public bool GetBool(string n) { object v; return parameters.TryGetValue(n, out v) && (bool)v; }
-        public void SetFloat(string n, float v) { parameters[n] = v; }
-        public float GetFloat(string n) { object v; return parameters.TryGetValue(n, out v) ? (float)v : 0f; }
-        public void SetInteger(string n, int v) { parameters[n] = v; }
-        public int GetInteger(string n) { object v; return parameters.TryGetValue(n, out v) ? (int)v : 0; }
-        public void SetTrigger(string n) { parameters[n] = true; }
-        public void ResetTrigger(string n) { parameters.Remove(n); }
-        public void Play(string state) { parameters["@state"] = state; }
-        public void Play(string state, int layer) { Play(state); }
-        public void CrossFade(string state, float t) { Play(state); }
-    }
 
     public class Collider : Component
     {
         public bool enabled = true, isTrigger;
         public Bounds bounds { get { return new Bounds(transform.position, transform.lossyScale); } }
         public Rigidbody attachedRigidbody { get { return GetComponent<Rigidbody>(); } }
-        public PhysicMaterial material, sharedMaterial;
     }
-    public class PhysicMaterial : Object { }
     public class BoxCollider : Collider { public Vector3 center, size = Vector3.one; }
     public class SphereCollider : Collider { public Vector3 center; public float radius = 0.5f; }
-    public class CapsuleCollider : Collider { public Vector3 center; public float radius = 0.5f, height = 2f; public int direction = 1; }
-    public class MeshCollider : Collider { public Mesh sharedMesh; public bool convex; }
     public class Collider2D : Behaviour { public bool isTrigger; public Vector2 offset; }
-    public class BoxCollider2D : Collider2D { public Vector2 size = Vector2.one; }
-    public class CircleCollider2D : Collider2D { public float radius = 0.5f; }
 
-    public enum ForceMode { Force, Acceleration, Impulse, VelocityChange }
-    public enum RigidbodyConstraints { None = 0, FreezeAll = 126 }
     public class Rigidbody : Component
     {
         public Vector3 velocity, angularVelocity;
         public float mass = 1f, drag, angularDrag = 0.05f;
         public bool isKinematic, useGravity = true, detectCollisions = true;
-        public RigidbodyConstraints constraints;
         public Vector3 position { get { return transform.position; } set { transform.position = value; } }
         public Quaternion rotation { get { return transform.rotation; } set { transform.rotation = value; } }
         public void AddForce(Vector3 f) { }
-        public void AddForce(Vector3 f, ForceMode m) { }
         public void AddTorque(Vector3 t) { }
         public void MovePosition(Vector3 p) { transform.position = p; }
         public void MoveRotation(Quaternion r) { transform.rotation = r; }
@@ -315,7 +263,6 @@ namespace UnityEngine
         public Transform transform { get { return collider != null ? collider.transform : null; } }
         public Rigidbody rigidbody { get { return collider != null ? collider.attachedRigidbody : null; } }
     }
-    public class Collision { public Collider collider; public GameObject gameObject; public Transform transform; public Vector3 relativeVelocity; }
 
     /// <summary>No physics world: casts hit nothing and overlaps find nothing.</summary>
     public static class Physics
@@ -328,10 +275,6 @@ namespace UnityEngine
         public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hit) { hit = new RaycastHit(); return false; }
         public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hit, float maxDistance) { hit = new RaycastHit(); return false; }
         public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hit, float maxDistance, int layerMask) { hit = new RaycastHit(); return false; }
-        public static bool Raycast(Ray ray, out RaycastHit hit) { hit = new RaycastHit(); return false; }
-        public static bool Raycast(Ray ray, out RaycastHit hit, float maxDistance) { hit = new RaycastHit(); return false; }
-        public static bool Raycast(Ray ray, out RaycastHit hit, float maxDistance, int layerMask) { hit = new RaycastHit(); return false; }
-        public static RaycastHit[] RaycastAll(Ray ray, float maxDistance, int layerMask) { return new RaycastHit[0]; }
         public static Collider[] OverlapSphere(Vector3 p, float r) { return new Collider[0]; }
         public static Collider[] OverlapSphere(Vector3 p, float r, int layerMask) { return new Collider[0]; }
         public static bool Linecast(Vector3 a, Vector3 b) { return false; }
@@ -346,23 +289,6 @@ namespace UnityEngine
         public static Collider2D OverlapPoint(Vector2 p, int layerMask) { return null; }
     }
 
-    public struct LayerMask
-    {
-        public int value;
-        public static implicit operator int(LayerMask m) { return m.value; }
-        public static implicit operator LayerMask(int v) { return new LayerMask { value = v }; }
-        public static int NameToLayer(string name)
-        {
-            string[] builtIn = { "Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI" };
-            return Array.IndexOf(builtIn, name);
-        }
-        public static int GetMask(params string[] names)
-        {
-            int m = 0;
-            foreach (string n in names) { int l = NameToLayer(n); if (l >= 0) m |= 1 << l; }
-            return m;
-        }
-    }
 
     public static class Gizmos
     {

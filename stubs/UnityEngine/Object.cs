@@ -7,9 +7,7 @@ using System.Reflection;
 
 namespace UnityEngine
 {
-    public enum HideFlags { None = 0, HideInHierarchy = 1, DontSave = 52, HideAndDontSave = 61 }
     public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
-    public enum PrimitiveType { Sphere, Capsule, Cylinder, Cube, Plane, Quad }
 
     public class Object
     {
@@ -17,7 +15,6 @@ namespace UnityEngine
         readonly int instanceId = nextId++;
         internal bool destroyed;
         string objName = "";
-        public HideFlags hideFlags;
 
         public virtual string name { get { return objName; } set { objName = value; } }
         public int GetInstanceID() { return instanceId; }
@@ -256,13 +253,6 @@ namespace UnityEngine
             List<GameObject> r = new List<GameObject>();
             foreach (GameObject go in Engine.AllGameObjects()) if (go.tag == tag && go.activeInHierarchy) r.Add(go);
             return r.ToArray();
-        }
-        public static GameObject CreatePrimitive(PrimitiveType type)
-        {
-            GameObject go = new GameObject(type.ToString());
-            go.AddComponent<MeshFilter>();
-            go.AddComponent<MeshRenderer>();
-            return go;
         }
     }
 

@@ -22,18 +22,12 @@ namespace UnityEngine
     {
         public virtual int width { get; set; }
         public virtual int height { get; set; }
-        public FilterMode filterMode;
-        public TextureWrapMode wrapMode;
     }
-    public enum FilterMode { Point, Bilinear, Trilinear }
-    public enum TextureWrapMode { Repeat, Clamp }
-    public enum TextureFormat { Alpha8 = 1, RGB24 = 3, RGBA32 = 4, ARGB32 = 5 }
 
     public class Texture2D : Texture
     {
         Color[] pixels;
         public Texture2D(int width, int height) { Resize(width, height); }
-        public Texture2D(int width, int height, TextureFormat format, bool mipmap) { Resize(width, height); }
         public bool Resize(int w, int h) { this.width = w; this.height = h; pixels = new Color[Math.Max(0, w * h)]; return true; }
         public Color GetPixel(int x, int y) { return pixels[y * width + x]; }
         public void SetPixel(int x, int y, Color c) { pixels[y * width + x] = c; }
@@ -52,14 +46,7 @@ namespace UnityEngine
             return b.ToArray();
         }
     }
-    public class RenderTexture : Texture
-    {
-        public RenderTexture(int width, int height, int depth) { this.width = width; this.height = height; }
-        public static RenderTexture active;
-    }
-    public class Sprite : Object { public Texture2D texture; public Rect rect; }
     public class AudioClip : Object { public float length; }
-    public class Mesh : Object { public Vector3[] vertices = new Vector3[0]; public Bounds bounds; }
 
     public static class Resources
     {

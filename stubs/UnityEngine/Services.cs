@@ -48,7 +48,6 @@ namespace UnityEngine
         public TouchPhase phase;
         public int tapCount;
     }
-    public enum KeyCode { None = 0, Escape = 27, Space = 32, A = 97, D = 100, S = 115, W = 119, UpArrow = 273, DownArrow = 274, RightArrow = 275, LeftArrow = 276, Mouse0 = 323 }
     public enum DeviceOrientation { Unknown, Portrait, PortraitUpsideDown, LandscapeLeft, LandscapeRight, FaceUp, FaceDown }
 
     /// <summary>Holds the input state; the host's scripted input or a test sets it.</summary>
@@ -59,25 +58,11 @@ namespace UnityEngine
         public static Touch[] touches = new Touch[0];
         public static bool multiTouchEnabled = true;
         public static DeviceOrientation deviceOrientation = DeviceOrientation.LandscapeLeft;
-        public static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
-        public static readonly HashSet<KeyCode> keys = new HashSet<KeyCode>();
-        public static readonly HashSet<int> mouseButtons = new HashSet<int>();
         public static int touchCount { get { return touches.Length; } }
         public static Touch GetTouch(int i) { return touches[i]; }
-        public static float GetAxis(string name) { float v; return axes.TryGetValue(name, out v) ? v : 0f; }
-        public static float GetAxisRaw(string name) { return GetAxis(name); }
-        public static bool GetKey(KeyCode k) { return keys.Contains(k); }
-        public static bool GetKeyDown(KeyCode k) { return keys.Contains(k); }
-        public static bool GetKeyUp(KeyCode k) { return false; }
-        public static bool GetMouseButton(int b) { return mouseButtons.Contains(b); }
-        public static bool GetMouseButtonDown(int b) { return mouseButtons.Contains(b); }
-        public static bool GetMouseButtonUp(int b) { return false; }
-        public static bool GetButton(string name) { return GetAxis(name) != 0f; }
-        public static bool GetButtonDown(string name) { return GetAxis(name) != 0f; }
-        public static void ResetInputAxes() { axes.Clear(); keys.Clear(); mouseButtons.Clear(); }
+        public static void ResetInputAxes() { }
         internal static void Reset()
         {
-            ResetInputAxes();
             acceleration = Vector3.zero; mousePosition = Vector3.zero; touches = new Touch[0];
         }
     }
@@ -88,7 +73,6 @@ namespace UnityEngine
         public const int SystemSetting = -2;
     }
     public enum ScreenOrientation { Unknown, Portrait, PortraitUpsideDown, LandscapeLeft, LandscapeRight, AutoRotation, Landscape = 3 }
-    public struct Resolution { public int width, height, refreshRate; }
 
     public static class Screen
     {
@@ -99,11 +83,9 @@ namespace UnityEngine
         public static ScreenOrientation orientation = ScreenOrientation.LandscapeLeft;
         public static bool autorotateToPortrait, autorotateToPortraitUpsideDown, autorotateToLandscapeLeft = true, autorotateToLandscapeRight = true;
         public static bool fullScreen = true;
-        public static Resolution currentResolution { get { return new Resolution { width = width, height = height, refreshRate = 60 }; } }
         public static void SetResolution(int w, int h, bool full) { width = w; height = h; fullScreen = full; }
     }
 
-    public enum DeviceType { Unknown, Handheld, Console, Desktop }
 
     public static class SystemInfo
     {
@@ -126,7 +108,6 @@ namespace UnityEngine
         public static string deviceModel = "StandIn";
         public static string deviceName = Environment.MachineName;
         public static string operatingSystem = Environment.OSVersion.ToString();
-        public static DeviceType deviceType = DeviceType.Desktop;
         public static int systemMemorySize = 4096;
         public static int processorCount = Environment.ProcessorCount;
         public static string graphicsDeviceName = "StandIn";
@@ -191,8 +172,6 @@ namespace UnityEngine
         OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13
     }
     public enum ThreadPriority { Low = 0, BelowNormal = 1, Normal = 2, High = 4 }
-    public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
-    public enum SystemLanguage { Chinese = 6, English = 10, French = 14, German = 15, Japanese = 22, Korean = 23, Russian = 30, Spanish = 34, ChineseSimplified = 40, ChineseTraditional = 41, Unknown = 42 }
 
     public static class Application
     {
@@ -212,8 +191,6 @@ namespace UnityEngine
         public static bool genuine { get { return false; } }
         public static string version = "1.0";
         public static string bundleIdentifier = "com.example.game";
-        public static SystemLanguage systemLanguage = SystemLanguage.English;
-        public static NetworkReachability internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
         public static string persistentDataPath
         {
             get { Directory.CreateDirectory(Engine.PersistentDataPath); return Engine.PersistentDataPath; }

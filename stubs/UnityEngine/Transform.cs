@@ -153,9 +153,4 @@ namespace UnityEngine
 
         public IEnumerator GetEnumerator() { return children.ToArray().GetEnumerator(); }
     }
-
-    public sealed class RectTransform : Transform
-    {
-        public Vector2 anchoredPosition, sizeDelta;
-    }
 }

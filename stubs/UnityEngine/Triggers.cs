@@ -108,10 +108,8 @@ namespace UnityEngine
             Vector3 localCenter = Vector3.zero, half = Vector3.zero;
             BoxCollider box = c as BoxCollider;
             SphereCollider sphere = c as SphereCollider;
-            CapsuleCollider capsule = c as CapsuleCollider;
             if (box != null) { localCenter = box.center; half = box.size * 0.5f; }
             else if (sphere != null) { localCenter = sphere.center; half = Vector3.one * sphere.radius; }
-            else if (capsule != null) { localCenter = capsule.center; half = Vector3.one * Math.Max(capsule.radius, capsule.height * 0.5f); }
             half = new Vector3(Math.Abs(half.x * scale.x), Math.Abs(half.y * scale.y), Math.Abs(half.z * scale.z));
             center = t.TransformPoint(localCenter);
             Vector3 ax = t.rotation * Vector3.right, ay = t.rotation * Vector3.up, az = t.rotation * Vector3.forward;
