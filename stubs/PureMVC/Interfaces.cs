@@ -2,7 +2,4 @@
 // exist.
 namespace PureMVC.Interfaces
 {
-    public interface INotification
-    {
-    }
 }
