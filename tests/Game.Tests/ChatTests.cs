@@ -68,23 +68,10 @@ public class ChatTests : GameTest
 
 /// <summary>The chat as the missing chat page drives it: a game server stand-in of its own for the tokens, players
 /// on it who take turns on this device (each with their device id and profile), RongCloud's loopback service.</summary>
-public class RongCloudChatTests : GameTest, System.IDisposable
+public class RongCloudChatTests : ServerTest
 {
-    readonly GameServer.LocalGameServer server = new GameServer.LocalGameServer(0, Engine.ResourcesPath);
     RCloudChatManager Chat { get { return MonoSingleton<RCloudChatManager>.inst; } }
     RCChatMessageHandler Handler { get { return MonoBehaviourSingleton<RCChatMessageHandler>.inst; } }
-
-    public RongCloudChatTests()
-    {
-        System.Environment.SetEnvironmentVariable("GAME_SERVER_URL", server.Url);
-    }
-
-    void System.IDisposable.Dispose()
-    {
-        Dispose();
-        server.Dispose();
-        System.Environment.SetEnvironmentVariable("GAME_SERVER_URL", null);
-    }
 
     /// <summary>The player of that device, logged in with this profile (team 7 when in a team); the chat not connected.</summary>
     string Player(string device, int level, bool inTeam)

@@ -29,10 +29,28 @@ public abstract class GameTest : IDisposable
 
     protected void Frames(int n) { for (int i = 0; i < n; i++) Engine.Frame(); }
 
-    public void Dispose()
+    public virtual void Dispose()
     {
         Application.logMessageReceived -= OnLog;
         Engine.Reset();
         if (Directory.Exists(dataPath)) Directory.Delete(dataPath, true);
+    }
+}
+
+/// <summary>A GameTest with a game server stand-in of its own on a free port; GAME_SERVER_URL points the game at it.</summary>
+public abstract class ServerTest : GameTest
+{
+    protected readonly GameServer.LocalGameServer server = new GameServer.LocalGameServer(0, Engine.ResourcesPath);
+
+    protected ServerTest()
+    {
+        Environment.SetEnvironmentVariable("GAME_SERVER_URL", server.Url);
+    }
+
+    public override void Dispose()
+    {
+        base.Dispose();
+        server.Dispose();
+        Environment.SetEnvironmentVariable("GAME_SERVER_URL", null);
     }
 }

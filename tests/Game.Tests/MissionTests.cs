@@ -8,7 +8,7 @@ using Xunit;
 /// The missions as the battle scene starts them (BattleManager picks the mode's controller), on small tables
 /// written for each test; the test destroys the targets as the player would.
 /// </summary>
-public class MissionTests : GameTest, IDisposable
+public class MissionTests : GameTest
 {
     const string NoWaits = "{\"FirstWaveWaitTime\":0,\"WaveFixedWaitTime\":0,\"WaveStartDelayTime\":0,\"ShowGameModeDelay\":0,"
         + "\"TimeInfoFadein\":0,\"TimeInfoSustain\":0,\"TimeInfoFadeout\":0,\"TimeRewardFadein\":0,\"TimeRewardSustain\":0,\"TimeRewardFadeout\":0}";
@@ -28,7 +28,7 @@ public class MissionTests : GameTest, IDisposable
         Application.logMessageReceived += OnResult;
     }
 
-    public new void Dispose()
+    public override void Dispose()
     {
         Application.logMessageReceived -= OnResult;
         base.Dispose();
@@ -316,22 +316,8 @@ public class ProfileTests : GameTest
 }
 
 /// <summary>Timed weapon rentals, with a game server stand-in of its own for the purchase request.</summary>
-public class WeaponRentalTests : GameTest, IDisposable
+public class WeaponRentalTests : ServerTest
 {
-    readonly GameServer.LocalGameServer server = new GameServer.LocalGameServer(0, Engine.ResourcesPath);
-
-    public WeaponRentalTests()
-    {
-        Environment.SetEnvironmentVariable("GAME_SERVER_URL", server.Url);
-    }
-
-    void IDisposable.Dispose()
-    {
-        Dispose();
-        server.Dispose();
-        Environment.SetEnvironmentVariable("GAME_SERVER_URL", null);
-    }
-
     [Fact]
     public void ARentedCannonCountsDownIsRefundedAndGivesWayToTheFreeOneWhenItRunsOut()
     {

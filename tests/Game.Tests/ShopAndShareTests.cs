@@ -6,24 +6,20 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>The store and share pages as the game shows them, with a game server stand-in of its own and a fresh profile.</summary>
-public class ShopAndShareTests : GameTest, IDisposable
+public class ShopAndShareTests : ServerTest
 {
-    readonly LocalGameServer server = new LocalGameServer(0, Engine.ResourcesPath);
     readonly LocalGameServer.Account account;
 
     public ShopAndShareTests()
     {
-        Environment.SetEnvironmentVariable("GAME_SERVER_URL", server.Url);
         typeof(UserProfile).GetField("_inst", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
         Identifys.UserId = null;
         account = server.GetAccount(Identifys.UserId);
     }
 
-    void IDisposable.Dispose()
+    public override void Dispose()
     {
-        Dispose();
-        server.Dispose();
-        Environment.SetEnvironmentVariable("GAME_SERVER_URL", null);
+        base.Dispose();
         MonthlyManager.inst.Init(null);
         IAPManager.inst.SetStoreAnswer(false);
     }

@@ -6,27 +6,18 @@ using Xunit;
 
 /// <summary>Each test has a game server stand-in of its own (on a free port, the game pointed at it by GAME_SERVER_URL)
 /// and plays a new player there.</summary>
-public class StartupTests : GameTest, IDisposable
+public class StartupTests : ServerTest
 {
-    readonly LocalGameServer server = new LocalGameServer(0, Engine.ResourcesPath);
     readonly LocalGameServer.Account account;
 
     public StartupTests()
     {
-        Environment.SetEnvironmentVariable("GAME_SERVER_URL", server.Url);
         SDKInit.inited = false;
         SocialAccountChecker.isChecked = false;
         Prime31.PlayGameServices.signOut();
         Identifys.UserId = null;
         Identifys.DeviceId = null;
         account = server.GetAccount(Identifys.UserId);
-    }
-
-    void IDisposable.Dispose()
-    {
-        Dispose();
-        server.Dispose();
-        Environment.SetEnvironmentVariable("GAME_SERVER_URL", null);
     }
 
     void LogIn()
