@@ -73,18 +73,16 @@ public static class AIUtilities
     /// <summary>Target closer than the cannon entry range and within 15 degrees of the nose.</summary>
     public static bool isInCannonCondition(ref AIEntity srcEntity)
     {
-        Transform srcTF = srcEntity.AIObj.transform;
-        Transform destTF = srcEntity.targetTransform;
-        if (destTF == null)
-        {
-            return false;
-        }
-        Vector3 direction = destTF.position - srcTF.position;
-        return direction.sqrMagnitude < srcEntity.enterCannonDistance && Vector3.Angle(srcTF.forward, direction) < 15;
+        return IsTargetWithin(srcEntity, srcEntity.enterCannonDistance, 15);
     }
 
     /// <summary>Target within the missile lock range and the lock view angle.</summary>
     public static bool isInLockCondition(ref AIEntity srcEntity)
+    {
+        return IsTargetWithin(srcEntity, srcEntity.sqrLockDistance, srcEntity.canSeeAngle);
+    }
+
+    static bool IsTargetWithin(AIEntity srcEntity, float sqrDistance, float angle)
     {
         Transform srcTF = srcEntity.AIObj.transform;
         Transform destTF = srcEntity.targetTransform;
@@ -93,7 +91,7 @@ public static class AIUtilities
             return false;
         }
         Vector3 direction = destTF.position - srcTF.position;
-        return direction.sqrMagnitude < srcEntity.sqrLockDistance && Vector3.Angle(srcTF.forward, direction) < srcEntity.canSeeAngle;
+        return direction.sqrMagnitude < sqrDistance && Vector3.Angle(srcTF.forward, direction) < angle;
     }
 
     /// <summary>Turns toward the target at rotateSpeed degrees per second, banking the model with the turn.</summary>
