@@ -1,6 +1,6 @@
-// The host's scripted player for the battle scene: it tilts the device, presses the boost button and swipes the
-// aerobatic moves as a player would, prints the plane's pose twice a second and the flight's messages, and quits
-// when its script is done.
+// The host's scripted player for the battle scene: it tilts the device, presses SimpleUI's boost button and swipes the
+// aerobatic moves (the gesture events FingerGestures sends, which SimpleUI turns into moves) as a player would, prints
+// the plane's pose twice a second and the flight's messages, and quits when its script is done.
 using System;
 using UnityEngine;
 
@@ -9,7 +9,9 @@ namespace Host
     public class Pilot : MonoBehaviour
     {
         static readonly Vector3 Level = new Vector3(0f, 0f, -1f);
-        static readonly AerobaticType[] Moves = { AerobaticType.RollLeft, AerobaticType.FlipFlop, AerobaticType.Climbout };
+        /// <summary>The swipes for RollLeft, FlipFlop and Climbout.</summary>
+        static readonly FingerGestures.SwipeDirection[] Swipes =
+            { FingerGestures.SwipeDirection.Left, FingerGestures.SwipeDirection.Down, FingerGestures.SwipeDirection.Up };
 
         int move;
         float nextMoveTime = 11f;
@@ -55,20 +57,22 @@ namespace Host
             {
                 boosted = true;
                 Console.WriteLine("[pilot] boost pressed");
-                FightOperateController.Inst.SpeedingUp();
+                FindObjectOfType<SimpleUI>().PressSpeedUp();
             }
             if (t >= 10.5f && !released)
             {
                 released = true;
                 Console.WriteLine("[pilot] boost released");
-                FightOperateController.Inst.CanncelSpeedingUp();
+                FindObjectOfType<SimpleUI>().ReleaseSpeedUp();
             }
-            // A swipe once the previous move has handed control back.
-            if (move < Moves.Length && t >= nextMoveTime && !plane.isAerobatic && !plane.aerobaticLastStep)
+            // A swipe across the middle of the screen once the previous move has handed control back.
+            if (move < Swipes.Length && t >= nextMoveTime && !plane.isAerobatic && !plane.aerobaticLastStep)
             {
-                Messenger<AerobaticType>.Broadcast("StartAerobatic", Moves[move++]);
+                Console.WriteLine("[pilot] swipe " + Swipes[move]);
+                FindObjectOfType<ExtFingerGestures>().SendMessage("OnSwipe",
+                    new SwipeGesture { StartPosition = new Vector2(Screen.width / 2f, Screen.height / 2f), Direction = Swipes[move++] });
             }
-            if (move == Moves.Length && !plane.isAerobatic && !plane.aerobaticLastStep && t > nextMoveTime + 2f)
+            if (move == Swipes.Length && !plane.isAerobatic && !plane.aerobaticLastStep && t > nextMoveTime + 2f)
             {
                 Application.Quit();
             }

@@ -4,7 +4,7 @@
 // first frame. pvp starts an online match in the main menu (Online.cs). Level4 <mode> <mission> plays a mission
 // (Mission.cs; up to 30000 frames unless --frames is given). --store opens the main menu's store, prints its rows and
 // taps each kind of row (Shopper.cs). --chat [text] chats on the main
-// menu (ChatPage.cs).
+// menu (ChatPage.cs). A Level1 run with none of these looks at the menu plane and double-taps the close-up area (Viewer.cs).
 using System;
 using System.Globalization;
 using UnityEngine;
@@ -36,6 +36,8 @@ namespace Host
             {
                 server.GetAccount(Identifys.UserId).Profile["TutorialStage"] = "[0]";
                 server.GetAccount(Identifys.UserId).Profile["OwnerPlanes"] = "[\"F-16\", \"Su-27\"]";
+                server.GetAccount(Identifys.UserId).Profile["MissileGr"] =
+                    "{\"Missile\": {\"active\": \"STDM\", \"amount\": {}}, \"MissileGr\": {\"active\": \"STGM\", \"amount\": {}}}";
             }
             if (Array.IndexOf(args, "pvp") >= 0) Online.StartMatchInMainMenu(args);
             if (Array.IndexOf(args, "--store") >= 0) Shopper.Shop(server.GetAccount(Identifys.UserId));
@@ -43,6 +45,7 @@ namespace Host
             if (mission && i < 0) frames = 30000;
             int chat = Array.IndexOf(args, "--chat");
             if (chat >= 0) ChatPage.Setup(server, chat + 1 < args.Length && !args[chat + 1].StartsWith("--") ? args[chat + 1] : "Hello");
+            if (scene == "Level1" && Array.IndexOf(args, "pvp") < 0 && Array.IndexOf(args, "--store") < 0 && chat < 0) Viewer.View();
             Application.LoadLevel(scene);
             if (scene == "Level4" && !mission) Battle.Fight();
             int lua = Array.IndexOf(args, "--lua-flight");

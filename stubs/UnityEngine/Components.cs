@@ -1,5 +1,5 @@
 // Stand-ins for Unity's rendering, audio, physics and animation components: they hold what is set and do nothing else,
-// except Camera's projection maths, which the scripts' results depend on.
+// except Camera's projection maths and the 2D point overlap, which the scripts' results depend on.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -239,6 +239,7 @@ namespace UnityEngine
     public class BoxCollider : Collider { public Vector3 center, size = Vector3.one; }
     public class SphereCollider : Collider { public Vector3 center; public float radius = 0.5f; }
     public class Collider2D : Behaviour { public bool isTrigger; public Vector2 offset; }
+    public class BoxCollider2D : Collider2D { public Vector2 size = Vector2.one; }
 
     public class Rigidbody : Component
     {
@@ -255,38 +256,27 @@ namespace UnityEngine
         public void WakeUp() { }
     }
 
-    public struct RaycastHit
-    {
-        public Vector3 point, normal;
-        public float distance;
-        public Collider collider;
-        public Transform transform { get { return collider != null ? collider.transform : null; } }
-        public Rigidbody rigidbody { get { return collider != null ? collider.attachedRigidbody : null; } }
-    }
-
-    /// <summary>No physics world: casts hit nothing and overlaps find nothing.</summary>
+    /// <summary>No physics world: only the layer collision matrix the trigger overlaps read.</summary>
     public static class Physics
     {
-        public static Vector3 gravity = new Vector3(0, -9.81f, 0);
-        public const int DefaultRaycastLayers = -5;
-        public static bool Raycast(Vector3 origin, Vector3 direction) { return false; }
-        public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance) { return false; }
-        public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance, int layerMask) { return false; }
-        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hit) { hit = new RaycastHit(); return false; }
-        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hit, float maxDistance) { hit = new RaycastHit(); return false; }
-        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hit, float maxDistance, int layerMask) { hit = new RaycastHit(); return false; }
-        public static Collider[] OverlapSphere(Vector3 p, float r) { return new Collider[0]; }
-        public static Collider[] OverlapSphere(Vector3 p, float r, int layerMask) { return new Collider[0]; }
-        public static bool Linecast(Vector3 a, Vector3 b) { return false; }
-        public static bool Linecast(Vector3 a, Vector3 b, int layerMask) { return false; }
         /// <summary>The layer collision matrix (a project setting): pairs of layers whose colliders never meet.</summary>
         public static void IgnoreLayerCollision(int a, int b, bool ignore = true) { Triggers.IgnoreLayers(a, b, ignore); }
-        public static bool GetIgnoreLayerCollision(int a, int b) { return Triggers.Ignored(a, b); }
     }
     public static class Physics2D
     {
-        public static Collider2D OverlapPoint(Vector2 p) { return null; }
-        public static Collider2D OverlapPoint(Vector2 p, int layerMask) { return null; }
+        /// <summary>An enabled, active box collider on the mask's layers whose box (offset, size) holds the world point; null when none does.</summary>
+        public static Collider2D OverlapPoint(Vector2 p, int layerMask)
+        {
+            foreach (Component c in Engine.AllComponents(typeof(BoxCollider2D), false))
+            {
+                BoxCollider2D box = (BoxCollider2D)c;
+                Vector3 local = box.transform.InverseTransformPoint(p);
+                if ((layerMask & (1 << box.gameObject.layer)) != 0
+                    && Math.Abs(local.x - box.offset.x) <= box.size.x * 0.5f && Math.Abs(local.y - box.offset.y) <= box.size.y * 0.5f)
+                    return box;
+            }
+            return null;
+        }
     }
 
 

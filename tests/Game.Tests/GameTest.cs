@@ -7,7 +7,10 @@ using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-/// <summary>A fresh engine per test: no objects, no listeners, time at zero, an empty persistent-data folder, the host's scenes.</summary>
+/// <summary>
+/// A fresh engine per test: no objects, no listeners (messages and gestures), time at zero, an empty persistent-data
+/// folder, the host's scenes, and a profile without planes or weapons.
+/// </summary>
 public abstract class GameTest : IDisposable
 {
     protected readonly List<string> Logs = new List<string>();
@@ -20,7 +23,12 @@ public abstract class GameTest : IDisposable
         Engine.Reset();
         LoopbackCloud.Reset();
         MessengerInternal.eventTable.Clear();
+        foreach (System.Reflection.FieldInfo gesture in typeof(ExtFingerGestures).GetFields(System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic))
+            gesture.SetValue(null, null);
         RongCloud.RongCloudService.Reset();
+        UserProfile.inst.OwnerPlanes = null;
+        UserProfile.inst.MissileGr = null;
+        Singleton<PlaneRecordMgr>.inst.CurrentPlane = null;
         Host.Scenes.Register();
         Application.logMessageReceived += OnLog;
     }

@@ -30,17 +30,13 @@ public class MenuTests : GameTest
     }
 
     [Fact]
-    public void SimpleFlightUiShowsSpeedAndHeightAndPassesSwipesAndButtonsOn()
+    public void FlightHudShowsSpeedAndHeightAndTurnsSwipesOffItsControlsIntoAerobatics()
     {
         Engine.LoadScene("Level4");
         FlyController plane = Object.FindObjectOfType<FlyController>();
-        ExtFingerGestures gestures = Host.Scenes.Place<ExtFingerGestures>("Gestures", null);
-        SimpleUI ui = Host.Scenes.Place<SimpleUI>("SimpleUI", u =>
-        {
-            u.spdLabel = new GameObject("Speed").AddComponent<UILabel>();
-            u.altLabel = new GameObject("Height").AddComponent<UILabel>();
-            u.controller = plane;
-        });
+        SimpleUI ui = Object.FindObjectOfType<SimpleUI>();
+        ExtFingerGestures gestures = Object.FindObjectOfType<ExtFingerGestures>();
+        Vector2 onSpeedUp = MonoBehaviourSingleton<CameraManager>.inst.HUDCamera.WorldToScreenPoint(GameObject.Find("SpeedUp").transform.position);
         System.Collections.Generic.List<string> heard = new System.Collections.Generic.List<string>();
         Messenger<AerobaticType>.AddListener("StartAerobatic", a => heard.Add(a.ToString()));
         Messenger<bool>.AddListener("UpSpeedAction", on => heard.Add("UpSpeed " + on));
@@ -49,6 +45,7 @@ public class MenuTests : GameTest
         Assert.Equal(Mathf.RoundToInt(plane.powerSystem.currentSpeed + plane.powerSystem.currentGravitySpeed).ToString(), ui.spdLabel.text);
         Assert.Equal(Mathf.RoundToInt(plane.planeTrans.position.y).ToString(), ui.altLabel.text);
 
+        gestures.SendMessage("OnSwipe", new SwipeGesture { StartPosition = onSpeedUp, Direction = FingerGestures.SwipeDirection.Right });
         gestures.SendMessage("OnSwipe", new SwipeGesture { Direction = FingerGestures.SwipeDirection.UpperLeftDiagonal });
         gestures.SendMessage("OnSwipe", new SwipeGesture { Direction = FingerGestures.SwipeDirection.Up });
         ui.PressSpeedUp();
@@ -64,13 +61,11 @@ public class MenuTests : GameTest
     public void DoubleTapInTheAreaTogglesTheCloseUpCameraAndPage()
     {
         typeof(TutorialMgr).GetField("_inst", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
-        Host.Scenes.Place<Camera>("UICamera", c => c.orthographic = true).gameObject.AddComponent<UICamera>();
-        FingerRect area = Host.Scenes.Place<FingerRect>("Area", r => r.size = new Vector2(1f, 1f));
-        Camera camera3d = new GameObject("Camera3D").AddComponent<Camera>();
-        CameraCloseUp closeUp = Host.Scenes.Place<CameraCloseUp>("CloseUp", c => { c.fingerRect = area; c.camera3d = camera3d; });
-        ExtFingerGestures gestures = Host.Scenes.Place<ExtFingerGestures>("Gestures", null);
+        Engine.LoadScene("Level2");
+        Frames(1);
+        CameraCloseUp closeUp = MonoSingleton<CameraCloseUp>.inst;
+        ExtFingerGestures gestures = Object.FindObjectOfType<ExtFingerGestures>();
         PageController pages = MonoSingleton<PageController>.inst;
-        pages.ShowBasePage("MainPage");
         Vector2 centre = new Vector2(Screen.width / 2f, Screen.height / 2f);
 
         gestures.SendMessage("OnDoubleTap", new TapGesture { StartPosition = Vector2.zero });
@@ -79,7 +74,7 @@ public class MenuTests : GameTest
         Assert.True(closeUp.IsCloseUp);
         Assert.True(pages.IsCloseUpPageActive);
         Frames(40);
-        Assert.Equal(new Vector3(0f, 0f, 110f), camera3d.transform.localPosition);
+        Assert.Equal(new Vector3(0f, 0f, 110f), closeUp.camera3d.transform.localPosition);
         Assert.Equal(1, PlayerPrefs.GetInt("LocalUserProfile_DoubleClickSwitchCloseUp"));
 
         gestures.SendMessage("OnDoubleTap", new TapGesture { StartPosition = centre });
@@ -90,36 +85,24 @@ public class MenuTests : GameTest
     [Fact]
     public void MenuPlaneCarriesTheActiveMissilesAndSwitchesThemOnRequest()
     {
-        MissileRecordMgr.Inst.LoadWeapon("{\"Missile\": {\"active\": \"LRDM\", \"amount\": {\"LRDM\": 4}}}");
-        MissileGrRecordMgr.Inst.LoadWeapon("{\"MissileGr\": {\"active\": \"STGM\", \"amount\": {\"STGM\": 2}}}");
-        GameObject plane = new GameObject("MenuPlane");
-        plane.transform.localScale = new Vector3(2f, 2f, 2f);
-        foreach (string slot in new[] { "ML0", "MR0", "ML1", "MR1" }) new GameObject(slot).transform.SetParent(plane.transform, false);
-        ChangeMissileInMenu missiles = plane.AddComponent<ChangeMissileInMenu>();
-        try
-        {
-            missiles.Init("F-16");
-            Transform left = plane.transform.Find("ML0");
-            Assert.Equal("LRDM(Clone)", left.GetChild(0).name);
-            Assert.Equal(new Vector3(0.5f, 0.5f, 0.5f), left.GetChild(0).localScale);
-            Assert.Equal("STGM(Clone)", plane.transform.Find("MR1").GetChild(0).name);
-            Assert.Equal(10, left.GetChild(0).gameObject.layer);
+        UserProfile.inst.OwnerPlanes = "[\"F-16\"]";
+        UserProfile.inst.MissileGr = "{\"Missile\": {\"active\": \"LRDM\", \"amount\": {\"LRDM\": 4}}, \"MissileGr\": {\"active\": \"STGM\", \"amount\": {\"STGM\": 2}}}";
+        Engine.LoadScene("Level2");
+        Transform plane = GameObject.Find("MenuPlane").transform;
+        Transform left = plane.Find("ML0");
+        Assert.Equal("LRDM(Clone)", left.GetChild(0).name);
+        Assert.Equal("STGM(Clone)", plane.Find("MR1").GetChild(0).name);
+        Assert.Equal(10, left.GetChild(0).gameObject.layer);
 
-            Messenger<string>.Broadcast("SwitchMissileInMenu", "STDM");
-            Assert.False(left.Find("LRDM(Clone)").gameObject.activeSelf);
-            Assert.True(left.Find("STDM(Clone)").gameObject.activeSelf);
-        }
-        finally
-        {
-            MissileRecordMgr.Inst.LoadWeapon(null);
-            MissileGrRecordMgr.Inst.LoadWeapon(null);
-        }
+        plane.localScale = new Vector3(2f, 2f, 2f);
+        Messenger<string>.Broadcast("SwitchMissileInMenu", "STDM");
+        Assert.False(left.Find("LRDM(Clone)").gameObject.activeSelf);
+        Assert.True(left.Find("STDM(Clone)").gameObject.activeSelf);
+        Assert.Equal(new Vector3(0.5f, 0.5f, 0.5f), left.Find("STDM(Clone)").localScale);
 
-        MissileModelManager models = plane.AddComponent<MissileModelManager>();
-        models.missileModels = new[] { new GameObject("LRDM"), new GameObject("STDM") };
-        models.SetMissileModel("STDM");
-        Assert.False(models.missileModels[0].activeSelf);
+        MissileModelManager models = plane.GetComponent<MissileModelManager>();
+        Assert.Equal(new[] { "LRDM" }, System.Array.ConvertAll(System.Array.FindAll(models.missileModels, m => m.activeSelf), m => m.name));
         models.MissileModelVisible = false;
-        Assert.False(models.missileModels[1].activeSelf);
+        Assert.DoesNotContain(models.missileModels, m => m.activeSelf);
     }
 }
