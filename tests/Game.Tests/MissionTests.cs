@@ -178,9 +178,9 @@ public class MissionTests : GameTest
     [Fact]
     public void ScoreRaceIsWonAtItsTargetScore()
     {
-        Table("levelRaceX2Data.xml", "<l><race type=\"A\"><level id=\"1\" time=\"300\" minSI=\"0\" maxSI=\"0\" scoreProb=\"0\" aiAmt=\"1\" aiLev=\"1\" "
+        Table("levelRaceX2Data.xml", "<l><race type=\"S\"><level id=\"1\" time=\"300\" minSI=\"0\" maxSI=\"0\" scoreProb=\"0\" aiAmt=\"1\" aiLev=\"1\" "
             + "aiMaxScore=\"1\" aiExp=\"10\" targetScore=\"2\"/></race></l>");
-        Play(GameModes.LEVEL_RACE_X2);
+        Play(GameModes.LEVEL_RACE_X2, LevelRaceType.S);
 
         KillTargets();
         Assert.Equal(1, LevelRaceX2Controller.Score);
