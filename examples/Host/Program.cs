@@ -53,6 +53,8 @@ namespace Host
                 LuaFlight.Apply(lua + 1 < args.Length && !args[lua + 1].StartsWith("--") ? args[lua + 1] : null);
             }
             int ran = Engine.Run(frames);
+            // A run ended by its frame limit closes the game as the player would (Application.Quit already did).
+            if (!Engine.QuitRequested) Engine.Close();
             server.Dispose();
             Console.WriteLine(string.Format("[host] {0} frames, {1:F2} s of game time, scene {2}{3}", ran, Time.time,
                 Application.loadedLevelName, Engine.QuitRequested ? ", quit by Application.Quit" : ""));

@@ -122,11 +122,14 @@ namespace UnityEngine
             foreach (MonoBehaviour b in snap) if (Eligible(b) && b.started) CallMessage(b, "LateUpdate", null, false);
             RunCoroutines(true);
             RunDestroys();
-            if (QuitRequested)
-            {
-                foreach (MonoBehaviour b in behaviours.ToArray()) if (Live(b)) CallMessage(b, "OnApplicationQuit", null, false);
-                PlayerPrefs.Save();
-            }
+            if (QuitRequested) Close();
+        }
+
+        /// <summary>What the player does when the game closes: OnApplicationQuit to every live script, then PlayerPrefs saved.</summary>
+        public static void Close()
+        {
+            foreach (MonoBehaviour b in behaviours.ToArray()) if (Live(b)) CallMessage(b, "OnApplicationQuit", null, false);
+            PlayerPrefs.Save();
         }
 
         /// <summary>Sends OnApplicationPause(paused) to every live script, as the player does when the app goes to the background.</summary>
