@@ -275,6 +275,8 @@ public class BattleTests : GameTest
         Assert.Equal("HP_coop", normal.bloodForeSprite.spriteName);
         Assert.Equal(new[] { true, false, true }, new[] { boss.rectBoss.activeSelf, boss.rectNormal.activeSelf, boss.rankIcon.gameObject.activeSelf });
         Assert.Equal("Flanker", boss.aliasText.text);
+        MonoSingleton<BeforeGameInfo>.inst.GameMode = GameModes.TUTORIAL;
+        Assert.Equal("Enemy plane", GameObjectCreator.CreateUnit(pos).GetComponent<UnitManager>().unitAction.targetRect.aliasText.text);
         Assert.Equal(-68f, boss.bloodBar.transform.localPosition.y);
         Assert.Equal("HUDPanel", normal.transform.parent.name);
         Assert.NotEqual(new Vector3(0f, -200000f, 0f), normal.transform.position);
