@@ -17,18 +17,11 @@ public class AIPlaneCreator : GameObjectCreator, IUnitCreator
             return null;
         }
 
-        GameObject plane = Object.Instantiate(prefab, unitPos.position, unitPos.rotation) as GameObject;
-        plane.name = unitPos.specificType + "_" + plane.GetInstanceID();
-        UnitManager unitManager = plane.GetComponent<UnitManager>();
-        AddToList(plane, unitPos.camp, unitManager);
-        unitManager.InitUnitManager(UnitType.AIPlane, unitPos.specificType, unitPos.camp, unitPos.isTarget, attr.Alias);
-        unitManager.unitAction.id = plane.name;
-        unitManager.unitAction.SetGrade(unitPos.grade);
-
-        AIControl aiControl = plane.GetComponent<AIControl>();
+        UnitManager unitManager = SpawnUnit(prefab, unitPos, UnitType.AIPlane, attr.Alias);
+        AIControl aiControl = unitManager.GetComponent<AIControl>();
         aiControl.SetUnitAction(attrType, unitManager.unitAction, unitPos.grade, unitPos.specificType, planeName);
         aiControl.SetIntelligent(attrType, unitPos.grade);
-        return plane;
+        return unitManager.gameObject;
     }
 
     /// <summary>The attribute tables' type for the kind of plane; ordinary planes take the one the UnitPos names.</summary>

@@ -15,13 +15,6 @@ public class BatteryCreator : GameObjectCreator, IUnitCreator
             return null;
         }
 
-        GameObject battery = Object.Instantiate(prefab, unitPos.position, unitPos.rotation) as GameObject;
-        battery.name = unitPos.specificType + "_" + battery.GetInstanceID();
-        UnitManager unitManager = battery.GetComponent<UnitManager>();
-        AddToList(battery, unitPos.camp, unitManager);
-        unitManager.InitUnitManager(UnitType.AIGround, unitPos.specificType, unitPos.camp, unitPos.isTarget);
-        unitManager.unitAction.id = battery.name;
-        unitManager.unitAction.SetGrade(unitPos.grade);
-        return battery;
+        return SpawnUnit(prefab, unitPos, UnitType.AIGround, string.Empty).gameObject;
     }
 }

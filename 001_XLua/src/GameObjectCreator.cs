@@ -249,6 +249,21 @@ public class GameObjectCreator {
     }
 
     /// <summary>
+    /// Puts a unit's prefab at the unit's place, named by its kind and instance, registered on its side, with its unit
+    /// initialised as the given type and its action set for the unit's grade.
+    /// </summary>
+    protected static UnitManager SpawnUnit(GameObject prefab, UnitPos unitPos, UnitType unitType, string alias) {
+        GameObject unit = Object.Instantiate(prefab, unitPos.position, unitPos.rotation) as GameObject;
+        unit.name = unitPos.specificType + "_" + unit.GetInstanceID();
+        UnitManager unitManager = unit.GetComponent<UnitManager>();
+        AddToList(unit, unitPos.camp, unitManager);
+        unitManager.InitUnitManager(unitType, unitPos.specificType, unitPos.camp, unitPos.isTarget, alias);
+        unitManager.unitAction.id = unit.name;
+        unitManager.unitAction.SetGrade(unitPos.grade);
+        return unitManager;
+    }
+
+    /// <summary>
     /// 将玩家放入管理器的list中
     /// </summary>
     /// <param name="obj"></param>
