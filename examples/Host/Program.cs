@@ -39,13 +39,14 @@ namespace Host
                 server.GetAccount(Identifys.UserId).Profile["MissileGr"] =
                     "{\"Missile\": {\"active\": \"STDM\", \"amount\": {}}, \"MissileGr\": {\"active\": \"STGM\", \"amount\": {}}}";
             }
-            if (Array.IndexOf(args, "pvp") >= 0) Online.StartMatchInMainMenu(args);
-            if (Array.IndexOf(args, "--store") >= 0) Shopper.Shop(server.GetAccount(Identifys.UserId));
+            bool pvp = Array.IndexOf(args, "pvp") >= 0, store = Array.IndexOf(args, "--store") >= 0;
+            if (pvp) Online.StartMatchInMainMenu(args);
+            if (store) Shopper.Shop(server.GetAccount(Identifys.UserId));
             bool mission = scene == "Level4" && Mission.Setup(args);
             if (mission && i < 0) frames = 30000;
             int chat = Array.IndexOf(args, "--chat");
             if (chat >= 0) ChatPage.Setup(server, chat + 1 < args.Length && !args[chat + 1].StartsWith("--") ? args[chat + 1] : "Hello");
-            if (scene == "Level1" && Array.IndexOf(args, "pvp") < 0 && Array.IndexOf(args, "--store") < 0 && chat < 0) Viewer.View();
+            if (scene == "Level1" && !pvp && !store && chat < 0) Viewer.View();
             Application.LoadLevel(scene);
             if (scene == "Level4" && !mission) Battle.Fight();
             int lua = Array.IndexOf(args, "--lua-flight");

@@ -21,14 +21,19 @@ namespace Host
             go.AddComponent<Shopper>().account = account;
         }
 
-        IEnumerator Start()
+        /// <summary>Waits until the main menu (Level2) shows its main page.</summary>
+        public static IEnumerator MainPageShown()
         {
-            PageController pages = null;
-            while (pages == null || !pages.IsMainPageActive)
+            while (Application.loadedLevelName != "Level2" || !MonoSingleton<PageController>.inst.IsMainPageActive)
             {
                 yield return null;
-                if (Application.loadedLevelName == "Level2") pages = MonoSingleton<PageController>.inst;
             }
+        }
+
+        IEnumerator Start()
+        {
+            yield return MainPageShown();
+            PageController pages = MonoSingleton<PageController>.inst;
             Transform store = pages.ShowPopPage("ShopPage", null).transform;
             yield return null;
             yield return null;

@@ -1,7 +1,7 @@
-// The host's player on the main menu of a plain Level1 run: two seconds after the main page shows, it prints the missiles the menu
-// plane carries and the missile model shown, then double-taps the middle of the screen (the close-up area), as a
-// finger would through FingerGestures, and prints the close-up switch ("MainUICloseUpUpdate"), the page and where the
-// close-up camera has moved.
+// The host's player on the main menu of a plain Level1 run: two seconds after the main page shows, it prints the
+// missiles the menu plane carries and the missile model shown, then double-taps the middle of the screen (the close-up
+// area), as a finger would through FingerGestures, and prints the close-up switch ("MainUICloseUpUpdate"), the page
+// and where the close-up camera has moved.
 using System;
 using System.Collections;
 using UnityEngine;
@@ -19,10 +19,7 @@ namespace Host
 
         IEnumerator Start()
         {
-            while (Application.loadedLevelName != "Level2" || !MonoSingleton<PageController>.inst.IsMainPageActive)
-            {
-                yield return null;
-            }
+            yield return Shopper.MainPageShown();
             yield return new WaitForSeconds(2f);
             GameObject plane = GameObject.Find("MenuPlane");
             if (plane != null)

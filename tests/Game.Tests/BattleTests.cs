@@ -154,25 +154,18 @@ public class BattleTests : GameTest
     public void APaidCannonThatRunsOutOfRoundsTurnsIntoTheFreeCannon()
     {
         CannonRecordMgr.Inst.LoadWeapon("{\"Cannon\": {\"active\": \"BGUN\", \"amount\": {\"BGUN\": 3}}}");
-        try
-        {
-            Load();
-            List<string> switched = new List<string>();
-            Messenger<string>.AddListener("SwitchCannonInGame", c => switched.Add(c));
-            Assert.Equal("BGUN", action.cannonProperty.name);
-            Assert.Equal(12f, action.cannonProperty.damage);
-            Messenger<bool>.Broadcast("CannonPress", true);
-            Frames(15);
+        Load();
+        List<string> switched = new List<string>();
+        Messenger<string>.AddListener("SwitchCannonInGame", c => switched.Add(c));
+        Assert.Equal("BGUN", action.cannonProperty.name);
+        Assert.Equal(12f, action.cannonProperty.damage);
+        Messenger<bool>.Broadcast("CannonPress", true);
+        Frames(15);
 
-            Assert.Equal("AGUN", action.cannonProperty.name);
-            Assert.Equal(new[] { "AGUN" }, switched);
-            Assert.Equal(0, CannonRecordMgr.Inst.GetAmountLeftWithConsume("BGUN"));
-            Assert.Equal("AGUN", CannonRecordMgr.Inst.GetActiveWeaponTrim());
-        }
-        finally
-        {
-            CannonRecordMgr.Inst.LoadWeapon("{}");
-        }
+        Assert.Equal("AGUN", action.cannonProperty.name);
+        Assert.Equal(new[] { "AGUN" }, switched);
+        Assert.Equal(0, CannonRecordMgr.Inst.GetAmountLeftWithConsume("BGUN"));
+        Assert.Equal("AGUN", CannonRecordMgr.Inst.GetActiveWeaponTrim());
     }
 
     [Fact]
