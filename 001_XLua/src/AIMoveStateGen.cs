@@ -18,7 +18,7 @@ public class AIMoveStateGen : AIMoveStateBeta
     protected float GetRandomSustainTime()
     {
         float randomTime = 0;
-        if (Param != null && Param.sustains != null)
+        if (Param != null && Param.sustains != null && Param.sustains.Length > 0)
         {
             // With no sustain entries the time is 0, so a new state is picked on the next frame.
             randomTime = Param.sustains[Random.Range(0, Param.sustains.Length)];

@@ -385,26 +385,24 @@ public class AIPlaneAction : UnitActionBase
                 orgVolume = flyAudio.volume;
             }
             // An audio source authored at zero volume has nothing to scale, so the distance fade
-            // and pitch update are skipped.
-            if(orgVolume == 0)
+            // and pitch update are skipped; the cannon below still runs.
+            if(orgVolume != 0)
             {
-                return;
-            }
+                //最大800m起作用
+                float distanceSqrt = Vector3.SqrMagnitude(MonoSingleton<AudioListenerInGame>.inst.transform.position - flyAudio.transform.position);
+                // 640000 is 800 squared, so scl is 1 at the listener, 0.5 at about 566 m, and negative
+                // beyond 800 m, where the clamp then mutes the engine.
+                float scl = (volumeDistanceLimit - distanceSqrt) / volumeDistanceLimit;
 
-            //最大800m起作用
-            float distanceSqrt = Vector3.SqrMagnitude(MonoSingleton<AudioListenerInGame>.inst.transform.position - flyAudio.transform.position);
-            // 640000 is 800 squared, so scl is 1 at the listener, 0.5 at about 566 m, and negative
-            // beyond 800 m, where the clamp then mutes the engine.
-            float scl = (volumeDistanceLimit - distanceSqrt) / volumeDistanceLimit;
+                //音量
+                flyAudio.volume = Mathf.Clamp(orgVolume * scl, 0, orgVolume);
+                //音调，注意额外的修正
+                flyAudio.pitch = 0.5f + flyAudio.volume;
 
-            //音量
-            flyAudio.volume = Mathf.Clamp(orgVolume * scl, 0, orgVolume);
-            //音调，注意额外的修正
-            flyAudio.pitch = 0.5f + flyAudio.volume;
-
-            if (!flyAudio.isPlaying)
-            {
-                flyAudio.Play();
+                if (!flyAudio.isPlaying)
+                {
+                    flyAudio.Play();
+                }
             }
         }
 

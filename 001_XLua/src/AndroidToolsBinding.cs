@@ -23,7 +23,7 @@ public class AndroidToolsBinding {
 
 		using (AndroidJavaClass clsLocale = new AndroidJavaClass("java.util.Locale")) {
 			using (AndroidJavaObject objLocale = clsLocale.CallStatic<AndroidJavaObject>("getDefault")) {
-				currentLanguage =  objLocale.Call<String>("getCountry");
+				currentLanguage =  objLocale.Call<String>("getLanguage");
 			}
 		}
 		return currentLanguage;
@@ -33,36 +33,40 @@ public class AndroidToolsBinding {
 		if (Application.platform != RuntimePlatform.Android) {
 			return;
 		}
-		AndroidJavaClass clsUnity = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
-		AndroidJavaObject mainActivity = clsUnity.GetStatic<AndroidJavaObject>("currentActivity");
-		_plugin.CallStatic("CheckDllConsistency", mainActivity);
+		using (AndroidJavaClass clsUnity = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
+		using (AndroidJavaObject mainActivity = clsUnity.GetStatic<AndroidJavaObject>("currentActivity")) {
+			_plugin.CallStatic("CheckDllConsistency", mainActivity);
+		}
 	}
 
 	public static bool CheckPermissions() {
 		if (Application.platform != RuntimePlatform.Android) {
 			return true;
 		}
-		AndroidJavaClass clsUnity = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
-		AndroidJavaObject mainActivity = clsUnity.GetStatic<AndroidJavaObject>("currentActivity");
-		return _plugin.CallStatic<bool>("CheckPermissions", mainActivity);
+		using (AndroidJavaClass clsUnity = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
+		using (AndroidJavaObject mainActivity = clsUnity.GetStatic<AndroidJavaObject>("currentActivity")) {
+			return _plugin.CallStatic<bool>("CheckPermissions", mainActivity);
+		}
 	}
 
 	public static void GrantPermissions() {
 		if (Application.platform != RuntimePlatform.Android) {
 			return;
 		}
-		AndroidJavaClass clsUnity = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
-		AndroidJavaObject mainActivity = clsUnity.GetStatic<AndroidJavaObject>("currentActivity");
-		_plugin.CallStatic("GrantPermissions", mainActivity);
+		using (AndroidJavaClass clsUnity = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
+		using (AndroidJavaObject mainActivity = clsUnity.GetStatic<AndroidJavaObject>("currentActivity")) {
+			_plugin.CallStatic("GrantPermissions", mainActivity);
+		}
 	}
 
 	public static string GetGoogleKey() {
 		if (Application.platform != RuntimePlatform.Android) {
 			return string.Empty;
 		}
-		AndroidJavaClass clsUnity = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
-		AndroidJavaObject mainActivity = clsUnity.GetStatic<AndroidJavaObject>("currentActivity");
-		return _plugin.CallStatic<string>("GetGoogleKey", mainActivity);
+		using (AndroidJavaClass clsUnity = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
+		using (AndroidJavaObject mainActivity = clsUnity.GetStatic<AndroidJavaObject>("currentActivity")) {
+			return _plugin.CallStatic<string>("GetGoogleKey", mainActivity);
+		}
 	}
 	
 	public static void ShowAlert(string title, string message, string positiveButton, string negativeButton) {
@@ -72,9 +76,9 @@ public class AndroidToolsBinding {
 		if (Application.platform != RuntimePlatform.Android) {
 			return;
 		}
-		AndroidJavaClass clsUnity = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
-		AndroidJavaObject mainActivity = clsUnity.GetStatic<AndroidJavaObject>("currentActivity");
-		
-		_plugin.CallStatic("Restart", mainActivity);
+		using (AndroidJavaClass clsUnity = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
+		using (AndroidJavaObject mainActivity = clsUnity.GetStatic<AndroidJavaObject>("currentActivity")) {
+			_plugin.CallStatic("Restart", mainActivity);
+		}
 	}
 }

@@ -112,8 +112,6 @@ public class AvoidTerrianState : State
 	/// <param name="entity">Entity.</param>
 	private void doAvoidTerrian(ref AIEntity entity){    
 		
-		// LookRotation with Vector3.up would be degenerate here, since every hit makes currentDir
-		// equal to up.
 		entity.currentGlobalQuaternion = Quaternion.LookRotation(entity.currentDir, Vector3.up);
 
 		EnemyAIUtil.setRotateDirection_new2(ref entity,entity.currentGlobalQuaternion, rotateSpeed);
@@ -139,39 +137,39 @@ public class AvoidTerrianState : State
         {
 
             dir += -t.forward * 2;
-            // Every hit returns straight up; the adjusted dir is not used.
-            return Vector3.up;
+            // Each hit returns forward turned away from the side that was hit.
+            return dir;
         }
 
         if (Physics.Raycast(t.TransformPoint(10.0f, 0, 0), t.forward, out hit, disRC, layerMask))
         {
 
             dir += -t.forward * 2;
-            return Vector3.up;
+            return dir;
 
         }
         if (Physics.Raycast(t.position, -t.right, out hit, disRC, layerMask))
         {
             dir += t.right;
-            return Vector3.up;
+            return dir;
 
         }
         if (Physics.Raycast(t.position, t.right, out hit, disRC, layerMask))
         {
             dir += -t.right;
-            return Vector3.up;
+            return dir;
 
         }
         if (Physics.Raycast(t.position, t.up, out hit, disRC, layerMask))
         {
             dir += -t.up;
-            return Vector3.up;
+            return dir;
 
         }
         if (Physics.Raycast(t.position, -t.up, out hit, disRC, layerMask))
         {
             dir += t.up;
-            return Vector3.up;
+            return dir;
 
         }
 

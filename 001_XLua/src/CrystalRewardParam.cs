@@ -1,5 +1,6 @@
 using MiniJSON;
 using System.Xml.Linq;
+using System.Globalization;
 
 public class CrystalRewardMgr : DataMgrSingleton<CrystalRewardMgr>
 {
@@ -102,7 +103,7 @@ public class CrystalRewardMgr : DataMgrSingleton<CrystalRewardMgr>
         int[] amounts = new int[amount_s.Length];
         for (int i = 0; i < prob_s.Length; i++)
         {
-            probs[i] = float.Parse(prob_s[i]);
+            probs[i] = float.Parse(prob_s[i], CultureInfo.InvariantCulture);
         }
         for (int i = 0; i < amount_s.Length; i++)
         {

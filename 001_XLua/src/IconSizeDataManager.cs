@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
+using System.Globalization;
 
 /// <summary>
 /// The size an icon is shown at, by texture name, from the config table iconSize (CSV: name,width,height).
@@ -23,7 +24,7 @@ public class IconSizeDataManager : Singleton<IconSizeDataManager>
                 string[] cells = lines[i].Split(',');
                 if (cells.Length == 3)
                 {
-                    sizes[cells[0]] = new Vector2(float.Parse(cells[1]), float.Parse(cells[2]));
+                    sizes[cells[0]] = new Vector2(float.Parse(cells[1], CultureInfo.InvariantCulture), float.Parse(cells[2], CultureInfo.InvariantCulture));
                 }
             }
         }

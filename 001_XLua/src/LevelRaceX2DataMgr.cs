@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Xml.Linq;
+using System.Globalization;
 
 /// <summary>
 /// The score race table ("levelRaceX2Data"): per race class its levels.
@@ -18,10 +19,10 @@ public class LevelRaceX2DataMgr : DataMgrSingleton<LevelRaceX2DataMgr>
             {
                 LevelRaceX2LevelData data = new LevelRaceX2LevelData();
                 data.level = int.Parse(l.Attribute("id").Value);
-                data.time = float.Parse(l.Attribute("time").Value);
-                data.minSI = float.Parse(l.Attribute("minSI").Value);
-                data.maxSI = float.Parse(l.Attribute("maxSI").Value);
-                data.scoreProb = float.Parse(l.Attribute("scoreProb").Value);
+                data.time = float.Parse(l.Attribute("time").Value, CultureInfo.InvariantCulture);
+                data.minSI = float.Parse(l.Attribute("minSI").Value, CultureInfo.InvariantCulture);
+                data.maxSI = float.Parse(l.Attribute("maxSI").Value, CultureInfo.InvariantCulture);
+                data.scoreProb = float.Parse(l.Attribute("scoreProb").Value, CultureInfo.InvariantCulture);
                 data.aiAmt = int.Parse(l.Attribute("aiAmt").Value);
                 data.aiLev = int.Parse(l.Attribute("aiLev").Value);
                 data.aiMaxScore = int.Parse(l.Attribute("aiMaxScore").Value);

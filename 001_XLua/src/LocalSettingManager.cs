@@ -105,6 +105,8 @@ public class LocalSettingManager : MonoSingleton<LocalSettingManager> {
 	/// the cached values are then written under the new prefix.
 	/// </summary>
 	public void ChangeUserId(string newUserId) {
+		// Read under the old user's keys, before they are deleted.
+		string chosenLanguage = IsLanguageSet ? Language : null;
 		DeleteKey("Language");
 		DeleteKey("MusicOn");
 		DeleteKey("SoundOn");
@@ -114,10 +116,10 @@ public class LocalSettingManager : MonoSingleton<LocalSettingManager> {
 
 		MusicOn = musicOn;
 		SoundOn = soundOn;
-		// Language is copied only if the new user already has one stored; otherwise the new user
-		// falls back to the default.
-		if (IsLanguageSet) {
-			Language = language;
+		// Language is copied only if the old user had chosen one; otherwise the new user falls back
+		// to the default.
+		if (chosenLanguage != null) {
+			Language = chosenLanguage;
 		}
 
 		PlayerPrefs.Save();

@@ -24,6 +24,7 @@ public class MovieAnimationEvent : MonoBehaviour
 
     public void Init()
     {
+        index = 0;
         clipNames = new List<string>();
         foreach (AnimationState clip in animation) 
         {

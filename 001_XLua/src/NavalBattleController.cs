@@ -252,8 +252,8 @@ public class NavalBattleController : BaseMissionController
 
 		if (subtaskIdx <= nbLevBean.SubtaskCnt) {
 			
-			// Wingmen are spawned once, when the first subtask starts. After that, replacements
-			// come only from OnAIDestroyByMission.
+			// The first wingman is spawned when the first subtask starts. After that, the next one
+			// comes only from OnAIDestroyByMission, when the current one is shot down.
 			if (subtaskIdx == 1) {
 				CreateWingman ();
 			}
@@ -354,12 +354,12 @@ public class NavalBattleController : BaseMissionController
 		// reward or record. Decrease subtasks fail the mission when time runs out.
 		if (subtaskTimeType == SubtaskTimeType.Increase) {
 			subtaskTimeType = SubtaskTimeType.None;
-			// For the last subtask, no drama is queued here, so nothing moves the mission on from
-			// this point.
+			// For the last subtask no drama is queued, so the drama step goes straight on to
+			// EnterNextSubtask, which ends the mission.
 			if (subtaskIdx < nbLevBean.SubtaskCnt) {
 				PrepareDramaMsg ();
-				DelayDisplayDrama (.5f);
 			}
+			DelayDisplayDrama (.5f);
 		} else if (subtaskTimeType == SubtaskTimeType.Decrease) {
 			subtaskTimeType = SubtaskTimeType.None;
 			GameFailed ();
@@ -557,7 +557,7 @@ public class NavalBattleController : BaseMissionController
 
 	private void CreateWingman ()
 	{
-		while (wingmanSlot < NavalBattlePlaneRecordMgr.Inst.WingmanPlaneCnt) {
+		if (wingmanSlot < NavalBattlePlaneRecordMgr.Inst.WingmanPlaneCnt) {
 			Vector3 position = NpcBirthPointMgr.GetRandomBirthPoint ();
 			Quaternion rotation = Quaternion.LookRotation (GameInfo.inst.PlayerPosition - position);
 			string wingmanPlaneID = NavalBattlePlaneRecordMgr.Inst.GetWingmanChoosedPlane (wingmanSlot);

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Xml.Linq;
+using System.Globalization;
 
 /// <summary>
 /// The naval missions table ("navalBattleData"): the warships (prefab and unit code), and per
@@ -34,7 +35,7 @@ public class NavalBattleDataMgr : DataMgrSingleton<NavalBattleDataMgr>
                     NavalBattleSubtaskBean sub = new NavalBattleSubtaskBean();
                     sub.id = levelBean.SubtaskCnt + 1;
                     sub.taskType = (NavalBattleSubtaskType)Enum.Parse(typeof(NavalBattleSubtaskType), s.Attribute("taskType").Value);
-                    sub.taskArg = float.Parse(s.Attribute("taskArg").Value);
+                    sub.taskArg = float.Parse(s.Attribute("taskArg").Value, CultureInfo.InvariantCulture);
                     sub.playerCoordList = GetList(s, "playerCoord");
                     sub.enemyPlaneCoordList = GetList(s, "enemyPlaneCoord");
                     sub.enemyWarshipList = GetList(s, "warships");

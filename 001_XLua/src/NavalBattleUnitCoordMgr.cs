@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Xml.Linq;
 using UnityEngine;
+using System.Globalization;
 
 /// <summary>
 /// The naval battlefield's places ("navalBattleUnitCoord"): id, position "x,y,z" and facing as
@@ -24,7 +25,7 @@ public class NavalBattleUnitCoordMgr : DataMgrSingleton<NavalBattleUnitCoordMgr>
     private static Vector3 ParseVector(string text)
     {
         string[] v = text.Split(',');
-        return new Vector3(float.Parse(v[0]), float.Parse(v[1]), float.Parse(v[2]));
+        return new Vector3(float.Parse(v[0], CultureInfo.InvariantCulture), float.Parse(v[1], CultureInfo.InvariantCulture), float.Parse(v[2], CultureInfo.InvariantCulture));
     }
 
     public NavalBattleUnitCoord GetCoord(int coordID)

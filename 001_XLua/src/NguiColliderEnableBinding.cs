@@ -16,8 +16,8 @@ public class NguiColliderEnableBinding : NguiBooleanBinding
         }
 
         for (int i = 0; i < colliders.Length; ++i) {
-            // Iteration stops at the first null entry, leaving later colliders untouched.
-            if (colliders[i] == null) return;
+            // A null entry is skipped; the colliders after it still change.
+            if (colliders[i] == null) continue;
             colliders[i].enabled = newValue;
         }
     }

@@ -27,12 +27,11 @@ public class NguiMultiSpriteBindingExtend : NguiBinding
     protected override void Unbind()
     {
         base.Unbind();
-        // Detaches only the first non-null property, then stops.
-        foreach (var item in _properties) {
-            if (item.Value != null) {
-                item.Value.OnChange -= OnChange;
-                _properties[item.Key] = null;
-                break;
+        // Detaches every bound property; the keys are copied because the loop writes the dictionary.
+        foreach (var key in new List<Type>(_properties.Keys)) {
+            if (_properties[key] != null) {
+                _properties[key].OnChange -= OnChange;
+                _properties[key] = null;
             }
         }
     }

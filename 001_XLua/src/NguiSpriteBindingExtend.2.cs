@@ -32,14 +32,12 @@ public class NguiSpriteBindingExtend : NguiBinding {
 	protected override void Unbind() {
 		base.Unbind();
 
-		// Only the first non-null property is unsubscribed before the loop stops.
-		foreach (var pair in _properties) {
-			if (pair.Value != null) {
-				pair.Value.OnChange -= OnChange;
-				// Assigning to the dictionary while enumerating it makes the enumerator invalid,
-				// so the loop must break right after this write.
-				_properties[pair.Key] = null;
-				break;
+		// Every bound property is unsubscribed. Assigning to the dictionary while enumerating it
+		// makes the enumerator invalid, so the loop runs over a copy of the keys.
+		foreach (var key in new List<Type>(_properties.Keys)) {
+			if (_properties[key] != null) {
+				_properties[key].OnChange -= OnChange;
+				_properties[key] = null;
 			}
 		}
 	}

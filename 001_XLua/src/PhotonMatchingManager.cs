@@ -557,6 +557,8 @@ public class PhotonMatchingManager : MonoSingleton<PhotonMatchingManager> {
 
         Debug.Log(PhotonNetwork.isMasterClient + "<<<<isMasterClient");
         if (PhotonNetwork.isMasterClient && autoJoinRoom) {
+            // A master switch may have started it already; only one robot timer runs.
+            StopCoroutine("Wait");
             StartCoroutine("Wait");
         }
     }

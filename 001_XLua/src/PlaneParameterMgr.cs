@@ -4,6 +4,7 @@ using System;
 using System.Linq;
 
 using MiniJSON;
+using System.Globalization;
 
 /// <summary>
 /// 游戏内飞机所有参数
@@ -97,11 +98,11 @@ public class PlaneParameterMgr : DataMgrSingleton<PlaneParameterMgr>
             {
                 // A "%" suffix divides by 100, e.g. "15%" gives 0.15; the sign is turned into a
                 // null char rather than removed.
-                tempF = float.Parse(_value.Replace('%', '\0')) / 100;
+                tempF = float.Parse(_value.Replace('%', '\0'), CultureInfo.InvariantCulture) / 100;
             }
             else
             {
-                tempF = float.Parse(_value);
+                tempF = float.Parse(_value, CultureInfo.InvariantCulture);
             }
         }
         // Null or empty input yields 0.

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using MiniJSON;
 using UnityEngine;
+using System.Globalization;
 
 /// <summary>
 /// Model size of each plane, from config "PlaneSize": {"&lt;plane name&gt;": "x,y,z", ...}. A plane
@@ -20,7 +21,7 @@ public class PlaneSizeMgr : DataMgrSingleton<PlaneSizeMgr>
         foreach (KeyValuePair<string, object> pair in dict)
         {
             string[] parts = pair.Value.ToString().Split(',');
-            sizes[pair.Key] = new Vector3(float.Parse(parts[0]), float.Parse(parts[1]), float.Parse(parts[2]));
+            sizes[pair.Key] = new Vector3(float.Parse(parts[0], CultureInfo.InvariantCulture), float.Parse(parts[1], CultureInfo.InvariantCulture), float.Parse(parts[2], CultureInfo.InvariantCulture));
         }
     }
 

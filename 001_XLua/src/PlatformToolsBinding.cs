@@ -7,10 +7,9 @@ using UnityEngine;
 /// </summary>
 public class PlatformToolsBinding {
 
-    // Get the country code of the device's default locale
+    // Get the language code of the device's default locale
     public static string GetCurrentLanguage()
     {
-        // Despite the name this yields the locale's country code, not its language.
         return AndroidToolsBinding.GetCurrentLanguage();
     }
 

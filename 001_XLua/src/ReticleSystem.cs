@@ -108,13 +108,14 @@ public class ReticleSystem : MonoBehaviour
         if (modelTransform)
         {
             Camera cam = MonoBehaviourSingleton<CameraManager>.inst.CurrentCamera;
-            // Runs after Update so the reticles rotate with the camera's final pose for the frame.
-            float eAnge = CalcRelativeAngelZ(cam.transform, realModel);
-            aimReticleTrans.localEulerAngles = new Vector3(0, 0, eAnge);
-            aimReticleCenterTrans.localEulerAngles = new Vector3(0, 0, eAnge);
             
             if (cam != null)
             {
+                // Runs after Update so the reticles rotate with the camera's final pose for the frame.
+                float eAnge = CalcRelativeAngelZ(cam.transform, realModel);
+                aimReticleTrans.localEulerAngles = new Vector3(0, 0, eAnge);
+                aimReticleCenterTrans.localEulerAngles = new Vector3(0, 0, eAnge);
+
                 //地球仪水平保持
                 aimLevelTrans.eulerAngles = new Vector3(0, 0, -cam.transform.eulerAngles.z);
             }

@@ -147,12 +147,12 @@ public class RunAwayPlayerFollowNearLowState : State
 		if(entity.nearDirectionLeft)
 		{
 			// Post-multiplying applies the yaw in local space. A positive Y angle turns right in
-			// Unity, so "left" adds a positive angle.
-			currentDestQauternion*=Quaternion.Euler(0,value,0);
+			// Unity, so "left" adds a negative angle.
+			currentDestQauternion*=Quaternion.Euler(0,-value,0);
 		}
 		else
 		{
-			currentDestQauternion*=Quaternion.Euler(0,-value,0);
+			currentDestQauternion*=Quaternion.Euler(0,value,0);
 		}
 		
 		EnemyAIUtil.setRotateDirection_new2(ref entity, currentDestQauternion, entity.otherRotateSpeed);

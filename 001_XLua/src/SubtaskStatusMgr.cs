@@ -227,7 +227,7 @@ public class SubtaskStatusMgr
             }
         }
 
-        // This writes the current count even when it is lower than the stored one.
+        // RecordStarNum keeps the stored count when it is higher than this one.
         CareerRecordMgr.Inst.RecordStarNum(gameMode, missionID, newCompletedTaskNum);
     }
 

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Xml.Linq;
+using System.Globalization;
 
 /// <summary>
 /// The survival table ("survivalWaveData"): kill exp per enemy grade and the waves in order.
@@ -24,7 +25,7 @@ public class SurvivalWaveDataMgr : DataMgrSingleton<SurvivalWaveDataMgr>
                 items.Add(new NPCWaveItem(int.Parse(npc.Attribute("level").Value), int.Parse(npc.Attribute("amount").Value)));
             }
             waves.Add(new SurvivalWaveData(int.Parse(wave.Attribute("exp").Value), int.Parse(wave.Attribute("gold").Value),
-                int.Parse(wave.Attribute("diamond").Value), float.Parse(wave.Attribute("distance").Value), items));
+                int.Parse(wave.Attribute("diamond").Value), float.Parse(wave.Attribute("distance").Value, CultureInfo.InvariantCulture), items));
         }
     }
 

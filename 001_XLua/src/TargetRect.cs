@@ -159,6 +159,7 @@ public class TargetRect : MonoBehaviour
             }
         }
 
+        lockRectMove = null;
         if (lockRect != null)
         {
             NGUITools.SetActive(lockRect, true);
@@ -192,11 +193,11 @@ public class TargetRect : MonoBehaviour
 
             if (playerType == PlayerType.Enemy)
             {
-                bloodForeSprite.spriteName = "HP_coop";
+                bloodForeSprite.spriteName = "HP_oppo";
             }
             else
             {
-                bloodForeSprite.spriteName = "HP_oppo";
+                bloodForeSprite.spriteName = "HP_coop";
             }
         }
 

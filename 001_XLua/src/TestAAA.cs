@@ -25,7 +25,8 @@ public class TestAAA : MonoBehaviour {
 			// Offsetting by the first point makes the path start at this object's local position
 			// before moving it to world space through the parent.
 			vecs[i] = from + pos - center;
-			vecs[i] = transform.parent.TransformPoint(vecs[i]);
+			// On a root object the local position is already in world space.
+			vecs[i] = transform.parent ? transform.parent.TransformPoint(vecs[i]) : vecs[i];
 		}
 		iTween.DrawPath(vecs, Color.red);
 	}

@@ -77,8 +77,8 @@ public class WeaponRefundPageLogic : MonoBehaviourContext
 
         double weaponTimeLeft = WeaponRecordMgr.Inst.GetWeaponTimeLeft(_activeWeaponName);
         
-        // With no time left on the active weapon, the page shows a zero price and the none cost
-        // icon.
+        // The page shows the wanted weapon's price, which OnTapOK charges whether or not the
+        // active weapon has time left.
         if(weaponTimeLeft > 0)
         {
             CostVal = wantCost.CostValue;
@@ -86,8 +86,8 @@ public class WeaponRefundPageLogic : MonoBehaviourContext
         }
         else
         {
-            CostIcon = UIDataUtils.GetCostSprite(CostType.none);
-            CostVal = 0;
+            CostIcon = UIDataUtils.GetCostSprite(wantCost.CostType);
+            CostVal = wantCost.CostValue;
         }
 
         // Every type other than Cannon gets the missile texts.

@@ -11,7 +11,7 @@ public class HWConfig
     public const string PayId = "YOUR_HUAWEI_PAY_ID";
     public const string privateKey = "YOUR_HUAWEI_PRIVATE_KEY";
     public const string userName = "现代空战3D";
-    public const string verifyTokenUrl = "http://game-backend.example/Huawei/VerifyToken.php";
+    public const string verifyTokenUrl = "https://game-backend.example/Huawei/VerifyToken.php";
     public static bool debug = false;
     /// <summary>
     /// Starts empty, so any caller that needs a callback address must assign one before using it.

@@ -83,5 +83,19 @@ public class AITests : GameTest
         Assert.True(Engine.RunUntil(() => entity.lastEnterStateTime != entered, 85));
         Assert.InRange(entity.lastEnterStateTime - entered, 3.6f, 6.05f);
         Assert.IsType<AIMs_far>(entity.sm.getCurrentState());
+
+        // A row without sustain times holds for no time: the next frame picks the next state.
+        ((AIMoveStateBeta)state).Param.sustains = new float[0];
+        try
+        {
+            entity.sm.ChangeState(state);
+            entered = entity.lastEnterStateTime;
+            Frames(1);
+            Assert.NotEqual(entered, entity.lastEnterStateTime);
+        }
+        finally
+        {
+            ConfigDataHelper.ReloadAllConfig();
+        }
     }
 }

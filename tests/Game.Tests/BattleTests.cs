@@ -265,7 +265,7 @@ public class BattleTests : GameTest
 
         Assert.Equal(new[] { false, true, false, false }, new[] { normal.rectBoss.activeSelf, normal.rectNormal.activeSelf, normal.rectFriend.activeSelf, normal.rectBattery.activeSelf });
         Assert.Equal("", normal.aliasText.text);
-        Assert.Equal("HP_coop", normal.bloodForeSprite.spriteName);
+        Assert.Equal("HP_oppo", normal.bloodForeSprite.spriteName);
         Assert.Equal(new[] { true, false, true }, new[] { boss.rectBoss.activeSelf, boss.rectNormal.activeSelf, boss.rankIcon.gameObject.activeSelf });
         Assert.Equal("Flanker", boss.aliasText.text);
         MonoSingleton<BeforeGameInfo>.inst.GameMode = GameModes.TUTORIAL;
@@ -277,5 +277,9 @@ public class BattleTests : GameTest
         ReticleSystem reticle = Object.FindObjectOfType<ReticleSystem>();
         Assert.Same(player, reticle.player);
         Assert.NotEqual(new Vector3(0f, 0f, -1000f), reticle.aimReticleCenterTrans.position);
+        // Between two cameras (none current) the reticle waits for the next one.
+        MonoBehaviourSingleton<CameraManager>.inst.ChangToCamera(null);
+        Frames(1);
+        Assert.DoesNotContain(Logs, l => l.StartsWith("Exception"));
     }
 }

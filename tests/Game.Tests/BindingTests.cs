@@ -83,13 +83,16 @@ public class BindingTests : GameTest
         Assert.Equal(0.25f, model.ValueProperty.GetValue());
     }
 
-    [Fact]
-    public void ExtendSpriteBindingTakesTheIntAndLeavesTheOldModelWhenTheContextChanges()
+    [Theory]
+    [InlineData(false)]
+    [InlineData(true)]
+    public void ExtendSpriteBindingsTakeTheIntAndLeaveTheOldModelWhenTheContextChanges(bool multi)
     {
         GameObject view = new GameObject("View");
         NguiRootContext root = view.AddComponent<NguiRootContext>();
-        UISprite rank = Widget<UISprite>(view, "Rank");
-        Bind<NguiSpriteBindingExtend>(rank, "Rank").format = "rank_{0}";
+        UISprite rank = multi ? Widget<UIMultiSprite>(view, "Rank") : Widget<UISprite>(view, "Rank");
+        if (multi) Bind<NguiMultiSpriteBindingExtend>(rank, "Rank").format = "rank_{0}";
+        else Bind<NguiSpriteBindingExtend>(rank, "Rank").format = "rank_{0}";
         ViewModel first = new ViewModel();
         root.SetContext(first);
         Frames(1);
@@ -101,6 +104,9 @@ public class BindingTests : GameTest
         first.RankProperty.SetValue(9);
 
         Assert.Equal("rank_2", rank.spriteName);
+        root.SetContext(null);
+        second.RankProperty.SetValue(5);
+        Assert.NotEqual("rank_5", rank.spriteName);
     }
 
     [Theory]

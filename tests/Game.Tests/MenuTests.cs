@@ -27,6 +27,25 @@ public class MenuTests : GameTest
         Assert.True(Engine.RunUntil(() => ended, 60));
         Assert.Null(movie.transform.parent);
         Assert.False(MissionStateMachine.Inst.isInMovie);
+        // Started again while its Animation is still on the camera, it plays the new clips on a fresh one.
+        MovieAnimationPlayer.inst.Init(new[] { new MovieInfo(spot, MovieType.type1) });
+        MovieAnimationPlayer.inst.Init(new[] { new MovieInfo(spot, MovieType.type2) });
+        Frames(1);
+        Assert.True(movie.GetComponent<Animation>().IsPlaying("type2"));
+
+        // A cut scene of the object's own clips plays them all each time it is started.
+        Animation intro = new GameObject("Intro").AddComponent<Animation>();
+        intro.AddClip(new AnimationClip(), "first");
+        intro.AddClip(new AnimationClip(), "second");
+        MovieAnimationEvent events = intro.gameObject.AddComponent<MovieAnimationEvent>();
+        int ends = 0;
+        Messenger.AddListener("MovieEnd", () => ends++);
+        for (int run = 1; run <= 2; run++)
+        {
+            events.Init();
+            Assert.True(Engine.RunUntil(() => intro.IsPlaying("second"), 60));
+            Assert.True(Engine.RunUntil(() => ends == run, 60));
+        }
     }
 
     [Fact]

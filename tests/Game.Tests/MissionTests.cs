@@ -15,6 +15,11 @@ public class MissionTests : GameTest
     const string Career = "<c><stage id=\"1\" needStar=\"0\"/>"
         + "<task stage=\"1\" mode=\"{0}\" id=\"1\" needStar=\"0\" difficulty=\"1\"><subtask type=\"Victory\" arg=\"0\" gold=\"100\" exp=\"10\" crystal=\"1\"/>"
         + "<subtask type=\"{1}\" arg=\"{2}\" gold=\"200\" exp=\"20\" crystal=\"1\"/><subtask type=\"KillNum\" arg=\"0\" gold=\"300\" exp=\"30\" crystal=\"1\"/></task></c>";
+    /// <summary>A naval mission of one subtask: {0} its type, {1} its time, {2} its warships at the coordinates {3}.</summary>
+    const string Naval = "<n><warship id=\"1\" prefab=\"Destroyer\" code=\"DD01\"/><mission id=\"1\"><level planeCategory=\"Air\">"
+        + "<subtask taskType=\"{0}\" taskArg=\"{1}\" playerCoord=\"1\" enemyPlaneCoord=\"2\" warships=\"{2}\" warshipCoords=\"{3}\" enemyPlaneModel=\"Su-27\" "
+        + "enemyPlaneAmt=\"1\" enemyPlaneLev=\"1\" cannonBatteryLev=\"1\" missileBatteryLev=\"1\"><reward type=\"gold\" amount=\"100\" npcPlaneExp=\"20\" "
+        + "npcPlaneGold=\"10\" cannonBatteryExp=\"15\" cannonBatteryGold=\"8\" missileBatteryExp=\"16\" missileBatteryGold=\"9\"/></subtask></level></mission></n>";
 
     readonly string originalResources = Engine.ResourcesPath;
     readonly string resources = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
@@ -130,8 +135,12 @@ public class MissionTests : GameTest
     {
         Table("coWaveData.xml", "<c><kill grade=\"1\" exp=\"15\" gold=\"10\"/><mission id=\"1\"><wave exp=\"0\" gold=\"0\"><npc level=\"1\" amount=\"3\"/></wave></mission></c>");
         string always = "prob=\"1,1,1\" amount=\"2,1,1\" limit=\"5,9,9\"";
-        Table("crystalRewardParam.xml", "<r><param><survival " + always + "/><boss_ordinary " + always + "/><boss_boss " + always + "/><cannonOnly "
-            + always + "/><duel " + always + "/><scuffle " + always + "/><pvp1 " + always + "/><pvp2 " + always + "/></param></r>");
+        Table("crystalRewardParam.xml", "<r><param><survival prob=\"0.25,1,1\" amount=\"2,1,1\" limit=\"5,9,9\"/><boss_ordinary " + always + "/><boss_boss " + always
+            + "/><cannonOnly " + always + "/><duel " + always + "/><scuffle " + always + "/><pvp1 " + always + "/><pvp2 " + always + "/></param></r>");
+        // The table's decimal point reads the same on a device whose culture writes a decimal comma.
+        System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+        Assert.Equal(0.25f, DataMgrSingleton<CrystalRewardMgr>.Inst.SurvivalParam.Prob[0]);
+        System.Globalization.CultureInfo.CurrentCulture = System.Globalization.CultureInfo.InvariantCulture;
         FightStatusDataMgr status = Play(GameModes.CANNON_ONLY);
         UserProfile.inst.Level = 4;
 
@@ -193,10 +202,7 @@ public class MissionTests : GameTest
     [Fact]
     public void NavalBattlePassesItsSubtaskAndPaysTheMajorRewardOnce()
     {
-        Table("navalBattleData.xml", "<n><warship id=\"1\" prefab=\"Destroyer\" code=\"DD01\"/><mission id=\"1\"><level planeCategory=\"Air\">"
-            + "<subtask taskType=\"A3\" taskArg=\"0\" playerCoord=\"1\" enemyPlaneCoord=\"2\" warships=\"1\" warshipCoords=\"3\" enemyPlaneModel=\"Su-27\" "
-            + "enemyPlaneAmt=\"1\" enemyPlaneLev=\"1\" cannonBatteryLev=\"1\" missileBatteryLev=\"1\"><reward type=\"gold\" amount=\"100\" npcPlaneExp=\"20\" "
-            + "npcPlaneGold=\"10\" cannonBatteryExp=\"15\" cannonBatteryGold=\"8\" missileBatteryExp=\"16\" missileBatteryGold=\"9\"/></subtask></level></mission></n>");
+        Table("navalBattleData.xml", string.Format(Naval, "A3", 0, 1, 3));
         Table("navalBattleDramaTxt.xml", "<d/>");
         NavalBattleRecordMgr.Inst.LoadRecord("{}");
         FightStatusDataMgr status = Play(GameModes.LABS_NAVAL_BATTLE);
@@ -207,6 +213,20 @@ public class MissionTests : GameTest
         AssertPostedOnce("Complete");
         Assert.Equal(100 + 10 + 8 + 9, status.RewardGold);
         Assert.Equal(20 + 15 + 16, status.RewardExp);
+    }
+
+    [Fact]
+    public void NavalBattleEndsWhenItsLastSurvivalSubtaskRunsOut()
+    {
+        // The enemy plane starts 20 km away and is still flying when the 2 s timer ends, which passes the subtask unrecorded.
+        Table("navalBattleUnitCoord.xml", "<c><coord id=\"1\" position=\"0,1500,0\" rotation=\"0,0,0\"/><coord id=\"2\" position=\"0,1600,20000\" rotation=\"0,180,0\"/></c>");
+        Table("navalBattleData.xml", string.Format(Naval, "B1", 2, "", ""));
+        Table("navalBattleDramaTxt.xml", "<d/>");
+        NavalBattleRecordMgr.Inst.LoadRecord("{}");
+        Play(GameModes.LABS_NAVAL_BATTLE);
+
+        AssertPostedOnce("Failed");
+        Assert.Single(MonoBehaviourSingleton<GameInfo>.inst.enemyUnitMangerList);
     }
 
     [Fact]

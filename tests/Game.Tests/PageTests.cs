@@ -124,6 +124,12 @@ public class PageTests : GameTest
         Assert.Equal(100, UserProfile.inst.Gold);
         Assert.Equal(10, UserProfile.inst.Diamond);
         Assert.Equal("BGUN", WeaponRecordMgr.Inst.GetActiveCannon());
+
+        // With no time left on the old weapon the page still shows the price that OK charges.
+        WeaponRecordMgr.Inst.LoadMissileTimeLeftRecord(new System.Collections.Generic.Dictionary<string, int>());
+        page.RefreshPage("LRDM", "BGUN", 0);
+        Assert.Equal(500, page.CostVal);
+        Assert.Equal("Icon_gold", page.CostIcon);
     }
 
     [Fact]

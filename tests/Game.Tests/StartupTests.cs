@@ -203,6 +203,13 @@ public class StartupTests : ServerTest
         Assert.Equal(0, PlayerPrefs.GetInt(userId + "_MusicOn", 1));
         Assert.Equal(1, PlayerPrefs.GetInt(userId + "_SoundOn", 0));
         Assert.Equal("English", PlayerPrefs.GetString(userId + "_Language"));
+
+        // The language the player chose moves along to the account the device becomes.
+        settings = MonoSingleton<LocalSettingManager>.inst;
+        settings.Language = "Chinese";
+        settings.ChangeUserId("other");
+        Assert.Equal("Chinese", PlayerPrefs.GetString("other_Language"));
+        Assert.False(PlayerPrefs.HasKey(userId + "_Language"));
     }
 
     [Fact]
