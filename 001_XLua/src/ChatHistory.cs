@@ -93,12 +93,12 @@ public class ChatHistoryMgr
                 Dictionary<string, object> root = Json.Deserialize(json) as Dictionary<string, object>;
                 if (root != null)
                 {
-                    foreach (KeyValuePair<string, object> homintKv in root)
+                    foreach (KeyValuePair<string, object> channelKv in root)
                     {
                         // Every channel key gets a list, even when its value is not a JSON array.
-                        List<object> historyList = homintKv.Value as List<object>;
+                        List<object> historyList = channelKv.Value as List<object>;
                         List<ChatHistory> historyCacheList = new List<ChatHistory>();
-                        historyCache[homintKv.Key] = historyCacheList;
+                        historyCache[channelKv.Key] = historyCacheList;
 
                         if (historyList != null)
                         {
