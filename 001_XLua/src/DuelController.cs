@@ -103,16 +103,16 @@ public class DuelController : BaseMissionController
         unitPos.camp = Camps.Red;
         unitPos.position = NpcBirthPointMgr.GetClosetPostion(MonoBehaviourSingleton<GameInfo>.inst.PlayerPosition, 3500) + new Vector3(Random.value * 300, 0, Random.value * 300);
         unitPos.rotation = Quaternion.LookRotation(MonoBehaviourSingleton<GameInfo>.inst.PlayerPosition - unitPos.position);
-        GameObject obj = GameObjectCreator.CreateUnit(unitPos);
-        npcObjName = obj.name;
+        GameObject npc = GameObjectCreator.CreateUnit(unitPos);
+        npcObjName = npc.name;
     }
 
     void CreatePlayerPlane()
     {
         PlayerInfo playerInfo = new PlayerInfo(Singleton<PlaneRecordMgr>.inst.CurrentPlane, NpcBirthPointMgr.GetPlayerDefaultBirthPos(), Quaternion.identity);
-        GameObject obj = GameObjectCreator.CreatePlayerPlane(ref playerInfo, true);
+        GameObject plane = GameObjectCreator.CreatePlayerPlane(ref playerInfo, true);
         playerPlaneAction = MonoBehaviourSingleton<GameInfo>.inst.Player.GetComponent<PlayerPlaneAction>();
-        scoreData.playerPlaneName = obj.name;
+        scoreData.playerPlaneName = plane.name;
     }
 
     /// 战斗胜负判定
