@@ -94,16 +94,16 @@ public class DuelDataMgr : DataMgrSingleton<DuelDataMgr>
 		this.dataDic.Clear();
 		string content = ConfigDataHelper.ReadFileContent("duelData");
 		XDocument xDocument = XDocument.Parse(content);
-		foreach (XElement current in xDocument.Root.Elements())
+		foreach (XElement element in xDocument.Root.Elements())
 		{
-			int key = int.Parse(current.Attribute("id").Value);
-			string npcPlane = current.Attribute("npcPlane").Value;
-			int npcLev = int.Parse(current.Attribute("npcLev").Value);
-			int gameTime = int.Parse(current.Attribute("gameTime").Value);
-			int gold = int.Parse(current.Attribute("gold").Value);
-			int exp = int.Parse(current.Attribute("exp").Value);
-			DuelData value = new DuelData(npcPlane, npcLev, gameTime, gold, exp);
-			this.dataDic.Add(key, value);
+			int id = int.Parse(element.Attribute("id").Value);
+			string npcPlane = element.Attribute("npcPlane").Value;
+			int npcLev = int.Parse(element.Attribute("npcLev").Value);
+			int gameTime = int.Parse(element.Attribute("gameTime").Value);
+			int gold = int.Parse(element.Attribute("gold").Value);
+			int exp = int.Parse(element.Attribute("exp").Value);
+			DuelData duelData = new DuelData(npcPlane, npcLev, gameTime, gold, exp);
+			this.dataDic.Add(id, duelData);
 		}
 	}
 
