@@ -29,8 +29,6 @@ public class EFFlyCfgDataProvider : IFlyCfgDataProvider {
     #endregion
 
     private string ReadData(string fileName) {
-        string content = "";
-        content = ConfigDataHelper.ReadFileContent(fileName);
-        return content;
+        return ConfigDataHelper.ReadFileContent(fileName);
     }
 }
