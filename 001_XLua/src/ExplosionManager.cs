@@ -141,14 +141,14 @@ public class ExplosionManager : MonoBehaviour {
     public void MissileToTerrainExplosion(Vector3 position) {
         // These terrain and water impacts repeat ParticleExplosion inline, always with identity
         // rotation. Each pool's prefab must carry ExplosionParticlesControl.
-        GameObject obj = MonoSingleton<PoolManager>.inst.Pools["MissileToTerrainExplosionPool"].Spawn(position, Quaternion.identity);
-        obj.GetComponent<ExplosionParticlesControl>().Play("MissileToTerrainExplosionPool");
+        GameObject effect = MonoSingleton<PoolManager>.inst.Pools["MissileToTerrainExplosionPool"].Spawn(position, Quaternion.identity);
+        effect.GetComponent<ExplosionParticlesControl>().Play("MissileToTerrainExplosionPool");
         UnitsAudioHelper.PlayClip("Missile_exp", position);
     }
 
     public void CannonToTerrainExplosion(Vector3 position) {
-        GameObject obj = MonoSingleton<PoolManager>.inst.Pools["CannonToTerrainExplosionPool"].Spawn(position, Quaternion.identity);
-        obj.GetComponent<ExplosionParticlesControl>().Play("CannonToTerrainExplosionPool");
+        GameObject effect = MonoSingleton<PoolManager>.inst.Pools["CannonToTerrainExplosionPool"].Spawn(position, Quaternion.identity);
+        effect.GetComponent<ExplosionParticlesControl>().Play("CannonToTerrainExplosionPool");
     }
 
     /// <summary>
@@ -156,8 +156,8 @@ public class ExplosionManager : MonoBehaviour {
     /// </summary>
     /// <param name="position"></param>
     public void CannonToWaterExplosion(Vector3 position) {
-        GameObject obj = MonoSingleton<PoolManager>.inst.Pools["CannonToWaterExplosionPool"].Spawn(position, Quaternion.identity);
-        obj.GetComponent<ExplosionParticlesControl>().Play("CannonToWaterExplosionPool");
+        GameObject effect = MonoSingleton<PoolManager>.inst.Pools["CannonToWaterExplosionPool"].Spawn(position, Quaternion.identity);
+        effect.GetComponent<ExplosionParticlesControl>().Play("CannonToWaterExplosionPool");
     }
 
     /// <summary>
@@ -200,8 +200,8 @@ public class ExplosionManager : MonoBehaviour {
     void ParticleExplosion(string poolName, Vector3 position) {
         // The pool name is used both as the pool key and as the name passed to Play. An unknown
         // name fails at the Pools lookup.
-        GameObject obj = MonoSingleton<PoolManager>.inst.Pools[poolName].Spawn(position, Quaternion.identity);
-        obj.GetComponent<ExplosionParticlesControl>().Play(poolName);
+        GameObject effect = MonoSingleton<PoolManager>.inst.Pools[poolName].Spawn(position, Quaternion.identity);
+        effect.GetComponent<ExplosionParticlesControl>().Play(poolName);
     }
 
     /// <summary>
@@ -210,8 +210,8 @@ public class ExplosionManager : MonoBehaviour {
     /// <param name="poolName"></param>
     /// <param name="bindTrans"></param>
     void ParticleExplosion(string poolName, Transform bindTrans) {
-        GameObject obj = MonoSingleton<PoolManager>.inst.Pools[poolName].Spawn(bindTrans.position, Quaternion.identity);
-        obj.GetComponent<ExplosionParticlesControl>().Play(poolName, bindTrans);
+        GameObject effect = MonoSingleton<PoolManager>.inst.Pools[poolName].Spawn(bindTrans.position, Quaternion.identity);
+        effect.GetComponent<ExplosionParticlesControl>().Play(poolName, bindTrans);
     }
 
     /// <summary>
@@ -220,8 +220,8 @@ public class ExplosionManager : MonoBehaviour {
     /// <param name="poolName"></param>
     /// <param name="position"></param>
     void ParticleExplosion(string poolName, Vector3 position, Quaternion rotation) {
-        GameObject obj = MonoSingleton<PoolManager>.inst.Pools[poolName].Spawn(position, rotation);
-        obj.GetComponent<ExplosionParticlesControl>().Play(poolName);
+        GameObject effect = MonoSingleton<PoolManager>.inst.Pools[poolName].Spawn(position, rotation);
+        effect.GetComponent<ExplosionParticlesControl>().Play(poolName);
     }
 
     /// <summary>
@@ -238,8 +238,8 @@ public class ExplosionManager : MonoBehaviour {
     /// </summary>
     public PlaneSmokeControl PlaneSmoke(Transform target) {
         if (target != null) {
-            GameObject obj = MonoSingleton<PoolManager>.inst.Pools["PlaneSmoke"].Spawn(target.position, Quaternion.identity);
-            PlaneSmokeControl planeSmokeControl = obj.GetComponent<PlaneSmokeControl>();
+            GameObject smoke = MonoSingleton<PoolManager>.inst.Pools["PlaneSmoke"].Spawn(target.position, Quaternion.identity);
+            PlaneSmokeControl planeSmokeControl = smoke.GetComponent<PlaneSmokeControl>();
             // The smoke is given its target after spawning; it starts at the target's position
             // with no rotation.
             planeSmokeControl.target = target;
