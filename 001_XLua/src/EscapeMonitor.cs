@@ -65,9 +65,9 @@ public class EscapeMonitor : MonoBehaviour
                     int nextMyScore = 0;
                     int nextEnemyScore = 0;
                     PvpController.Inst.CalcScore(ref nextMyScore, ref nextEnemyScore);
-                    PVPFightRecord record2 = new PVPFightRecord(nextMyScore, nextEnemyScore, true,false, false, 0);
+                    PVPFightRecord newRecord = new PVPFightRecord(nextMyScore, nextEnemyScore, true,false, false, 0);
                     
-                    PVPFightRecordMgr.Inst.Record(record2);
+                    PVPFightRecordMgr.Inst.Record(newRecord);
                 }
             }
     
