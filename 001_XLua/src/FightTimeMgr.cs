@@ -218,36 +218,36 @@ public class FightTimeMgr : MonoBehaviour
                 continue;
             }
             begin = Time.realtimeSinceStartup;
-            float tranTime = 0;
+            float passTime = 0;
             // Offline or disconnected, the local real-time start is used instead of the Photon
             // server clock.
             if (PhotonNetwork.offlineMode || !PhotonNetwork.connected)
             {
-                tranTime = Time.realtimeSinceStartup - pvpBeginGameTime;
+                passTime = Time.realtimeSinceStartup - pvpBeginGameTime;
             }
             else
             {
-                tranTime = ( float )( PhotonNetwork.time - pvpBeginPhotonTime );
+                passTime = ( float )( PhotonNetwork.time - pvpBeginPhotonTime );
             }
 
             // The first tick takes the synchronised elapsed time; after that the local value only
             // adds 1 s per tick, so it can drift from pvpPassTime.
             if (pvpPassTimeLocal == 0)
             {
-                pvpPassTimeLocal = tranTime;
+                pvpPassTimeLocal = passTime;
             }
             else
             {
                 pvpPassTimeLocal += 1.0f;
             }
 
-            pvpPassTime = tranTime;
+            pvpPassTime = passTime;
             if(PvpController.Inst.IsFighting)
             {
-                displayTime = totalTime - tranTime;
+                displayTime = totalTime - passTime;
                 // gameTime is clamped to the match length, but displayTime is not and can go
                 // negative before the loop stops.
-                gameTime = Mathf.Clamp(tranTime, 0f, totalTime);
+                gameTime = Mathf.Clamp(passTime, 0f, totalTime);
                 PvpController.Inst.OnUpdateShowTime(displayTime);
             }
             // This is checked even when not fighting; displayTime keeps its last value then, which
