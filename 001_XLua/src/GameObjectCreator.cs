@@ -26,39 +26,39 @@ public class GameObjectCreator {
 
 
         var planeActiveName = DataMgrSingleton<PlayerPlanePrefabDataMgr>.Inst.GetPlanePrefabName(planeName);
-        GameObject aeroobj = MonoSingleton<ResourcePool>.inst.LoadResource("Prefabs/FighterPrefabs/" + planeActiveName) as GameObject;
-        GameObject obj = MonoSingleton<ResourcePool>.inst.LoadResource("Prefabs/PlayerPrefab/Player") as GameObject;
+        GameObject modelPrefab = MonoSingleton<ResourcePool>.inst.LoadResource("Prefabs/FighterPrefabs/" + planeActiveName) as GameObject;
+        GameObject playerPrefab = MonoSingleton<ResourcePool>.inst.LoadResource("Prefabs/PlayerPrefab/Player") as GameObject;
 
         GameObject player = null;
         GameObject aero = null;
-        GameObject SN = null;
+        GameObject fighterRotate = null;
 
-        if (aeroobj != null && obj != null) {
+        if (modelPrefab != null && playerPrefab != null) {
 
-            player = Object.Instantiate(obj, position, rotation) as GameObject;
-            aero = Object.Instantiate(aeroobj) as GameObject;
+            player = Object.Instantiate(playerPrefab, position, rotation) as GameObject;
+            aero = Object.Instantiate(modelPrefab) as GameObject;
 
-            GameObject impact = new GameObject("Fighter");
-            impact.transform.parent = player.transform;
-            impact.transform.localPosition = Vector3.zero;
-            impact.transform.localRotation = Quaternion.identity;
+            GameObject fighter = new GameObject("Fighter");
+            fighter.transform.parent = player.transform;
+            fighter.transform.localPosition = Vector3.zero;
+            fighter.transform.localRotation = Quaternion.identity;
 
-            SN = new GameObject("FighterRotate");
-            SN.transform.parent = impact.transform;
-            SN.transform.localPosition = Vector3.zero;
-            SN.transform.localRotation = Quaternion.identity;
+            fighterRotate = new GameObject("FighterRotate");
+            fighterRotate.transform.parent = fighter.transform;
+            fighterRotate.transform.localPosition = Vector3.zero;
+            fighterRotate.transform.localRotation = Quaternion.identity;
 
-            GameObject RollX = new GameObject("AeroRotate");
-            RollX.transform.parent = SN.transform;
-            RollX.transform.localPosition = Vector3.zero;
-            RollX.transform.localRotation = Quaternion.identity;
+            GameObject aeroRotate = new GameObject("AeroRotate");
+            aeroRotate.transform.parent = fighterRotate.transform;
+            aeroRotate.transform.localPosition = Vector3.zero;
+            aeroRotate.transform.localRotation = Quaternion.identity;
 
             GameObject LayerX = new GameObject("LayerX");
-            LayerX.transform.parent = RollX.transform;
+            LayerX.transform.parent = aeroRotate.transform;
             LayerX.transform.localPosition = Vector3.zero;
             LayerX.transform.localRotation = Quaternion.identity;
 
-            GameObject PRR01_master = new GameObject("Master");
+            GameObject master = new GameObject("Master");
 
             GameObject EccentricWheel = new GameObject("EccentricWheel");
             EccentricWheel.transform.parent = LayerX.transform;
@@ -73,14 +73,14 @@ public class GameObjectCreator {
             
             // Master is a sibling of the wheel and is never spun. SyncRatation links the model
             // (client) to it (master), which is why they are on separate branches.
-            PRR01_master.transform.parent = LayerX.transform;
-            PRR01_master.transform.localPosition = Vector3.zero;
-            PRR01_master.transform.localRotation = Quaternion.Euler(0, 0, 0);
-            PRR01_master.transform.localScale = Vector3.one;
+            master.transform.parent = LayerX.transform;
+            master.transform.localPosition = Vector3.zero;
+            master.transform.localRotation = Quaternion.Euler(0, 0, 0);
+            master.transform.localScale = Vector3.one;
 
             aero.name = "Model";
             SyncRatation sr = aero.AddComponent<SyncRatation>();
-            sr.master = PRR01_master.transform;
+            sr.master = master.transform;
             sr.client = aero.transform;
 
             aero.transform.parent = EccentricWheel.transform;
@@ -266,16 +266,16 @@ public class GameObjectCreator {
     /// <summary>
     /// 将玩家放入管理器的list中
     /// </summary>
-    /// <param name="obj"></param>
-    protected static void AddToList(GameObject obj, Camps camp, UnitManager unitManager) {
+    /// <param name="unit"></param>
+    protected static void AddToList(GameObject unit, Camps camp, UnitManager unitManager) {
         // Any camp other than the local GameInfo camp counts as an enemy. The else-if test is
         // always true when reached, so every unit lands in exactly one list.
         if (camp != MonoBehaviourSingleton<GameInfo>.inst.camp) {
-            obj.tag = "Enemy";
+            unit.tag = "Enemy";
             MonoBehaviourSingleton<GameInfo>.inst.enemyUnitMangerList.Add(unitManager);
         }
         else if (camp == MonoBehaviourSingleton<GameInfo>.inst.camp) {
-            obj.tag = "Friend";
+            unit.tag = "Friend";
             MonoBehaviourSingleton<GameInfo>.inst.friendUnitMangerList.Add(unitManager);
         }
     }
