@@ -23,7 +23,7 @@ public class InputSystemEF : IInputSystem
             // The stick is polled here, so GetInput returns what the latest DoUpdate saw;
             // switching modes between the calls returns stale stick input.
             executeOrder.stickControl.UpdateOfJoyStickControl();
-            joystickInput = (Vector2)executeOrder.stickControl.currentAcceleration;
+            joystickInput = executeOrder.stickControl.currentAcceleration;
         }
         else
         {
