@@ -39,10 +39,10 @@ public class Level1 : MonoBehaviourSingleton<Level1>
         {
             // Pop removes the stored progress; any failure is ignored and the bar keeps its own
             // value.
-            var val = SGData.Pop("Level0LoadingProgress", SGData.DataScope.Game);
-            if (val != null && val is float)
+            var storedProgress = SGData.Pop("Level0LoadingProgress", SGData.DataScope.Game);
+            if (storedProgress != null && storedProgress is float)
             {
-                loadingModel.LoadingProgress = (float)val;
+                loadingModel.LoadingProgress = (float)storedProgress;
             }
         }
         catch
