@@ -56,12 +56,12 @@ public class FlySystem
         currentRotateSpeed.y *= Mathf.Sign(input.y);
         currentRotateSpeed.x *= Mathf.Sign(input.x);
 
-        Vector3 value = planeTrans.TransformDirection(Vector3.up * currentRotateSpeed.y);
+        Vector3 localUpInWorld = planeTrans.TransformDirection(Vector3.up * currentRotateSpeed.y);
         // World-up yaw axis, passed as the inertial axis to UpdateCurrentDirection.
-        Vector3 localUpInWorld = Vector3.up * currentRotateSpeed.y;
+        Vector3 inertialUpInWorld = Vector3.up * currentRotateSpeed.y;
         Vector3 localRightInWorld = planeTrans.TransformDirection(Vector3.right * currentRotateSpeed.x);
 
-        UpdateCurrentDirection(localUpInWorld, value, localRightInWorld);
+        UpdateCurrentDirection(inertialUpInWorld, localUpInWorld, localRightInWorld);
 
         // 叠加飞机旋转
         planeTrans.Rotate(currentDirection * Time.smoothDeltaTime, Space.World);
