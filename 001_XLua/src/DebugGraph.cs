@@ -10,16 +10,16 @@ public class AxisWorld : MonoBehaviour {
     void OnDrawGizmos() {
         if (visible) {
             Gizmos.color = Color.red;
-            Vector3 lineDirection = Vector3.right * lenght;
-            Gizmos.DrawRay(transform.position, lineDirection);
+            Vector3 rightLine = Vector3.right * lenght;
+            Gizmos.DrawRay(transform.position, rightLine);
 
             Gizmos.color = Color.green;
-            Vector3 lineDirection2 = Vector3.up * lenght;
-            Gizmos.DrawRay(transform.position, lineDirection2);
+            Vector3 upLine = Vector3.up * lenght;
+            Gizmos.DrawRay(transform.position, upLine);
 
             Gizmos.color = Color.blue;
-            Vector3 lineDirection3 = Vector3.forward * lenght;
-            Gizmos.DrawRay(transform.position, lineDirection3);
+            Vector3 forwardLine = Vector3.forward * lenght;
+            Gizmos.DrawRay(transform.position, forwardLine);
         }
     }
 }
