@@ -31,18 +31,18 @@ public class PlayerCareerRecordMgr
 
 	public string ParseRecorToJson(GameModes gameMode)
 	{
-		Dictionary<int, int> dictionary = new Dictionary<int, int>();
-		foreach (CareerRecord current in this.recordList)
+		Dictionary<int, int> starsByMission = new Dictionary<int, int>();
+		foreach (CareerRecord record in this.recordList)
 		{
-			if (current.GameMode == gameMode)
+			if (record.GameMode == gameMode)
 			{
-				if (current.StarNum != 0)
+				if (record.StarNum != 0)
 				{
-					dictionary.Add(current.MissionID, current.StarNum);
+					starsByMission.Add(record.MissionID, record.StarNum);
 				}
 			}
 		}
-		return Json.Serialize(dictionary);
+		return Json.Serialize(starsByMission);
 	}
 
 	/// <summary>
@@ -51,24 +51,24 @@ public class PlayerCareerRecordMgr
 	/// </summary>
 	public void LoadRecord(GameModes gameMode, string jsonRecord)
 	{
-		foreach (CareerRecord current in this.recordList)
+		foreach (CareerRecord record in this.recordList)
 		{
-			if (current.GameMode == gameMode)
+			if (record.GameMode == gameMode)
 			{
-				current.SetStarNum(0);
+				record.SetStarNum(0);
 			}
 		}
 		if (!string.IsNullOrEmpty(jsonRecord))
 		{
-			Dictionary<string, object> dictionary = Json.Deserialize(jsonRecord) as Dictionary<string, object>;
-			if (dictionary != null)
+			Dictionary<string, object> starsByMission = Json.Deserialize(jsonRecord) as Dictionary<string, object>;
+			if (starsByMission != null)
 			{
-				foreach (KeyValuePair<string, object> current2 in dictionary)
+				foreach (KeyValuePair<string, object> entry in starsByMission)
 				{
-					int missionID = int.Parse(current2.Key.ToString());
-					int starNum = int.Parse(current2.Value.ToString());
-					CareerRecord orCreateRecord = this.GetOrCreateRecord(gameMode, missionID);
-					orCreateRecord.SetStarNum(starNum);
+					int missionID = int.Parse(entry.Key.ToString());
+					int starNum = int.Parse(entry.Value.ToString());
+					CareerRecord record = this.GetOrCreateRecord(gameMode, missionID);
+					record.SetStarNum(starNum);
 				}
 			}
 		}
@@ -80,11 +80,11 @@ public class PlayerCareerRecordMgr
 	private CareerRecord GetOrCreateRecord(GameModes gameMode, int missionID)
 	{
 		CareerRecord careerRecord = null;
-		foreach (CareerRecord current in this.recordList)
+		foreach (CareerRecord record in this.recordList)
 		{
-			if (current.GameMode == gameMode && current.MissionID == missionID)
+			if (record.GameMode == gameMode && record.MissionID == missionID)
 			{
-				careerRecord = current;
+				careerRecord = record;
 				break;
 			}
 		}
@@ -98,8 +98,8 @@ public class PlayerCareerRecordMgr
 
 	public int GetStarNum(GameModes gameMode, int missionID)
 	{
-		CareerRecord orCreateRecord = this.GetOrCreateRecord(gameMode, missionID);
-		return orCreateRecord.StarNum;
+		CareerRecord record = this.GetOrCreateRecord(gameMode, missionID);
+		return record.StarNum;
 	}
 
 	/// <summary>
@@ -107,21 +107,21 @@ public class PlayerCareerRecordMgr
 	/// </summary>
 	public void RecordStarNum(GameModes gameMode, int missionID, int starNum)
 	{
-		CareerRecord orCreateRecord = this.GetOrCreateRecord(gameMode, missionID);
-		if (orCreateRecord.StarNum < starNum)
+		CareerRecord record = this.GetOrCreateRecord(gameMode, missionID);
+		if (record.StarNum < starNum)
 		{
-			orCreateRecord.SetStarNum(starNum);
+			record.SetStarNum(starNum);
 		}
 	}
 
 	public int GetTotalStar()
 	{
-		int num = 0;
-		foreach (CareerRecord current in this.recordList)
+		int totalStar = 0;
+		foreach (CareerRecord record in this.recordList)
 		{
-			num += current.StarNum;
+			totalStar += record.StarNum;
 		}
-		return num;
+		return totalStar;
 	}
 
 	/// <summary>
@@ -130,7 +130,7 @@ public class PlayerCareerRecordMgr
 	public int GetCurrentStage()
 	{
 		int result = 1;
-		for (int i = 1; i <= 4; i++)
+		for (int i = 1; i <= MAX_CAREER_STAGE; i++)
 		{
 			if (this.IsStageOpen(i))
 			{
@@ -159,20 +159,20 @@ public class PlayerCareerRecordMgr
 	public int GetPerfectCareerStage()
 	{
 		int result = 0;
-		for (int i = 1; i <= 4; i++)
+		for (int i = 1; i <= MAX_CAREER_STAGE; i++)
 		{
 			List<CareerTask> taskListInStage = DataMgrSingleton<CareerTaskMgr>.Inst.GetTaskListInStage(i);
-			bool flag = true;
-			foreach (CareerTask current in taskListInStage)
+			bool allStarred = true;
+			foreach (CareerTask task in taskListInStage)
 			{
-				int starNum = this.GetStarNum(current.MissionMode, current.MissionID);
+				int starNum = this.GetStarNum(task.MissionMode, task.MissionID);
 				if (starNum < 1)
 				{
-					flag = false;
+					allStarred = false;
 					break;
 				}
 			}
-			if (!flag)
+			if (!allStarred)
 			{
 				break;
 			}
@@ -183,17 +183,17 @@ public class PlayerCareerRecordMgr
 
 	public int GetCompleteBossCnt()
 	{
-		int num = 0;
-		foreach (CareerRecord current in this.recordList)
+		int completed = 0;
+		foreach (CareerRecord record in this.recordList)
 		{
-			if (current.GameMode == GameModes.BOSS)
+			if (record.GameMode == GameModes.BOSS)
 			{
-				if (current.StarNum > 0)
+				if (record.StarNum > 0)
 				{
-					num++;
+					completed++;
 				}
 			}
 		}
-		return num;
+		return completed;
 	}
 }
