@@ -112,9 +112,9 @@ public class ShopPageLogic : BasePage {
 			int leftTime;
 			// Price, remaining time and the holiday flag all come from one call; leftTime is
 			// seconds passed to ConvertToTime.
-			Cost h120=DataMgrSingleton<FestivalPlaneDataMgr>.Inst.GetPlaneCost(out leftTime, out inPlaneHoliday);
-			model.PlanePrice = h120.CostValue;
-			model.PlaneCostIcon = UIDataUtils.GetCostSprite(h120.CostType);
+			Cost planeCost=DataMgrSingleton<FestivalPlaneDataMgr>.Inst.GetPlaneCost(out leftTime, out inPlaneHoliday);
+			model.PlanePrice = planeCost.CostValue;
+			model.PlaneCostIcon = UIDataUtils.GetCostSprite(planeCost.CostType);
 			MyDebug.Debug.Log(planeName);
 			model.SpecialPlaneIcon= UIDataUtils.GetPlaneTexture(planeName);
 			model.planeName = planeName;
