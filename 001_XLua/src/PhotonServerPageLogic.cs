@@ -88,7 +88,7 @@ public class PhotonServerPageLogic : SubPage {
 	}
 
 	bool CompareSrvQuality(string address) {
-		bool better = false;
+		bool worse = false;
 		int newSrvPing = 0;
 		int oldSrvPing = 0;
 
@@ -97,19 +97,17 @@ public class PhotonServerPageLogic : SubPage {
 		// True when the chosen server has a higher ping than the current one, which triggers the
 		// confirmation dialog.
 		if (newSrvPing > oldSrvPing) {
-			better = true;
+			worse = true;
 		} else {
-			better = false;
+			worse = false;
 		}
-		return better;
+		return worse;
 	}
 
 	public void ChangePhotonServer(string address) {
 		MonoBehaviourSingleton<RCChatMessageHandler>.inst.RefreshGlobalDisplayMsg();
 
-		bool srvQ = CompareSrvQuality(address);
-		
-		if (srvQ) {
+		if (CompareSrvQuality(address)) {
 			// The switch happens only if the user picks Continue; Cancel leaves the server
 			// unchanged.
 			ConfirmDialogPage.Show("Hint", "PhotonBadPingWarnning", "Cancel", null, "Continue", () => {
