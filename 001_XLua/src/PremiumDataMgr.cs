@@ -48,15 +48,15 @@ public class PremiumDataMgr : DataMgrSingleton<PremiumDataMgr>
                 string[] tempVals = tempDict["costVal"].ToString().Split(',');
                 string[] tempTimes = tempDict["time"].ToString().Split(',');
                 List<int> tempCostValues = new List<int>(tempVals.Length);
-                List<int> tempTimes2 = new List<int>(tempTimes.Length);
+                List<int> tempTimeValues = new List<int>(tempTimes.Length);
                 for (int i = 0; i < tempVals.Length; i++)
                 {
                     tempCostValues.Add(int.Parse(tempVals[i]));
-                    tempTimes2.Add(int.Parse(tempTimes[i]));
+                    tempTimeValues.Add(int.Parse(tempTimes[i]));
                 }
                 tempPremium.costVal = tempCostValues;
 
-                tempPremium.time = tempTimes2;
+                tempPremium.time = tempTimeValues;
 
                 // Accepts a "%" suffix, e.g. "20%" gives 0.2.
                 tempPremium.affect = PlaneParameterMgr.ParseFloat(tempDict["affect"].ToString());
