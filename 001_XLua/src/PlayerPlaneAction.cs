@@ -224,21 +224,21 @@ public class PlayerPlaneAction : UnitActionBase {
         missilePrefabPath = DataMgrSingleton<PlayerPlanePrefabDataMgr>.Inst.GetMissilPrefabPathWithPlaneName(planeName, missileName);
         // A mounted missile model is rebuilt only when it is missing or its name no longer matches
         // the chosen missile, so calling this again with no change costs nothing.
-        if (leftMissileModes[0] == null || leftMissileModes[0].name != missileName) {
-            Destroy(leftMissileModes[0]);
-            leftMissileModes[0] = Instantiate(MonoSingleton<ResourcePool>.inst.LoadResource(missilePrefabPath)) as GameObject;
-            leftMissileModes[0].name = missileName;
-            leftMissileModes[0].transform.parent = leftMissiles[0];
-            leftMissileModes[0].transform.localEulerAngles = leftMissileModes[0].transform.localPosition = Vector3.zero;
-            FixMissileLocalScale(leftMissileModes[0].transform);
+        if (leftMissileModes[(int)MissileSideEnum.AirMissile] == null || leftMissileModes[(int)MissileSideEnum.AirMissile].name != missileName) {
+            Destroy(leftMissileModes[(int)MissileSideEnum.AirMissile]);
+            leftMissileModes[(int)MissileSideEnum.AirMissile] = Instantiate(MonoSingleton<ResourcePool>.inst.LoadResource(missilePrefabPath)) as GameObject;
+            leftMissileModes[(int)MissileSideEnum.AirMissile].name = missileName;
+            leftMissileModes[(int)MissileSideEnum.AirMissile].transform.parent = leftMissiles[(int)MissileSideEnum.AirMissile];
+            leftMissileModes[(int)MissileSideEnum.AirMissile].transform.localEulerAngles = leftMissileModes[(int)MissileSideEnum.AirMissile].transform.localPosition = Vector3.zero;
+            FixMissileLocalScale(leftMissileModes[(int)MissileSideEnum.AirMissile].transform);
         }
-        if (rightMissileModes[0] == null || rightMissileModes[0].name != missileName) {
-            Destroy(rightMissileModes[0]);
-            rightMissileModes[0] = Instantiate(MonoSingleton<ResourcePool>.inst.LoadResource(missilePrefabPath)) as GameObject;
-            rightMissileModes[0].name = missileName;
-            rightMissileModes[0].transform.parent = rightMissiles[0];
-            rightMissileModes[0].transform.localEulerAngles = rightMissileModes[0].transform.localPosition = Vector3.zero;
-            FixMissileLocalScale(rightMissileModes[0].transform);
+        if (rightMissileModes[(int)MissileSideEnum.AirMissile] == null || rightMissileModes[(int)MissileSideEnum.AirMissile].name != missileName) {
+            Destroy(rightMissileModes[(int)MissileSideEnum.AirMissile]);
+            rightMissileModes[(int)MissileSideEnum.AirMissile] = Instantiate(MonoSingleton<ResourcePool>.inst.LoadResource(missilePrefabPath)) as GameObject;
+            rightMissileModes[(int)MissileSideEnum.AirMissile].name = missileName;
+            rightMissileModes[(int)MissileSideEnum.AirMissile].transform.parent = rightMissiles[(int)MissileSideEnum.AirMissile];
+            rightMissileModes[(int)MissileSideEnum.AirMissile].transform.localEulerAngles = rightMissileModes[(int)MissileSideEnum.AirMissile].transform.localPosition = Vector3.zero;
+            FixMissileLocalScale(rightMissileModes[(int)MissileSideEnum.AirMissile].transform);
         }
         // Ground missile models are mounted only in the modes listed here; in other modes the
         // ground slots keep whatever they had.
@@ -490,11 +490,11 @@ public class PlayerPlaneAction : UnitActionBase {
     void SetBeFiringDistance(MissileInfo missileInfo) {
         // distanceSqrm times 1e-6 is used as the warning interval in seconds, held to 0.1–1 s;
         // e.g. 250000 gives 0.25 s between beeps, so nearer missiles beep faster.
-        float distance = missileInfo.distanceSqrm * 0.000001f;
-        distance = Mathf.Clamp(distance, 0.1f, 1f);
-        if (Time.time - lastAlertTime > distance) {
+        float alertInterval = missileInfo.distanceSqrm * 0.000001f;
+        alertInterval = Mathf.Clamp(alertInterval, 0.1f, 1f);
+        if (Time.time - lastAlertTime > alertInterval) {
             UnitsAudioHelper.PlayeUIClip("MissileIncomming");
-            MonoSingleton<TextManager>.inst.ShowMissileWarning(distance);
+            MonoSingleton<TextManager>.inst.ShowMissileWarning(alertInterval);
             lastAlertTime = Time.time;
         }
     }
@@ -878,10 +878,10 @@ public class PlayerPlaneAction : UnitActionBase {
                 if (!enemy.targetManager.CanBeLockedBy(missilePropertyToAir.targetType))
                     continue;//目标不能被本类型导弹命中
                 Transform enemyTransform = enemy.transform;
-                float _dis = Vector3.SqrMagnitude(enemyTransform.position - myTransform.position);
-                if (_dis <= nearestDisSqr_air
+                float disSqr = Vector3.SqrMagnitude(enemyTransform.position - myTransform.position);
+                if (disSqr <= nearestDisSqr_air
                     && enemyTransform.IsObjInCameraView(MonoBehaviourSingleton<CameraManager>.inst.CurrentCamera)) {
-                    nearestDisSqr_air = _dis;
+                    nearestDisSqr_air = disSqr;
                     newTarget_air = enemyTransform;
                 }
             }
@@ -895,10 +895,10 @@ public class PlayerPlaneAction : UnitActionBase {
                 if (!enemy.targetManager.CanBeLockedBy(missilePropertyToGround.targetType))
                     continue;//目标不能被本类型导弹命中
                 Transform enemyTransform = enemy.transform;
-                float _dis = Vector3.SqrMagnitude(enemyTransform.position - myTransform.position);
-                if (_dis <= nearestDisSqr_ground
+                float disSqr = Vector3.SqrMagnitude(enemyTransform.position - myTransform.position);
+                if (disSqr <= nearestDisSqr_ground
                     && enemyTransform.IsObjInCameraView(MonoBehaviourSingleton<CameraManager>.inst.CurrentCamera)) {
-                    nearestDisSqr_ground = _dis;
+                    nearestDisSqr_ground = disSqr;
                     newTarget_ground = enemyTransform;
                 }
             }
