@@ -112,9 +112,9 @@ public class ReticleSystem : MonoBehaviour
             if (cam != null)
             {
                 // Runs after Update so the reticles rotate with the camera's final pose for the frame.
-                float eAnge = CalcRelativeAngelZ(cam.transform, realModel);
-                aimReticleTrans.localEulerAngles = new Vector3(0, 0, eAnge);
-                aimReticleCenterTrans.localEulerAngles = new Vector3(0, 0, eAnge);
+                float relativeRoll = CalcRelativeAngelZ(cam.transform, realModel);
+                aimReticleTrans.localEulerAngles = new Vector3(0, 0, relativeRoll);
+                aimReticleCenterTrans.localEulerAngles = new Vector3(0, 0, relativeRoll);
 
                 //地球仪水平保持
                 aimLevelTrans.eulerAngles = new Vector3(0, 0, -cam.transform.eulerAngles.z);
@@ -155,14 +155,14 @@ public class ReticleSystem : MonoBehaviour
         Messenger.RemoveListener("PlayerPressCannonAndFire", OnPlayerFireCannon);
     }
 
-    private void OnPlayerInit(GameObject obj)
+    private void OnPlayerInit(GameObject playerObject)
     {
 
         // Re-enables this component and the reticles hidden by OnPlayerDestroy.
         aimReticleTrans.gameObject.SetActive(true);
         enabled = true;
         aimReticleCenterTrans.gameObject.SetActive(true);
-        player = obj;
+        player = playerObject;
         executeOrder = player.transform.GetComponent<ExecuteOrder>();
         modelTransform = executeOrder.FightRotate;
         realModel = executeOrder.LayerX;
