@@ -65,11 +65,11 @@ public class RCloudChatManager : MonoSingleton<RCloudChatManager> {
     /// <summary>
     /// 更新token
     /// </summary>
-    /// <param name="obj"></param>
-	public void UpdateToken(object obj){
-		Dictionary<string,object> objDict = MiniJSON.Json.Deserialize ( obj.ToString() ) as Dictionary<string,object>;
-		if (objDict != null && objDict.ContainsKey("code") && objDict["code"].ToString() == "200") {
-			string token = objDict ["token"].ToString ();
+    /// <param name="data"></param>
+	public void UpdateToken(object data){
+		Dictionary<string,object> answer = MiniJSON.Json.Deserialize ( data.ToString() ) as Dictionary<string,object>;
+		if (answer != null && answer.ContainsKey("code") && answer["code"].ToString() == "200") {
+			string token = answer ["token"].ToString ();
 			LocalUserProfileManager.inst.Token = token;
 			LocalUserProfileManager.inst.Save ();
 			ConnectToRCloud (token);
