@@ -306,10 +306,10 @@ public class PvpController : BaseMissionController
         Dictionary<string, Camps> camps = MonoBehaviourSingleton<PhotonDataMgr>.inst.GetAllCamps();
         foreach (PlayerInfo p in Players())
         {
-            Camps c;
+            Camps playerCamp;
             int lost;
             planesLost.TryGetValue(p.id, out lost);
-            if (camps.TryGetValue(p.photonId, out c) && c == camp && lost < PlanesPerPlayer)
+            if (camps.TryGetValue(p.photonId, out playerCamp) && playerCamp == camp && lost < PlanesPerPlayer)
             {
                 return false;
             }
