@@ -37,7 +37,6 @@ public class SimpleUI : MonoBehaviour
             return;
         }
 
-        FingerGestures.SwipeDirection ssw = gesture.SubHorizDirection;
         FingerGestures.SwipeDirection sw = gesture.Direction;
 
         if (sw == FingerGestures.SwipeDirection.Up)
