@@ -91,22 +91,22 @@ public class PlaneParameterMgr : DataMgrSingleton<PlaneParameterMgr>
     /// <returns></returns>
     public static float ParseFloat(string _value)
     {
-        float tempF = 0;
+        float parsed = 0;
         if (!string.IsNullOrEmpty(_value))
         {
             if (_value.Contains("%"))
             {
                 // A "%" suffix divides by 100, e.g. "15%" gives 0.15; the sign is turned into a
                 // null char rather than removed.
-                tempF = float.Parse(_value.Replace('%', '\0'), CultureInfo.InvariantCulture) / 100;
+                parsed = float.Parse(_value.Replace('%', '\0'), CultureInfo.InvariantCulture) / 100;
             }
             else
             {
-                tempF = float.Parse(_value, CultureInfo.InvariantCulture);
+                parsed = float.Parse(_value, CultureInfo.InvariantCulture);
             }
         }
         // Null or empty input yields 0.
-        return tempF;
+        return parsed;
     }
 
     /// <summary>
