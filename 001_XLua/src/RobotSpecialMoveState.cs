@@ -262,15 +262,15 @@ public class RobotSpecialMoveState : SpecialMoveState {
 		doCommand (ref entity, entity.currentSpecialBehaviour.command);
 	}
 
-	private void doCommand(ref AIEntity entity,AIBehaviourType commandStr) {
+	private void doCommand(ref AIEntity entity,AIBehaviourType command) {
 		
-		if (commandStr ==  AIBehaviourType.left) {
+		if (command ==  AIBehaviourType.left) {
 			EnemyAIUtil.DoLeft (ref entity);
-		} else if (commandStr ==  AIBehaviourType.right) {
+		} else if (command ==  AIBehaviourType.right) {
 			EnemyAIUtil.DoRight (ref entity);
-		} else if (commandStr ==  AIBehaviourType.back) {
+		} else if (command ==  AIBehaviourType.back) {
 			EnemyAIUtil.DoBack (ref entity);
-		} else if (commandStr ==  AIBehaviourType.rapidBack) {
+		} else if (command ==  AIBehaviourType.rapidBack) {
             EnemyAIUtil.DoRapidBack(ref entity);
         } else {
 			EnemyAIUtil.DoTop (ref entity);

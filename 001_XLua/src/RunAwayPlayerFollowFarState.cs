@@ -89,7 +89,7 @@ public class RunAwayPlayerFollowFarState : State {
 	private static float getBehaviourTime(){
 		
 		int count = behaviourTimeList.Count;
-		int nIndex = (int)(UnityEngine.Random.Range (0, count));		
+		int nIndex = UnityEngine.Random.Range (0, count);		
 		return behaviourTimeList [nIndex];		
 	}
 

@@ -107,9 +107,9 @@ public class RunAwayPlayerFollowMidDisState : State
 		
         // Random.Range with int bounds excludes the maximum, so the index stays in range; an empty
         // list would throw here.
-        int num = UnityEngine.Random.Range(0, maxCommandCount);
+        int randomIndex = UnityEngine.Random.Range(0, maxCommandCount);
 		
-       return behaviourTimeList[num];
+       return behaviourTimeList[randomIndex];
 	}
 	
 	private void ResetBehaviour(AIEntity entity)

@@ -43,10 +43,7 @@ public class RunAwayPlayerFollowNearHighState : State
     {
         EnemyAIUtil.debugInfo("execute RunAwayPlayerFollowNearHighState");
 		
-        bool isRun=true;
-		isRun=cannonExecute(ref entity);
-		
-		return isRun;
+		return cannonExecute(ref entity);
     }
 
     public void AIExit(AIEntity entity)
@@ -160,14 +157,14 @@ public class RunAwayPlayerFollowNearHighState : State
 	
 	private bool UseFixedRotation(AIEntity entity)
 	{
-		bool isYes=false;
+		bool useFixed=false;
 		// Only robot AIs whose intelligence reaches robotFixedRotateThreshold use the fixed
 		// heading.
 		if(entity != null && entity.isRobotAI && entity.intelligent >= DataMgrSingleton<EtcParam>.Inst.robotFixedRotateThreshold)
 		{
-			isYes = true;
+			useFixed = true;
 		}
-		return isYes;
+		return useFixed;
 	}
 	
 	private void startUpSpeed(ref AIEntity entity)

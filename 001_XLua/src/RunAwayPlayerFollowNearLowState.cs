@@ -143,16 +143,16 @@ public class RunAwayPlayerFollowNearLowState : State
 		
 		// A new angle is drawn every frame, so the heading jitters within 30 to 70 degrees instead
 		// of holding one offset.
-		float value=UnityEngine.Random.Range(30,70);
+		float veerAngle=UnityEngine.Random.Range(30,70);
 		if(entity.nearDirectionLeft)
 		{
 			// Post-multiplying applies the yaw in local space. A positive Y angle turns right in
 			// Unity, so "left" adds a negative angle.
-			currentDestQauternion*=Quaternion.Euler(0,-value,0);
+			currentDestQauternion*=Quaternion.Euler(0,-veerAngle,0);
 		}
 		else
 		{
-			currentDestQauternion*=Quaternion.Euler(0,value,0);
+			currentDestQauternion*=Quaternion.Euler(0,veerAngle,0);
 		}
 		
 		EnemyAIUtil.setRotateDirection_new2(ref entity, currentDestQauternion, entity.otherRotateSpeed);
