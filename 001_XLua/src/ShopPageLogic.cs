@@ -43,8 +43,8 @@ public class ShopPageLogic : BasePage {
 		base.OnFinishBringIn (param);
 		// Pop removes the value, so the jump to the last row happens only once per request; type 6
 		// centres on the final row.
-		object objValue = MonoSingleton<TempData>.inst.Pop("ShopMissType");
-		if(objValue != null && (int)objValue == 6){
+		object missType = MonoSingleton<TempData>.inst.Pop("ShopMissType");
+		if(missType != null && (int)missType == 6){
 			grid.repositionNow  = true;
 			// allIndexNum is the row count from the last UpdatePage, so for 8 rows index 7 is
 			// centred.
