@@ -110,19 +110,19 @@ public class SynPlaneAction : UnitActionBase {
         // The TrailControl on the trail prefab is removed here, presumably because this plane's
         // trails are only for show; any TrailControl logic is dropped.
         GameObject trail = Instantiate(ResourcePool.inst.LoadResource("Prefabs/OhterPrefabs/Trail")) as GameObject;
-        // Expects children named Fighter/TL and Fighter/TR. If one is missing, tl is null and the
-        // trail is left at the root.
-        Transform tl = myTransform.Find("Fighter/" + trailName);
+        // Expects children named Fighter/TL and Fighter/TR. If one is missing, trailParent is null
+        // and the trail is left at the root.
+        Transform trailParent = myTransform.Find("Fighter/" + trailName);
 
-        TrailControl temp = trail.GetComponent<TrailControl>();
+        TrailControl trailControl = trail.GetComponent<TrailControl>();
         {
-            if (temp != null)
+            if (trailControl != null)
             {
-                Destroy(temp);
+                Destroy(trailControl);
             }
         }   
 
-        trail.transform.parent = tl;
+        trail.transform.parent = trailParent;
         trail.transform.localPosition = Vector3.zero;
         trail.transform.localRotation = Quaternion.identity;
     }
@@ -152,28 +152,28 @@ public class SynPlaneAction : UnitActionBase {
 
         // The missile is queued until the shot time plus the delay, which matches its launch to
         // the delayed position of this plane. If that moment has already passed, it fires now.
-        if (PhotonNetwork.time < (photonTime) + pingDelay)
+        if (PhotonNetwork.time < photonTime + pingDelay)
         {		
             misPos = myTransform.position;
-            MissileFireState temp = new MissileFireState();
-            temp.needFireTime = photonTime + pingDelay;
-            temp.property = missilePack.missileProperty;
-            temp.synPlaneTransform = myTransform;
-            temp.targetTransforem = targetTrans;
-            temp.relQua = relQua;
-            temp.misPos = misPos;
-            temp.angle = angle;
-            temp.camp = missilePack.camp;
-            temp.viewID = missilePack.viewID;
-            temp.gameObjectName = missilePack.gameObjectName;
-            temp.otherSidePing = otherSidePing;
-            temp.startSpeed = startSpeed;
-            temp.damageLocal = damageLocal;
+            MissileFireState delayedFire = new MissileFireState();
+            delayedFire.needFireTime = photonTime + pingDelay;
+            delayedFire.property = missilePack.missileProperty;
+            delayedFire.synPlaneTransform = myTransform;
+            delayedFire.targetTransforem = targetTrans;
+            delayedFire.relQua = relQua;
+            delayedFire.misPos = misPos;
+            delayedFire.angle = angle;
+            delayedFire.camp = missilePack.camp;
+            delayedFire.viewID = missilePack.viewID;
+            delayedFire.gameObjectName = missilePack.gameObjectName;
+            delayedFire.otherSidePing = otherSidePing;
+            delayedFire.startSpeed = startSpeed;
+            delayedFire.damageLocal = damageLocal;
 
             // Update and the RPC handlers both lock on the same list before touching it.
             lock (missileFireQueue)
             {
-                missileFireQueue.Add(temp);
+                missileFireQueue.Add(delayedFire);
             }
         }
         else
@@ -209,12 +209,12 @@ public class SynPlaneAction : UnitActionBase {
         {
             for (int i = 0; i < missileFireQueue.Count; i++)
             {
-                MissileFireState temp = missileFireQueue[i];
+                MissileFireState delayedFire = missileFireQueue[i];
 
-                if (temp.needFireTime <= PhotonNetwork.time || fireAll)
+                if (delayedFire.needFireTime <= PhotonNetwork.time || fireAll)
                 {
-                    MissileFire_Base_Remote(temp.property, temp.synPlaneTransform, temp.targetTransforem, temp.relQua, temp.misPos, temp.angle,
-                        temp.camp, temp.viewID, temp.gameObjectName, false, temp.startSpeed, temp.damageLocal);
+                    MissileFire_Base_Remote(delayedFire.property, delayedFire.synPlaneTransform, delayedFire.targetTransforem, delayedFire.relQua, delayedFire.misPos, delayedFire.angle,
+                        delayedFire.camp, delayedFire.viewID, delayedFire.gameObjectName, false, delayedFire.startSpeed, delayedFire.damageLocal);
 
                     // The index is stepped back after RemoveAt, so the next entry is not skipped.
                     missileFireQueue.RemoveAt(i);
@@ -252,7 +252,7 @@ public class SynPlaneAction : UnitActionBase {
 
         // Smoke is spawned at most once, the first time HP falls below 30 while the option is on.
         if(DataMgrSingleton<EtcParam>.Inst.synPlayerSmoke)
-        if (planeProperty.HP < 30.0f && planeSmokeControl == null)
+        if (planeProperty.HP < SmokeThresholdHP && planeSmokeControl == null)
         {
             planeSmokeControl = ExplosionManager.inst.PlaneSmoke(myTransform);
         }
@@ -294,8 +294,7 @@ public class SynPlaneAction : UnitActionBase {
     {
         // float.Parse throws if the text is not a number. The HP is set to the value, not added to
         // it.
-        float hp = float.Parse(param);
-        planeProperty.HP = hp;
+        planeProperty.HP = float.Parse(param);
 		RefreshBlood();
     }
     #endregion
