@@ -253,17 +253,17 @@ public class SubtaskStatusMgr
 
     public int GetRewardGold()
     {
-        int exp = 0;
+        int gold = 0;
 
         foreach (SubtaskStatus subtask in this.subtaskStatusList)
         {
             if (subtask.Completed)
             {
-                exp += subtask.SubTask.RewardGold;
+                gold += subtask.SubTask.RewardGold;
             }
         }
 
-        return exp;
+        return gold;
     }
     /// <summary>
     /// These three getters read indexes 0, 1 and 2 directly, so the task list must hold at least
