@@ -126,14 +126,14 @@ public class SurvivalController : BaseMissionController
 
         for (int i = 0; i < curWaveData.WaveItemList.Count; i++)
         {
-            NPCWaveItem wave = curWaveData.WaveItemList[i];
+            NPCWaveItem waveItem = curWaveData.WaveItemList[i];
 
-            for (int j = 0; j < wave.Amount; j++)
+            for (int j = 0; j < waveItem.Amount; j++)
             {
                 UnitPos unitInfo = new UnitPos();
                 unitInfo.specificType = SpecificType.Planes;
                 unitInfo.planeAttrType = NpcPlaneAttrType.Survival;
-                unitInfo.grade = wave.Level;
+                unitInfo.grade = waveItem.Level;
                 unitInfo.isTarget = true;
                 unitInfo.camp = Camps.Red;
 
