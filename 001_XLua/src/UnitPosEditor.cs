@@ -9,7 +9,7 @@ public class UnitPosEditor : MonoBehaviour
 	{
 		// Runs every frame in edit mode too, so unitPos follows the object while it is moved in
 		// the scene.
-		this.unitPos.position = base.transform.position;
-		this.unitPos.rotation = base.transform.rotation;
+		this.unitPos.position = transform.position;
+		this.unitPos.rotation = transform.rotation;
 	}
 }
