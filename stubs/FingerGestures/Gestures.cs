@@ -17,27 +17,6 @@ public class TapGesture : Gesture
 public class SwipeGesture : Gesture
 {
     public FingerGestures.SwipeDirection Direction;
-
-    /// <summary>The horizontal part of the direction: Left, Right, or None for a straight up or down swipe.</summary>
-    public FingerGestures.SwipeDirection SubHorizDirection
-    {
-        get
-        {
-            switch (Direction)
-            {
-                case FingerGestures.SwipeDirection.Left:
-                case FingerGestures.SwipeDirection.UpperLeftDiagonal:
-                case FingerGestures.SwipeDirection.LowerLeftDiagonal:
-                    return FingerGestures.SwipeDirection.Left;
-                case FingerGestures.SwipeDirection.Right:
-                case FingerGestures.SwipeDirection.UpperRightDiagonal:
-                case FingerGestures.SwipeDirection.LowerRightDiagonal:
-                    return FingerGestures.SwipeDirection.Right;
-                default:
-                    return FingerGestures.SwipeDirection.None;
-            }
-        }
-    }
 }
 
 public class DragGesture : Gesture
