@@ -114,14 +114,13 @@ public class CareerRecordMgr
 			Dictionary<string, object> dictionary = Json.Deserialize(jsonRecord) as Dictionary<string, object>;
 			if (dictionary != null)
 			{
-				foreach (KeyValuePair<string, object> current2 in dictionary)
+				foreach (KeyValuePair<string, object> entry in dictionary)
 				{
 					// Keys and values must be integer text, or int.Parse throws partway through
 					// and leaves the earlier entries applied.
-					int missionID = int.Parse(current2.Key.ToString());
-					int starNum = int.Parse(current2.Value.ToString());
-					CareerRecord orCreateRecord = this.GetOrCreateRecord(gameMode, missionID);
-					orCreateRecord.SetStarNum(starNum);
+					int missionID = int.Parse(entry.Key.ToString());
+					int starNum = int.Parse(entry.Value.ToString());
+					this.GetOrCreateRecord(gameMode, missionID).SetStarNum(starNum);
 				}
 			}
 		}
@@ -152,8 +151,7 @@ public class CareerRecordMgr
 
 	public int GetStarNum(GameModes gameMode, int missionID)
 	{
-		CareerRecord orCreateRecord = this.GetOrCreateRecord(gameMode, missionID);
-		return orCreateRecord.StarNum;
+		return this.GetOrCreateRecord(gameMode, missionID).StarNum;
 	}
 
 	/// <summary>
@@ -161,10 +159,10 @@ public class CareerRecordMgr
 	/// </summary>
 	public void RecordStarNum(GameModes gameMode, int missionID, int starNum)
 	{
-		CareerRecord orCreateRecord = this.GetOrCreateRecord(gameMode, missionID);
-		if (orCreateRecord.StarNum < starNum)
+		CareerRecord record = this.GetOrCreateRecord(gameMode, missionID);
+		if (record.StarNum < starNum)
 		{
-			orCreateRecord.SetStarNum(starNum);
+			record.SetStarNum(starNum);
 		}
 	}
 
@@ -173,12 +171,12 @@ public class CareerRecordMgr
 	/// </summary>
 	public int GetTotalStar()
 	{
-		int num = 0;
+		int totalStar = 0;
 		foreach (CareerRecord current in this.recordList)
 		{
-			num += current.StarNum;
+			totalStar += current.StarNum;
 		}
-		return num;
+		return totalStar;
 	}
 
 	/// <summary>
@@ -187,7 +185,7 @@ public class CareerRecordMgr
 	public int GetCurrentStage()
 	{
 		int result = 1;
-		for (int i = 1; i <= 4; i++)
+		for (int i = 1; i <= MAX_CAREER_STAGE; i++)
 		{
 			if (this.IsStageOpen(i))
 			{
@@ -216,20 +214,20 @@ public class CareerRecordMgr
 	public int GetPerfectCareerStage()
 	{
 		int result = 0;
-		for (int i = 1; i <= 4; i++)
+		for (int i = 1; i <= MAX_CAREER_STAGE; i++)
 		{
 			List<CareerTask> taskListInStage = DataMgrSingleton<CareerTaskMgr>.Inst.GetTaskListInStage(i);
-			bool flag = true;
+			bool allPlayed = true;
 			foreach (CareerTask current in taskListInStage)
 			{
 				int starNum = this.GetStarNum(current.MissionMode, current.MissionID);
 				if (starNum < 1)
 				{
-					flag = false;
+					allPlayed = false;
 					break;
 				}
 			}
-			if (!flag)
+			if (!allPlayed)
 			{
 				break;
 			}
@@ -240,17 +238,17 @@ public class CareerRecordMgr
 
 	public int GetCompleteBossCnt()
 	{
-		int num = 0;
+		int completeCount = 0;
 		foreach (CareerRecord current in this.recordList)
 		{
 			if (current.GameMode == GameModes.BOSS)
 			{
 				if (current.StarNum > 0)
 				{
-					num++;
+					completeCount++;
 				}
 			}
 		}
-		return num;
+		return completeCount;
 	}
 }
