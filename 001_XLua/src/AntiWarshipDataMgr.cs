@@ -28,14 +28,12 @@ public class AntiWarshipDataMgr : DataMgrSingleton<AntiWarshipDataMgr>
         string nameContents = ConfigDataHelper.ReadFileContent("antiWarshipRobotName");
 
         var table = CSVParse.SplitCsvGrid(nameContents);
-        string name;
 
         foreach (var cell in table)
         {
-            name = cell;
-            if (!string.IsNullOrEmpty(name))
+            if (!string.IsNullOrEmpty(cell))
             {
-                robotName.Add(name);
+                robotName.Add(cell);
             }
         }
     }

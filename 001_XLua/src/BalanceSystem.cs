@@ -60,10 +60,10 @@ public class BalanceSystem
                 rotateSpeedToKeepBalance = Mathf.Clamp(rotateSpeedToKeepBalance, 0f, maxRotateSpeedToKeepBalance);
 
                 // Same forward with world up: the target removes roll without changing heading.
-                Quaternion quarter = Quaternion.LookRotation(planeTrans.forward, Vector3.up);
+                Quaternion levelRotation = Quaternion.LookRotation(planeTrans.forward, Vector3.up);
 
                 // 首先保证Up Vector是水平的
-                planeTrans.rotation = Quaternion.RotateTowards(planeTrans.rotation, quarter, Time.deltaTime * rotateSpeedToKeepBalance);
+                planeTrans.rotation = Quaternion.RotateTowards(planeTrans.rotation, levelRotation, Time.deltaTime * rotateSpeedToKeepBalance);
             }
             else
             {

@@ -59,16 +59,16 @@ public class CameraFollowSystem
     private void SetCameraPositionX(Vector2 input)
     {
         float healTime = flyParams.cameraPositionTime.x;
-        float angle = flyParams.cameraPositionValueCurveX.Evaluate(Mathf.Abs(input.y)) * controller.cameraMaxPositionX;
-        float angleMaxValue = float.PositiveInfinity;
+        float targetX = flyParams.cameraPositionValueCurveX.Evaluate(Mathf.Abs(input.y)) * controller.cameraMaxPositionX;
+        float maxSpeed = float.PositiveInfinity;
         if (Mathf.Abs(cameraLocalPosition.x) < flyParams.cameraPositionXBlockDistance)
         {
-            angleMaxValue = flyParams.cameraPositionXBlockSpeed;
+            maxSpeed = flyParams.cameraPositionXBlockSpeed;
         }
         // This overrides the block speed just set, so the smoothing is never speed-limited.
-        angleMaxValue = float.PositiveInfinity;
-        angle *= Mathf.Sign(input.y);
-        cameraLocalPosition.x = Mathf.SmoothDamp(cameraLocalPosition.x, angle, ref cameraZoomVelocity.x, healTime, angleMaxValue);
+        maxSpeed = float.PositiveInfinity;
+        targetX *= Mathf.Sign(input.y);
+        cameraLocalPosition.x = Mathf.SmoothDamp(cameraLocalPosition.x, targetX, ref cameraZoomVelocity.x, healTime, maxSpeed);
     }
 
     // 镜头前后偏移
