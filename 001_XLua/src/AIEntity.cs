@@ -133,7 +133,7 @@ public class AIEntity
     /// </summary>
     public void SetIntelligent(NpcPlaneAttrType attrType, int grade)
     {
-        AIActionPara aaPara = DataMgrSingleton<AIActionParaMgr>.Inst.GetAIActionPara(attrType, grade); ;
+        AIActionPara aaPara = DataMgrSingleton<AIActionParaMgr>.Inst.GetAIActionPara(attrType, grade);
 
         switch (attrType)
         {

@@ -68,8 +68,7 @@ public abstract class BaseParams
             ret.Add(key, val);
         }
 
-        string json = Json.Serialize(ret);
-        return json;
+        return Json.Serialize(ret);
     }
 
     /// <summary>
@@ -78,9 +77,9 @@ public abstract class BaseParams
     /// <param name="json">序列化源</param>
     public void FromJson(string json)
     {
-        Dictionary<string, object> ret = Json.Deserialize(json) as Dictionary<string, object>;
+        Dictionary<string, object> values = Json.Deserialize(json) as Dictionary<string, object>;
 
-        if (ret != null)
+        if (values != null)
         {
             FieldInfo[] infos = this.GetType().GetFields();
 
@@ -90,27 +89,27 @@ public abstract class BaseParams
 
                 // Missing keys leave the field unchanged, so older JSON loads into newer classes
                 // with default values.
-                if (ret.ContainsKey(key))
+                if (values.ContainsKey(key))
                 {
                     if (info.FieldType == typeof(AnimationCurve))
                     {
-                        info.SetValue(this, CurveFromList(ret[key]));
+                        info.SetValue(this, CurveFromList(values[key]));
                     }
                     else if (info.FieldType == typeof(Vector3))
                     {
-                        info.SetValue(this, StringToVector3(ret[key].ToString()));
+                        info.SetValue(this, StringToVector3(values[key].ToString()));
                     }
                     else if (info.FieldType == typeof(Vector2))
                     {
-                        info.SetValue(this, StringToVector2(ret[key].ToString()));
+                        info.SetValue(this, StringToVector2(values[key].ToString()));
                     }
                     else if (info.FieldType == typeof(int))
                     {
-                        info.SetValue(this, int.Parse(ret[key].ToString()));
+                        info.SetValue(this, int.Parse(values[key].ToString()));
                     }
                     else if (info.FieldType == typeof(float))
                     {
-                        info.SetValue(this, float.Parse(ret[key].ToString()));
+                        info.SetValue(this, float.Parse(values[key].ToString()));
                     }
                     else
                     {
@@ -134,8 +133,8 @@ public abstract class BaseParams
         {
             Dictionary<string, object> keyValue = new Dictionary<string, object>();
 
-            keyValue.Add("time", (object)curve.keys[i].time);
-            keyValue.Add("value", (object)curve.keys[i].value);
+            keyValue.Add("time", curve.keys[i].time);
+            keyValue.Add("value", curve.keys[i].value);
 
             // JSON cannot hold Infinity, so infinite tangents are written as the string
             // "Infinity" or "-Infinity"; float.TryParse reads that back as infinity.
@@ -169,14 +168,14 @@ public abstract class BaseParams
     /// <returns>AnimationCurve对象</returns>
     public AnimationCurve CurveFromList(object obj)
     {
-        List<object> ret = obj as List<object>;
+        List<object> keys = obj as List<object>;
         AnimationCurve curve = new AnimationCurve();
 
-        if (ret != null)
+        if (keys != null)
         {
-            for (int i = 0; i < ret.Count; i++)
+            for (int i = 0; i < keys.Count; i++)
             {
-                Dictionary<string, object> keyValue = ret[i] as Dictionary<string, object>;
+                Dictionary<string, object> keyValue = keys[i] as Dictionary<string, object>;
                 float time, value, outTangent, inTangent;
                 // A key whose number fails to parse is skipped. A missing key or an entry that is
                 // not a dictionary throws instead.
@@ -206,8 +205,8 @@ public abstract class BaseParams
         {
             valStr = valStr.Trim(new[] { '(', ')' });
         }
-        string[] val = valStr.Split(new[] { ',' });
-        return new Vector3(float.Parse(val[0]), float.Parse(val[1]), float.Parse(val[2]));
+        string[] parts = valStr.Split(new[] { ',' });
+        return new Vector3(float.Parse(parts[0]), float.Parse(parts[1]), float.Parse(parts[2]));
     }
 
     /// <summary>
@@ -222,7 +221,7 @@ public abstract class BaseParams
         {
             valStr = valStr.Trim(new[] { '(', ')' });
         }
-        string[] val = valStr.Split(new[] { ',' });
-        return new Vector2(float.Parse(val[0]), float.Parse(val[1]));
+        string[] parts = valStr.Split(new[] { ',' });
+        return new Vector2(float.Parse(parts[0]), float.Parse(parts[1]));
     }
 }
