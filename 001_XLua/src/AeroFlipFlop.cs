@@ -95,14 +95,14 @@ public class AeroFlipFlop : BaseAero {
                 float progress = passedTime / animTotalTime;
                 progress = Mathf.Clamp01(progress);
 
-                float progressZ = args.rootAngleX_Curve.Evaluate(progress);
-                progressZ = Mathf.Clamp01(progressZ);
+                float progressX = args.rootAngleX_Curve.Evaluate(progress);
+                progressX = Mathf.Clamp01(progressX);
                 // Curve output is clamped to 0..1, so the root pitch always stays inside 0..-180
                 // even if the tuned curve overshoots.
-                rootRotatedAngles.x = EasingCurvesUtil.linear(0, -180, progressZ);
-                float progressX = args.rootAngleZ_Curve.Evaluate(progress);
-                progressX = Mathf.Clamp01(progressX);
-                rootRotatedAngles.z = EasingCurvesUtil.linear(0, 180, progressX);
+                rootRotatedAngles.x = EasingCurvesUtil.linear(0, -180, progressX);
+                float progressZ = args.rootAngleZ_Curve.Evaluate(progress);
+                progressZ = Mathf.Clamp01(progressZ);
+                rootRotatedAngles.z = EasingCurvesUtil.linear(0, 180, progressZ);
                 planeTrans.rotation = initRootRotation * Quaternion.Euler(rootRotatedAngles);
 
                 // Camera yaw is applied as a per-frame delta on top of the current rotation, so
@@ -113,8 +113,7 @@ public class AeroFlipFlop : BaseAero {
                 progressY = Mathf.Clamp01(progressY);
                 cameraRotatedAngle.y = EasingCurvesUtil.linear(0, -180, progressY);
                 
-                Vector3 deltaAngle = Vector3.zero;
-                deltaAngle = cameraRotatedAngle - lastCameraRotatedAngle;
+                Vector3 deltaAngle = cameraRotatedAngle - lastCameraRotatedAngle;
                 cameraParentTrans.rotation *= Quaternion.Euler(deltaAngle);
 
                 float aeroCameraOffsetX = args.aeroCameraOffsetX_Curve.Evaluate(progress);

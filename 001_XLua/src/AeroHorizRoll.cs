@@ -180,14 +180,14 @@ public class AeroHorizRoll : BaseAero {
             }
             if (currentRollProgress < 0.9f) {
                 Vector3 cameraAeroRotateEulerAngles = cameraAeroTrans.localEulerAngles;
-                float via = args.cameraAeroAngleY;
+                float angleY = args.cameraAeroAngleY;
                 if (controller.aerobaticType == AerobaticType.RollLeft) {
-                    via *= -1f;
+                    angleY *= -1f;
                 }
                 float progress = args.cameraAeroAngleY_Curve.Evaluate(currentRollProgress);
-                float currentCameraAeroAngleY = via * progress;
-                float lerp = cameraAeroInitAngles.y + currentCameraAeroAngleY;
-                cameraAeroRotateEulerAngles.y = Mathf.Lerp(lerp, currentCameraAeroAngleY, currentRollProgress); 
+                float currentCameraAeroAngleY = angleY * progress;
+                float fromAngleY = cameraAeroInitAngles.y + currentCameraAeroAngleY;
+                cameraAeroRotateEulerAngles.y = Mathf.Lerp(fromAngleY, currentCameraAeroAngleY, currentRollProgress); 
                 lastCalcCameraAeroAngleY = currentCameraAeroAngleY;
                 cameraAeroTrans.localEulerAngles = cameraAeroRotateEulerAngles;
                 cameraAeroTransLocalEulerAnglesBefore09 = cameraAeroTrans.localEulerAngles;

@@ -141,8 +141,7 @@ public class BulletMove : MonoBehaviour
             }
             else
             {
-                bool isEnemy = false;
-                isEnemy = VL.Utils.IsEnemyTag(damagerTag, col.tag, MonoSingleton<BeforeGameInfo>.inst.GameMode);
+                bool isEnemy = VL.Utils.IsEnemyTag(damagerTag, col.tag, MonoSingleton<BeforeGameInfo>.inst.GameMode);
                 // Child colliders may carry another tag, so the root's tag is checked as well.
                 if (!isEnemy && col.transform.root!=null)
                 {
@@ -166,20 +165,20 @@ public class BulletMove : MonoBehaviour
     //造成伤害
     private void ApplyDamage(Transform target)
     {
-        Transform transform;
+        Transform unitTrans;
         // Damage goes to the collider's own UnitManager if it has one, otherwise to its root's.
         if (target.GetComponent<UnitManager>() != null)
         {
-            transform = target;
+            unitTrans = target;
         }
         else
         {
-            transform = target.root;
+            unitTrans = target.root;
         }
-        targetUnitManger = transform.GetComponent<UnitManager>();
+        targetUnitManger = unitTrans.GetComponent<UnitManager>();
         if (targetUnitManger == null)
         {
-            MyDebug.Debug.LogWarning("bullet hit null target : " + target.gameObject.name + "       tran :" + target + transform.gameObject.name + "   " + transform.gameObject.GetInstanceID());
+            MyDebug.Debug.LogWarning("bullet hit null target : " + target.gameObject.name + "       tran :" + target + unitTrans.gameObject.name + "   " + unitTrans.gameObject.GetInstanceID());
             return;
         }
         targetUnitManger.ApplyDamage(damageName, GetDamage(), DamageSource.Cannon);
