@@ -45,12 +45,12 @@ public abstract class AIMoveStateBeta : State
         JudgeSpeedUp(entity);
     }
 
-    public virtual bool AIExcute(ref AIEntity aiObj)
+    public virtual bool AIExcute(ref AIEntity entity)
     {
         return true;
     }
 
-    public virtual void AIExit(AIEntity aiObj)
+    public virtual void AIExit(AIEntity entity)
     {
         isSpeedUp = false;
         speedScale = 1;
@@ -91,22 +91,22 @@ public abstract class AIMoveStateBeta : State
         }
         else if (param.trend == 1)
         {
-            int distanceLv = entity.intelligent;
+            int level = entity.intelligent;
 
             if (param.disFlag == 1)
             {
-                if (distanceLv > 1 && distanceLv < 5)
+                if (level > 1 && level < 5)
                 {
                     isSpeedUp = true;
                 }
             }
             else if (param.disFlag == 2)
             {
-                if (distanceLv <= 1)
+                if (level <= 1)
                 {
                     isSpeedUp = true;
                 }
-                else if (distanceLv < 5)
+                else if (level < 5)
                 {
                     isSpeedUp = true;
                 }
@@ -178,8 +178,8 @@ public abstract class AIMoveStateBeta : State
         Vector3 eulerRotate = Vector3.zero;
         if (param.rotFlag == 1)
         {
-            Vector3 pos = meTrans.position - targetTrans.position;
-            quaRotate = Quaternion.LookRotation(pos);
+            Vector3 awayFromTarget = meTrans.position - targetTrans.position;
+            quaRotate = Quaternion.LookRotation(awayFromTarget);
             eulerRotate = quaRotate.eulerAngles;
         }
         else

@@ -140,11 +140,11 @@ public class BossController : BaseMissionController
             unitPos.isTarget = true;
             unitPos.camp = Camps.Red;
             unitPos.position = NpcBirthPointMgr.GetClosetPostion(MonoBehaviourSingleton<GameInfo>.inst.PlayerPosition, 2000);
-            Vector3 temp = MonoBehaviourSingleton<GameInfo>.inst.PlayerPosition;
+            Vector3 lookTarget = MonoBehaviourSingleton<GameInfo>.inst.PlayerPosition;
             // The boss's facing is flattened to its own height, so it faces the player level, with
             // no pitch.
-            temp.y = unitPos.position.y;
-            unitPos.rotation = Quaternion.LookRotation(temp - unitPos.position);
+            lookTarget.y = unitPos.position.y;
+            unitPos.rotation = Quaternion.LookRotation(lookTarget - unitPos.position);
             GameObject unitObj = GameObjectCreator.CreateUnit(unitPos);
             AIPlaneAction action = unitObj.GetComponent<AIPlaneAction>();
 

@@ -132,7 +132,7 @@ public class CannonOnlyController : BaseMissionController
         // With no shots fired the rate stays 0 instead of dividing by zero.
         if (fireCannonNum != 0)
         {
-            result = (float)hitTargetCannonNum / (float)fireCannonNum;
+            result = (float)hitTargetCannonNum / fireCannonNum;
             // Capped at 1, because hits can be counted above shots. For example, 12 hits from 10
             // shots gives 1.0, not 1.2.
             if (result > 1)
