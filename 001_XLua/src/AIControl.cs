@@ -28,8 +28,7 @@ public class AIControl : MonoBehaviour
 
         // Find returns null when there is no child named "Fighter", and then fighterTF is left
         // null.
-        Transform t = base.transform.Find("Fighter");
-        entity.fighterTF = t;
+        entity.fighterTF = base.transform.Find("Fighter");
 
         AddListener();
     }
@@ -299,11 +298,11 @@ public class AIControl : MonoBehaviour
     /// </summary>
     public void SetHpScale(float hpScale)
     {
-        UnitProperty _up = entity.aiPlaneAction.unitProperty;
-        if (_up != null)
+        UnitProperty property = entity.aiPlaneAction.unitProperty;
+        if (property != null)
         {
-            _up.OriginalHP = _up.OriginalHP * hpScale;
-            _up.HP = _up.OriginalHP;
+            property.OriginalHP = property.OriginalHP * hpScale;
+            property.HP = property.OriginalHP;
         }
     }
 

@@ -268,9 +268,9 @@ public class AIPlaneAction : UnitActionBase
         Transform realTarget = targetObj != null ? targetObj.transform : null;
 
         //先取自身端内的ping
-        int myApinng = MyPingManager.getNowRegionPing();
+        int myPing = MyPingManager.getNowRegionPing();
         //瞄准系数相关
-        float pingMul = DataMgrSingleton<PhotonParamMgr>.Inst.PlayLagMul * (otherSidePing + myApinng);
+        float pingMul = DataMgrSingleton<PhotonParamMgr>.Inst.PlayLagMul * (otherSidePing + myPing);
         //serializeView相关
         float serializeView = MiscExtensions.getSerializeviewGapByPing(DataMgrSingleton<PhotonParamMgr>.Inst, otherSidePing);
         pingMul += serializeView;
@@ -389,13 +389,13 @@ public class AIPlaneAction : UnitActionBase
             if(orgVolume != 0)
             {
                 //最大800m起作用
-                float distanceSqrt = Vector3.SqrMagnitude(MonoSingleton<AudioListenerInGame>.inst.transform.position - flyAudio.transform.position);
-                // 640000 is 800 squared, so scl is 1 at the listener, 0.5 at about 566 m, and negative
+                float sqrDistance = Vector3.SqrMagnitude(MonoSingleton<AudioListenerInGame>.inst.transform.position - flyAudio.transform.position);
+                // 640000 is 800 squared, so volumeScale is 1 at the listener, 0.5 at about 566 m, and negative
                 // beyond 800 m, where the clamp then mutes the engine.
-                float scl = (volumeDistanceLimit - distanceSqrt) / volumeDistanceLimit;
+                float volumeScale = (volumeDistanceLimit - sqrDistance) / volumeDistanceLimit;
 
                 //音量
-                flyAudio.volume = Mathf.Clamp(orgVolume * scl, 0, orgVolume);
+                flyAudio.volume = Mathf.Clamp(orgVolume * volumeScale, 0, orgVolume);
                 //音调，注意额外的修正
                 flyAudio.pitch = 0.5f + flyAudio.volume;
 
