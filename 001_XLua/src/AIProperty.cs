@@ -171,33 +171,33 @@ public class AIProperty {
 			// Left, right and the two beDfm lists are built from the same row, so they hold
 			// identical probabilities. Each call builds its own list, so they are separate
 			// objects.
-			List<AIBehaviour> aiBehaviourList1 = EquipAIBehaviourModel_BetweenNearAndFar (leftOrRightBehaviourData, i);
-			intelligentProperty [i].leftBehaviourList = aiBehaviourList1;
+			List<AIBehaviour> leftList = EquipAIBehaviourModel_BetweenNearAndFar (leftOrRightBehaviourData, i);
+			intelligentProperty [i].leftBehaviourList = leftList;
 			// Both property objects hold the same list instance. Changing a prop through one
 			// changes the other.
-			robotIntelligentProperty [i].leftBehaviourList =aiBehaviourList1;
+			robotIntelligentProperty [i].leftBehaviourList =leftList;
 
-			List<AIBehaviour> aiBehaviourList2 = EquipAIBehaviourModel_BetweenNearAndFar (leftOrRightBehaviourData, i);
-			intelligentProperty [i].rightBehaviourList = aiBehaviourList2;
-			robotIntelligentProperty [i].rightBehaviourList = aiBehaviourList2;
+			List<AIBehaviour> rightList = EquipAIBehaviourModel_BetweenNearAndFar (leftOrRightBehaviourData, i);
+			intelligentProperty [i].rightBehaviourList = rightList;
+			robotIntelligentProperty [i].rightBehaviourList = rightList;
 
-			List<AIBehaviour> aiBehaviourList3 = EquipAIBehaviourModel_Far (farBehaviourData, i);
-			intelligentProperty [i].farBehaviourList = aiBehaviourList3;
-			robotIntelligentProperty [i].farBehaviourList = aiBehaviourList3;
-
-
-			List<AIBehaviour> aiBehaviourList4 = EquipAIBehaviourModel_Near (nearBehaviourData, i);
-			intelligentProperty [i].nearBehaviourList = aiBehaviourList4;
-			robotIntelligentProperty [i].nearBehaviourList = aiBehaviourList4;
+			List<AIBehaviour> farList = EquipAIBehaviourModel_Far (farBehaviourData, i);
+			intelligentProperty [i].farBehaviourList = farList;
+			robotIntelligentProperty [i].farBehaviourList = farList;
 
 
-			List<AIBehaviour> aiBehaviourList5 = EquipAIBehaviourModel_BetweenNearAndFar (leftOrRightBehaviourData, i);
-			intelligentProperty [i].beDfmLeftBehaviourList = aiBehaviourList5;
-			robotIntelligentProperty [i].beDfmLeftBehaviourList = aiBehaviourList5;
+			List<AIBehaviour> nearList = EquipAIBehaviourModel_Near (nearBehaviourData, i);
+			intelligentProperty [i].nearBehaviourList = nearList;
+			robotIntelligentProperty [i].nearBehaviourList = nearList;
 
-			List<AIBehaviour> aiBehaviourList6 = EquipAIBehaviourModel_BetweenNearAndFar (leftOrRightBehaviourData, i);
-			intelligentProperty [i].beDfmRightBehaviourList = aiBehaviourList6;
-			robotIntelligentProperty [i].beDfmRightBehaviourList = aiBehaviourList6;
+
+			List<AIBehaviour> beDfmLeftList = EquipAIBehaviourModel_BetweenNearAndFar (leftOrRightBehaviourData, i);
+			intelligentProperty [i].beDfmLeftBehaviourList = beDfmLeftList;
+			robotIntelligentProperty [i].beDfmLeftBehaviourList = beDfmLeftList;
+
+			List<AIBehaviour> beDfmRightList = EquipAIBehaviourModel_BetweenNearAndFar (leftOrRightBehaviourData, i);
+			intelligentProperty [i].beDfmRightBehaviourList = beDfmRightList;
+			robotIntelligentProperty [i].beDfmRightBehaviourList = beDfmRightList;
 
 		}
 

@@ -169,13 +169,13 @@ public class AISpecialMoveState : SpecialMoveState {
         return behaviour;
     }
 
-    private static AISpecialBehaviour getBehaviour(AIBehaviourType commandStr) {
+    private static AISpecialBehaviour getBehaviour(AIBehaviourType command) {
         AISpecialBehaviour behaviour = null;
 
         for (int i = 0,size = specialBehaviourList.Count ; i < size; i++) {
             AISpecialBehaviour item = specialBehaviourList [i];
 
-            if (item.command == commandStr) {
+            if (item.command == command) {
                 behaviour = item;
                 break;
             }
@@ -183,15 +183,15 @@ public class AISpecialMoveState : SpecialMoveState {
         return behaviour;
     }
 
-    private void doCommand(ref AIEntity entity,AIBehaviourType commandStr) {
+    private void doCommand(ref AIEntity entity,AIBehaviourType command) {
 
-        if (commandStr ==  AIBehaviourType.left) {
+        if (command ==  AIBehaviourType.left) {
             EnemyAIUtil.DoLeft (ref entity);
-        } else if (commandStr ==  AIBehaviourType.right) {
+        } else if (command ==  AIBehaviourType.right) {
             EnemyAIUtil.DoRight (ref entity);
-        } else if (commandStr ==  AIBehaviourType.back) {
+        } else if (command ==  AIBehaviourType.back) {
             EnemyAIUtil.DoBack (ref entity);
-        } else if (commandStr ==  AIBehaviourType.rapidBack) {
+        } else if (command ==  AIBehaviourType.rapidBack) {
             EnemyAIUtil.DoRapidBack(ref entity);
         } else {
             EnemyAIUtil.DoTop (ref entity);

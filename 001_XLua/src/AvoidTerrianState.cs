@@ -101,8 +101,7 @@ public class AvoidTerrianState : State
 
 	private Vector3 getUpdatedDir(Vector3 direction){
 		
-		Vector3 updateDir = direction.normalized;
-		return updateDir;
+		return direction.normalized;
 	}
 
 
@@ -129,11 +128,9 @@ public class AvoidTerrianState : State
 
         int layerMask = 3088;
 
-        float disRC = hitActorDistance;
-
         // Two forward rays offset 10 units left and right, then side, up and down rays, all 1000
         // units long; the first hit wins.
-        if (Physics.Raycast(t.TransformPoint(-10.0f, 0, 0), t.forward, out hit, disRC, layerMask))
+        if (Physics.Raycast(t.TransformPoint(-10.0f, 0, 0), t.forward, out hit, hitActorDistance, layerMask))
         {
 
             dir += -t.forward * 2;
@@ -141,32 +138,32 @@ public class AvoidTerrianState : State
             return dir;
         }
 
-        if (Physics.Raycast(t.TransformPoint(10.0f, 0, 0), t.forward, out hit, disRC, layerMask))
+        if (Physics.Raycast(t.TransformPoint(10.0f, 0, 0), t.forward, out hit, hitActorDistance, layerMask))
         {
 
             dir += -t.forward * 2;
             return dir;
 
         }
-        if (Physics.Raycast(t.position, -t.right, out hit, disRC, layerMask))
+        if (Physics.Raycast(t.position, -t.right, out hit, hitActorDistance, layerMask))
         {
             dir += t.right;
             return dir;
 
         }
-        if (Physics.Raycast(t.position, t.right, out hit, disRC, layerMask))
+        if (Physics.Raycast(t.position, t.right, out hit, hitActorDistance, layerMask))
         {
             dir += -t.right;
             return dir;
 
         }
-        if (Physics.Raycast(t.position, t.up, out hit, disRC, layerMask))
+        if (Physics.Raycast(t.position, t.up, out hit, hitActorDistance, layerMask))
         {
             dir += -t.up;
             return dir;
 
         }
-        if (Physics.Raycast(t.position, -t.up, out hit, disRC, layerMask))
+        if (Physics.Raycast(t.position, -t.up, out hit, hitActorDistance, layerMask))
         {
             dir += t.up;
             return dir;
