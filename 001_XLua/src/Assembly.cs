@@ -203,11 +203,11 @@ public class Assembly
                  tpWrapper.GetAttrOrDefault(TechParaType.missileTraceAngle));
 
         //锁定距离
-        float rad = wattr.GetAttrValueOrDefault(WeaponEffectAttr.missileLockRange);
+        float lockRange = wattr.GetAttrValueOrDefault(WeaponEffectAttr.missileLockRange);
         // A weapon with no lock range of its own falls back to the shared default before the
         // bonuses are applied.
-        rad = rad == 0 ? pcAttr.MissileLockRange : rad;
-        missileProperty.lockDistance = rad *
+        lockRange = lockRange == 0 ? pcAttr.MissileLockRange : lockRange;
+        missileProperty.lockDistance = lockRange *
                 (1 + pparam.GetOffsetAttrOrDefault(ParameterType.missileLockRange) + 
                      tpWrapper.GetAttrOrDefault(TechParaType.missileLockRange));
         //根据玩法调整锁定距离
@@ -301,9 +301,9 @@ public class Assembly
                  tpWrapper.GetAttrOrDefault(TechParaType.missileTraceAngle));
 
         //锁定距离
-        float rad = wattr.GetAttrValueOrDefault(WeaponEffectAttr.missileLockRange);
-        rad = rad == 0 ? pcAttr.MissileLockRange : rad;
-        missileProperty.lockDistance = rad *
+        float lockRange = wattr.GetAttrValueOrDefault(WeaponEffectAttr.missileLockRange);
+        lockRange = lockRange == 0 ? pcAttr.MissileLockRange : lockRange;
+        missileProperty.lockDistance = lockRange *
                 (1 + pparam.GetOffsetAttrOrDefault(ParameterType.missileLockRange) + 
                     tpWrapper.GetAttrOrDefault(TechParaType.missileLockRange));
         //根据玩法调整锁定距离
