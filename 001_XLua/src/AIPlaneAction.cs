@@ -126,7 +126,7 @@ public class AIPlaneAction : UnitActionBase
             this.SendMessageToAllPeersReliably("ApplyDamage_Remote", rdp.ToString());
         }
 
-        if (this.unitProperty.HP < 30f)
+        if (this.unitProperty.HP < SmokeThresholdHP)
         {
             // Smoke is created at most once, the first time HP falls below 30, and stays attached
             // afterwards.
