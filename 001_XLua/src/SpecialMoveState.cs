@@ -55,11 +55,11 @@ public abstract class SpecialMoveState : State
 	/// Starts a named move directly, without the weighted roll, and stores the same level attitude
 	/// as initSpecial.
 	/// </summary>
-	public static void startSpecial(ref AIEntity entity,AIBehaviourType commandStr) {
+	public static void startSpecial(ref AIEntity entity,AIBehaviourType command) {
 
 		entity.doSpecial = true;
 
-        entity.currentSpecialBehaviour = new AISpecialBehaviour(commandStr);
+        entity.currentSpecialBehaviour = new AISpecialBehaviour(command);
 
 		//初始化参数(设置水平旋转不变)
 		Transform t = entity.AIObj.transform;
