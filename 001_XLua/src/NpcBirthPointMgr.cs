@@ -65,37 +65,37 @@ public class NpcBirthPointMgr
 	{
 		// The first point, at the origin, is used with its height replaced from configuration.
 		Vector3 result = NpcBirthPointMgr.birthPoints[0];
-		result.y = (float)DataMgrSingleton<EtcParam>.Inst.playerBirthPointY;
+		result.y = DataMgrSingleton<EtcParam>.Inst.playerBirthPointY;
 		return result;
 	}
 
-	public static List<Vector3> GetRandomBirthPoints(int num)
+	public static List<Vector3> GetRandomBirthPoints(int count)
 	{
 		List<Vector3> list = new List<Vector3>();
-		int[] array = new int[NpcBirthPointMgr.birthPoints.Length];
-		for (int i = 0; i < array.Length; i++)
+		int[] indices = new int[NpcBirthPointMgr.birthPoints.Length];
+		for (int i = 0; i < indices.Length; i++)
 		{
-			array[i] = i;
+			indices[i] = i;
 		}
 		// Each slot is swapped with one picked from the whole array, so the shuffle can be uneven,
 		// but every index still appears exactly once.
-		for (int j = 0; j < array.Length; j++)
+		for (int j = 0; j < indices.Length; j++)
 		{
-			int num2 = UnityEngine.Random.Range(0, array.Length);
-			int num3 = array[j];
-			array[j] = array[num2];
-			array[num2] = num3;
+			int randomIndex = UnityEngine.Random.Range(0, indices.Length);
+			int swapped = indices[j];
+			indices[j] = indices[randomIndex];
+			indices[randomIndex] = swapped;
 		}
 		// The first 25 points are distinct; any request beyond that repeats random points.
-		for (int k = 0; k < num; k++)
+		for (int k = 0; k < count; k++)
 		{
-			if (k < array.Length)
+			if (k < indices.Length)
 			{
-				list.Add(NpcBirthPointMgr.birthPoints[array[k]]);
+				list.Add(NpcBirthPointMgr.birthPoints[indices[k]]);
 			}
 			else
 			{
-				list.Add(NpcBirthPointMgr.birthPoints[array[UnityEngine.Random.Range(0, array.Length)]]);
+				list.Add(NpcBirthPointMgr.birthPoints[indices[UnityEngine.Random.Range(0, indices.Length)]]);
 			}
 		}
 		return list;
@@ -116,23 +116,23 @@ public class NpcBirthPointMgr
 				dictionary.Add(NpcBirthPointMgr.birthPoints[i], sqrMagnitude);
 			}
 		}
-		float num = -1f;
-		foreach (float current in dictionary.Values)
+		float minSqrDistance = -1f;
+		foreach (float sqrDistance in dictionary.Values)
 		{
-			if (num == -1f)
+			if (minSqrDistance == -1f)
 			{
-				num = current;
+				minSqrDistance = sqrDistance;
 			}
-			if (current < num)
+			if (sqrDistance < minSqrDistance)
 			{
-				num = current;
+				minSqrDistance = sqrDistance;
 			}
 		}
-		foreach (Vector3 current2 in dictionary.Keys)
+		foreach (Vector3 point in dictionary.Keys)
 		{
-			if (dictionary[current2] == num)
+			if (dictionary[point] == minSqrDistance)
 			{
-				return current2;
+				return point;
 			}
 		}
 		// When every point lies within the distance, the origin point is returned.
@@ -151,74 +151,74 @@ public class NpcBirthPointMgr
 				dictionary.Add(NpcBirthPointMgr.birthPoints[i], sqrMagnitude);
 			}
 		}
-		float num = -1f;
-		float num2 = -1f;
-		foreach (float current in dictionary.Values)
+		float minSqrDistance = -1f;
+		float secondSqrDistance = -1f;
+		foreach (float sqrDistance in dictionary.Values)
 		{
-			if (num == -1f)
+			if (minSqrDistance == -1f)
 			{
-				num = current;
+				minSqrDistance = sqrDistance;
 			}
 			// The smallest value seen so far moves down to second place; values equal to the
 			// smallest are not counted as second.
-			if (current < num)
+			if (sqrDistance < minSqrDistance)
 			{
-				num2 = num;
-				num = current;
+				secondSqrDistance = minSqrDistance;
+				minSqrDistance = sqrDistance;
 			}
-			else if (current > num && (num2 == -1f || current < num2))
+			else if (sqrDistance > minSqrDistance && (secondSqrDistance == -1f || sqrDistance < secondSqrDistance))
 			{
-				num2 = current;
+				secondSqrDistance = sqrDistance;
 			}
 		}
-		foreach (Vector3 current2 in dictionary.Keys)
+		foreach (Vector3 point in dictionary.Keys)
 		{
-			if (dictionary[current2] == num2)
+			if (dictionary[point] == secondSqrDistance)
 			{
-				return current2;
+				return point;
 			}
 		}
 		// Falls back to the first point when fewer than two distinct farther distances exist.
 		return NpcBirthPointMgr.birthPoints[0];
 	}
 
-	public static List<Vector3> GetWarshipBirthPoints(int num)
+	public static List<Vector3> GetWarshipBirthPoints(int count)
 	{
 		// Ships line up 600 apart, across the axis the base point lies on, alternating sides: for
 		// 5 ships the offsets are 0, +600, -600, +1200, -1200.
-		int num2 = 600;
-		Vector3 vector = NpcBirthPointMgr.warshipBirthPoints[UnityEngine.Random.Range(0, NpcBirthPointMgr.warshipBirthPoints.Length)];
+		int spacing = 600;
+		Vector3 basePoint = NpcBirthPointMgr.warshipBirthPoints[UnityEngine.Random.Range(0, NpcBirthPointMgr.warshipBirthPoints.Length)];
 		List<Vector3> list = new List<Vector3>();
-		Vector3 vector2 = new Vector3(vector.x, 0f, vector.z);
-		list.Add(vector2);
-		bool flag = true;
-		int num3 = num2;
-		for (int i = 1; i < num; i++)
+		Vector3 groundPoint = new Vector3(basePoint.x, 0f, basePoint.z);
+		list.Add(groundPoint);
+		bool positiveSide = true;
+		int offset = spacing;
+		for (int i = 1; i < count; i++)
 		{
-			if (vector.z == 0f)
+			if (basePoint.z == 0f)
 			{
-				if (flag)
+				if (positiveSide)
 				{
-					list.Add(vector2 + new Vector3(0f, 0f, (float)num3));
+					list.Add(groundPoint + new Vector3(0f, 0f, offset));
 				}
 				else
 				{
-					list.Add(vector2 + new Vector3(0f, 0f, (float)(-(float)num3)));
+					list.Add(groundPoint + new Vector3(0f, 0f, -offset));
 				}
 			}
-			else if (flag)
+			else if (positiveSide)
 			{
-				list.Add(vector2 + new Vector3((float)num3, 0f, 0f));
+				list.Add(groundPoint + new Vector3(offset, 0f, 0f));
 			}
 			else
 			{
-				list.Add(vector2 + new Vector3((float)(-(float)num3), 0f, 0f));
+				list.Add(groundPoint + new Vector3(-offset, 0f, 0f));
 			}
-			flag = !flag;
+			positiveSide = !positiveSide;
 			// The gap grows only after each pair is placed, so both sides share a distance.
 			if (i % 2 == 0)
 			{
-				num3 += num2;
+				offset += spacing;
 			}
 		}
 		return list;
