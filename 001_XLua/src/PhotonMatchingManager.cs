@@ -295,16 +295,16 @@ public class PhotonMatchingManager : MonoSingleton<PhotonMatchingManager> {
 
     private bool JudgeCanJoin()
     {
-        bool flag = false;
+        bool canJoin = false;
         if (MonoBehaviourSingleton<PhotonDataMgr>.inst.GetRoomStatus() == RoomStatus.Waiting)
         {
-            flag = !IsRoomFull();
+            canJoin = !IsRoomFull();
         }
         else
         {
-            flag = false;
+            canJoin = false;
         }
-        return flag;
+        return canJoin;
     }
 
     public void StartGame() {
@@ -345,8 +345,8 @@ public class PhotonMatchingManager : MonoSingleton<PhotonMatchingManager> {
     }
 
     public string GetRobotTag() {
-        int id1 = UnityEngine.Random.Range(90000000, 99999999);
-        return PlayerTagManager.Encode(id1);
+        int robotId = UnityEngine.Random.Range(90000000, 99999999);
+        return PlayerTagManager.Encode(robotId);
     }
 
     public void AddVirtualPlayer() {
@@ -366,8 +366,8 @@ public class PhotonMatchingManager : MonoSingleton<PhotonMatchingManager> {
         WeaponAttr mw = DataMgrSingleton<WeaponAttrMgr>.Inst.GetWeaponAttr(WeaponType.Missile, missile);
         WeaponAttr grw = DataMgrSingleton<WeaponAttrMgr>.Inst.GetWeaponAttr(WeaponType.MissileGr, missileGr);
 
-        string id1 = "Robot_" + Time.timeSinceLevelLoad;
-        PlayerInfo virtualPlayInfo = new PlayerInfo(id1, id1,
+        string robotId = "Robot_" + Time.timeSinceLevelLoad;
+        PlayerInfo virtualPlayInfo = new PlayerInfo(robotId, robotId,
                                                     DataMgrSingleton<OnlineRobotParaMgr>.Inst.GetRandomRobotName(), GetRobotTag(), string.Empty, string.Empty, DataMgrSingleton<OnlineRobotParaMgr>.Inst.GetRandomRobotAvatar(),
                                                         infolist[0].Name, infolist[1].Name, infolist[2].Name, cw.Code, mw.Code, grw.Code, UnityEngine.Random.Range(orp.lowExp, orp.highExp + 1), UnityEngine.Random.Range(orp.lowRobotMedal, orp.highRobotMedal + 1),
                                                     robotArea, null, null, null);
@@ -414,11 +414,11 @@ public class PhotonMatchingManager : MonoSingleton<PhotonMatchingManager> {
         return false;
     }
 
-    void SetRoom(bool val) {
+    void SetRoom(bool open) {
         if (PhotonNetwork.isMasterClient && PhotonNetwork.room != null) {
-            Debug.Log("SetRoom:" + val);
-            PhotonNetwork.room.open = val;
-            PhotonNetwork.room.visible = val;
+            Debug.Log("SetRoom:" + open);
+            PhotonNetwork.room.open = open;
+            PhotonNetwork.room.visible = open;
         }
     }
 
@@ -547,7 +547,7 @@ public class PhotonMatchingManager : MonoSingleton<PhotonMatchingManager> {
         else {
             if (PhotonNetwork.room != null) {
                 Debug.Log(PhotonNetwork.room.name);
-                MonoSingleton<BeforeGameInfo>.inst.GameMode = (GameModes)(PhotonNetwork.room.customProperties["C0"].ToString() == "5" ? 5 : 6);
+                MonoSingleton<BeforeGameInfo>.inst.GameMode = PhotonNetwork.room.customProperties["C0"].ToString() == "5" ? GameModes.PHOTON_VER_1V1 : GameModes.PHOTON_VER_2V2;
                 terrainName = PhotonNetwork.room.customProperties["terrain"].ToString();
                 Debug.Log("terrainName:" + terrainName);
                 MonoSingleton<BeforeGameInfo>.inst.TerrainName = (TerrainNames)Enum.Parse(typeof(TerrainNames), terrainName);
@@ -593,8 +593,7 @@ public class PhotonMatchingManager : MonoSingleton<PhotonMatchingManager> {
         }
 
         if (MonoBehaviourSingleton<PhotonDataMgr>.inst.GetRoomStatus() == RoomStatus.Matching) {
-            bool flag = MonoBehaviourSingleton<PhotonDataMgr>.inst.HasOpponent();
-            if (!flag) {
+            if (!MonoBehaviourSingleton<PhotonDataMgr>.inst.HasOpponent()) {
                 if (PvpController.Exist) {
                     PvpController.Inst.FinishPvpWithRemoteDisconnect(PvpResult.None);
 
@@ -660,16 +659,16 @@ public class PhotonMatchingManager : MonoSingleton<PhotonMatchingManager> {
 
     public void RPCToAll(string methodName, params object[] parameters) {
         if (!PhotonNetwork.offlineMode) {
-            foreach (var playerTemp in PhotonNetwork.playerList) {
-                if (MonoBehaviourSingleton<PhotonDataMgr>.inst.IsInCamp(playerTemp.ID.ToString()))
-                    View.RPC(methodName, playerTemp, parameters);
+            foreach (var player in PhotonNetwork.playerList) {
+                if (MonoBehaviourSingleton<PhotonDataMgr>.inst.IsInCamp(player.ID.ToString()))
+                    View.RPC(methodName, player, parameters);
             }
         }
         else {
             var type = this.GetType();
-            var methodInfos = type.GetMethod(methodName, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
-            Debug.Log("Invoke theMethod: " + methodInfos);
-            methodInfos.Invoke(this, parameters);
+            var methodInfo = type.GetMethod(methodName, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+            Debug.Log("Invoke theMethod: " + methodInfo);
+            methodInfo.Invoke(this, parameters);
         }
     }
 
