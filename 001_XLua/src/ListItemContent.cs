@@ -257,31 +257,31 @@ public class ListItemContent : MonoBehaviour
 		Vector3 offset = mHorizontal ? new Vector3 (itemSize, 0, 0) : new Vector3 (0, -itemSize, 0);
 		Bounds itemBounds = new Bounds(this.firstChildBoundsCenter + offset * index, firstChildBoundsSize);
 		var constraint = Vector3.zero;
-        var min = (Vector3) itemBounds.min;
-        var max = (Vector3) itemBounds.max;
+        var min = itemBounds.min;
+        var max = itemBounds.max;
 		var r = mScroll.panel.finalClipRegion;
 		var hw = r.z * 0.5f;
 		var hh = r.w * 0.5f;
 				
-        var bb = new Vector2(min.x, min.y);
-        var bt = new Vector2(max.x, max.y);
-        var bounds_center = new Vector2(r.x - hw, r.y - hh);
-        var bounds_size = new Vector2(r.x + hw, r.y + hh);
+        var itemMin = new Vector2(min.x, min.y);
+        var itemMax = new Vector2(max.x, max.y);
+        var clipMin = new Vector2(r.x - hw, r.y - hh);
+        var clipMax = new Vector2(r.x + hw, r.y + hh);
 		// Soft clip edges are excluded from the target area.
 		if (mScroll.panel.clipping == UIDrawCall.Clipping.SoftClip)
         {
-            bounds_center.x += mScroll.panel.clipSoftness.x;
-            bounds_center.y += mScroll.panel.clipSoftness.y;
+            clipMin.x += mScroll.panel.clipSoftness.x;
+            clipMin.y += mScroll.panel.clipSoftness.y;
             
-			bounds_size.x -= mScroll.panel.clipSoftness.x;
-			bounds_size.y -= mScroll.panel.clipSoftness.y;
+			clipMax.x -= mScroll.panel.clipSoftness.x;
+			clipMax.y -= mScroll.panel.clipSoftness.y;
         }
         
-        var offset2 = (Vector3) NGUIMath.ConstrainRect(bb, bt, bounds_center, bounds_size);
+        var correction = (Vector3) NGUIMath.ConstrainRect(itemMin, itemMax, clipMin, clipMax);
 		if (!mHorizontal)
 		{
-			offset2.x = 0;
-			if (offset2.y > 0f)
+			correction.x = 0;
+			if (correction.y > 0f)
 			{
 				constraint.y = -mScroll.springBoundarySpace.w;
 			}
@@ -292,8 +292,8 @@ public class ListItemContent : MonoBehaviour
 		}
 		else
 		{
-			offset2.y = 0;
-			if (offset2.x > 0f)
+			correction.y = 0;
+			if (correction.x > 0f)
 			{
 				constraint.x = -mScroll.springBoundarySpace.z;
 			}
@@ -304,11 +304,11 @@ public class ListItemContent : MonoBehaviour
 		}
 		
         // Moves of 1 unit or less are ignored, so the panel does not spring for tiny corrections.
-        if (offset2.magnitude > 1f)
+        if (correction.magnitude > 1f)
         {
 			// Adds a springBoundarySpace margin on the side the item is moving toward.
-			offset2 -= constraint;
-			var p = mScroll.panel.transform.localPosition + offset2;
+			correction -= constraint;
+			var p = mScroll.panel.transform.localPosition + correction;
 			// Round the divergence to a whole number so that there is no aliasing
 			p.x = Mathf.Round (p.x);
 			p.y = Mathf.Round (p.y);
