@@ -76,9 +76,9 @@ public class MovieAnimationPlayer : MonoSingleton<MovieAnimationPlayer>
                 break;
             // The resource path is "Animations/" plus the MovieType name, e.g. MovieType.none
             // loads "Animations/none".
-            AnimationClip _clip = Resources.Load("Animations/" + movieInfos[i].movieType) as AnimationClip;
-            movieAnimation.AddClip(_clip, _clip.name);
-            clipNames.Add(_clip.name);
+            AnimationClip clip = Resources.Load("Animations/" + movieInfos[i].movieType) as AnimationClip;
+            movieAnimation.AddClip(clip, clip.name);
+            clipNames.Add(clip.name);
         }
 
         Play(0);
@@ -156,27 +156,27 @@ public class MovieAnimationPlayer : MonoSingleton<MovieAnimationPlayer>
     /// <summary>
     /// 播放电影模式下的设置
     /// </summary>
-    public void EnableMovieCamera(bool val, MovieInfo[] movieInfos )		    
+    public void EnableMovieCamera(bool enable, MovieInfo[] movieInfos )		    
 	{
-        if (val)
+        if (enable)
         {
-            // Only a true val loads and plays clips. A false val only hides the camera.
+            // Only a true enable loads and plays clips. A false enable only hides the camera.
             if(Init(movieInfos))
             {
             }
         }
         else
         {
-            ShowMovieCamera(val);
+            ShowMovieCamera(enable);
         }
     }
     /// <summary>
     /// Every toggle refreshes the skybox and sets isInMovie. While the camera is shown, player
     /// movement and damage are paused.
     /// </summary>
-    private void ShowMovieCamera(bool val)
+    private void ShowMovieCamera(bool show)
     {
-        if (val)
+        if (show)
         {
             MonoBehaviourSingleton<CameraManager>.inst.ShowMovieCamera();
         }
@@ -187,12 +187,12 @@ public class MovieAnimationPlayer : MonoSingleton<MovieAnimationPlayer>
 
         MonoSingleton<SkyBoxController>.inst.Refresh();
 
-        MissionStateMachine.Inst.isInMovie = val;
+        MissionStateMachine.Inst.isInMovie = show;
 
         //特殊动作的关闭事件
-        Messenger<bool>.Broadcast("StopPlayer", val);
+        Messenger<bool>.Broadcast("StopPlayer", show);
 
         // stop / start player response player hurt
-        Messenger<bool>.Broadcast("PlayerApplyDamage", !val);
+        Messenger<bool>.Broadcast("PlayerApplyDamage", !show);
     }
 }
