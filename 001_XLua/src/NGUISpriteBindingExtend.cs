@@ -21,18 +21,18 @@ public class NGUISpriteBindingExtend : NGUISpriteBinding
 			sprite.spriteName = newValue;
 			if(makePixelPerfect)
 			{
-				float sc = 1f;
+				float spriteScale = 1f;
 				sprite.MakePixelPerfect();
 				if(spriteNames.Contains(sprite.spriteName))
 				{
-					sc = spriteScales[spriteNames.IndexOf(sprite.spriteName)];
+					spriteScale = spriteScales[spriteNames.IndexOf(sprite.spriteName)];
 				}else
 				{
-					sc = scale;
+					spriteScale = scale;
 				}
 				
-				sprite.width = Mathf.RoundToInt(sprite.width*sc);
-				sprite.height = Mathf.RoundToInt(sprite.height*sc);
+				sprite.width = Mathf.RoundToInt(sprite.width*spriteScale);
+				sprite.height = Mathf.RoundToInt(sprite.height*spriteScale);
 			}
 			sprite.UpdateAnchors();
 		}	

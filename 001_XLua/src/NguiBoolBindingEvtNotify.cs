@@ -33,9 +33,9 @@ public class NguiBoolBindingEvtNotify : NguiBinding {
             _properties[typeof (bool)] = context.FindProperty<bool>(Path, this);
         }
 
-        foreach (var pair1 in _properties) {
-            if (pair1.Value != null) {
-                pair1.Value.OnChange += OnChange;
+        foreach (var pair in _properties) {
+            if (pair.Value != null) {
+                pair.Value.OnChange += OnChange;
             }
         }
     }
@@ -51,8 +51,7 @@ public class NguiBoolBindingEvtNotify : NguiBinding {
         // null.
         if(_properties[typeof(bool)] != null)
         {
-            bool ifChange = ((EZData.Property<bool>)_properties[typeof(bool)]).GetValue();
-            if (ifChange)
+            if (((EZData.Property<bool>)_properties[typeof(bool)]).GetValue())
             {
                 EventDelegate.Execute(this.onChange);
             }

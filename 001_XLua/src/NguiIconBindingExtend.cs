@@ -76,7 +76,6 @@ public class NguiIconBindingExtend : NguiBinding
 
     protected Texture GetTexture(string value) {
         var sourceUrl = string.Format(format, value);
-        var localPackRs = Resources.Load<Texture>(sourceUrl);
-        return localPackRs;
+        return Resources.Load<Texture>(sourceUrl);
     }
 }

@@ -60,8 +60,7 @@ public class NguiNameBinding : NguiBinding
     protected virtual string GetValue()
     {
         // Example: Format "Lv.{0}" with raw value 5 gives "Lv.5".
-        var val = string.Format(LocalizedFormat, GetRawValue());
-        return val;
+        return string.Format(LocalizedFormat, GetRawValue());
     }
 
     protected override void OnChange() {

@@ -74,7 +74,7 @@ public class NguiSpriteBindingExtend : NguiBinding {
 		}
 
 		if (_UiSpriteReceiver != null) {
-			float tmp_scale = 1.0f;
+			float spriteScale = 1.0f;
 			_UiSpriteReceiver.spriteName = MakeSpriteName(rawValue);
 			if (makePixelPerfect) {
 				// Scale is applied after MakePixelPerfect, so it multiplies the sprite's native
@@ -84,13 +84,13 @@ public class NguiSpriteBindingExtend : NguiBinding {
 				if (spriteNames.Contains(_UiSpriteReceiver.spriteName)) {
 					// spriteNames and spriteScales are parallel lists; a name without a matching
 					// index throws here.
-					tmp_scale = spriteScales[spriteNames.IndexOf(_UiSpriteReceiver.spriteName)];
+					spriteScale = spriteScales[spriteNames.IndexOf(_UiSpriteReceiver.spriteName)];
 				} else {
-					tmp_scale = scale; 
+					spriteScale = scale; 
 				}
 				// Example: a 64x32 sprite with scale 1.5 becomes 96x48.
-				_UiSpriteReceiver.width = Mathf.RoundToInt(_UiSpriteReceiver.width * tmp_scale);
-				_UiSpriteReceiver.height = Mathf.RoundToInt(_UiSpriteReceiver.height * tmp_scale);
+				_UiSpriteReceiver.width = Mathf.RoundToInt(_UiSpriteReceiver.width * spriteScale);
+				_UiSpriteReceiver.height = Mathf.RoundToInt(_UiSpriteReceiver.height * spriteScale);
 			}
 		}
 	}

@@ -62,8 +62,7 @@ public class NguiTagBinding : NguiBinding {
 	protected virtual string GetValue() {
 		// The format string is localized before the value is inserted, so Format must keep a {0}
 		// placeholder.
-		string text = string.Format(LocalizedFormat, GetRawValue());
-		return text;
+		return string.Format(LocalizedFormat, GetRawValue());
 	}
 
 	protected override void OnChange() {

@@ -70,12 +70,10 @@ public class NguiTextBindingExtend : NguiBinding {
 			if (rawValue is int) {
 				return string.Format(LocalizedFormat, ConvertToTime((int)rawValue));
 			}
-			var text = string.Format(LocalizedFormat, rawValue);
-			return text;
+			return string.Format(LocalizedFormat, rawValue);
 		}
 		else {
-			string text = string.Format(LocalizedFormat, GetRawValue());
-			return text;
+			return string.Format(LocalizedFormat, GetRawValue());
 		}
 	}
 
@@ -104,15 +102,15 @@ public class NguiTextBindingExtend : NguiBinding {
 	/// <summary>
 	/// Example: 3725 gives 01:02:05; below an hour, 125 gives 00:02:05.
 	/// </summary>
-	private string ConvertToTime(int num) {
-		int temp_ss = num % 60;
-		int temp_mm = (int)(num / 60);
-		int temp_hh = (int)(temp_mm / 60);
+	private string ConvertToTime(int totalSeconds) {
+		int seconds = totalSeconds % 60;
+		int minutes = totalSeconds / 60;
+		int hours = minutes / 60;
 		// Minutes wrap only once there is a whole hour; when hours are 0 the total minutes are
 		// already below 60.
-		if (temp_hh >= 1) {
-			temp_mm = temp_mm % 60;
+		if (hours >= 1) {
+			minutes = minutes % 60;
 		}
-		return string.Format("{0:D2}:{1:D2}:{2:D2}", temp_hh, temp_mm, temp_ss);
+		return string.Format("{0:D2}:{1:D2}:{2:D2}", hours, minutes, seconds);
 	}
 }
