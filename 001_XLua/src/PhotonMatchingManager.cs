@@ -39,8 +39,8 @@ public class PhotonMatchingManager : MonoSingleton<PhotonMatchingManager> {
 
     public bool AllReady {
         get {
-            int rplayerCount = MonoBehaviourSingleton<PhotonDataMgr>.inst.GetRealyPlayerCount();
-            return rplayerCount == 0 ? false : allReady == rplayerCount;
+            int realPlayerCount = MonoBehaviourSingleton<PhotonDataMgr>.inst.GetRealyPlayerCount();
+            return realPlayerCount == 0 ? false : allReady == realPlayerCount;
         }
     }
 
@@ -137,9 +137,9 @@ public class PhotonMatchingManager : MonoSingleton<PhotonMatchingManager> {
     }
 
     public bool ConnectToServer(bool autoJoinRoom = true) {
-        string iden = DataMgrSingleton<LuaScriptMgr>.Inst.FuncMgr.GetPhotonIdentity();
+        string identity = DataMgrSingleton<LuaScriptMgr>.Inst.FuncMgr.GetPhotonIdentity();
 
-        string[] data = iden.Split('-');
+        string[] data = identity.Split('-');
         gameVersion = int.Parse(data[1]);
         MonoBehaviourSingleton<PhotonDataMgr>.inst.SetUpMyPlayerInfo();
         this.autoJoinRoom = autoJoinRoom;
@@ -156,10 +156,10 @@ public class PhotonMatchingManager : MonoSingleton<PhotonMatchingManager> {
         isOfflineMode = false;
 
         if (!autoJoinRoom) {
-            roomSuffix = iden;
+            roomSuffix = identity;
         }
         else {
-            roomSuffix = iden + "autoJoinRoom";
+            roomSuffix = identity + "autoJoinRoom";
             gameVersion++;
         }
 
