@@ -423,8 +423,8 @@ public class NavalBattleController : BaseMissionController
 		if (!isFighting)
 			return;
 		
-		int attackPalneAmt = 0;
-		int otherPlaneAmt = 0;
+		int otherTargetAmt = 0;
+		int batteryAmt = 0;
 		foreach (UnitManager unitMgr in GameInfo.inst.enemyUnitMangerList) {
 			// Only units flagged as targets count. Batteries go in one count and every other enemy
 			// target in the other, so A/B/C 1 pass on the non-battery count, 2 on batteries, and 3
@@ -432,40 +432,40 @@ public class NavalBattleController : BaseMissionController
 			if (unitMgr.unitAction.isTarget) {
 				if (unitMgr.unitAction.specificType == SpecificType.MissileBattery
                     || unitMgr.unitAction.specificType == SpecificType.CannonBattery)
-                    otherPlaneAmt ++;
+                    batteryAmt ++;
                 else
-                    attackPalneAmt++;
+                    otherTargetAmt++;
 			}
 		}
 		
 		bool isPassed = false;
 		switch (curSubtaskBean.taskType) {
 		case NavalBattleSubtaskType.A1:
-			isPassed = attackPalneAmt == 0;
+			isPassed = otherTargetAmt == 0;
 			break;
 		case NavalBattleSubtaskType.A2:
-			isPassed = otherPlaneAmt == 0;
+			isPassed = batteryAmt == 0;
 			break;
 		case NavalBattleSubtaskType.A3:
-			isPassed = attackPalneAmt + otherPlaneAmt == 0;
+			isPassed = otherTargetAmt + batteryAmt == 0;
 			break;
 		case NavalBattleSubtaskType.B1:
-			isPassed = attackPalneAmt == 0;
+			isPassed = otherTargetAmt == 0;
 			break;
 		case NavalBattleSubtaskType.B2:
-			isPassed = otherPlaneAmt == 0;
+			isPassed = batteryAmt == 0;
 			break;
 		case NavalBattleSubtaskType.B3:
-			isPassed = attackPalneAmt + otherPlaneAmt == 0;
+			isPassed = otherTargetAmt + batteryAmt == 0;
 			break;
 		case NavalBattleSubtaskType.C1:
-			isPassed = attackPalneAmt == 0;
+			isPassed = otherTargetAmt == 0;
 			break;
 		case NavalBattleSubtaskType.C2:
-			isPassed = otherPlaneAmt == 0;
+			isPassed = batteryAmt == 0;
 			break;
 		case NavalBattleSubtaskType.C3:
-			isPassed = attackPalneAmt + otherPlaneAmt == 0;
+			isPassed = otherTargetAmt + batteryAmt == 0;
 			break;
 		default:
 			isPassed = false;
