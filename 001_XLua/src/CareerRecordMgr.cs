@@ -83,13 +83,13 @@ public class CareerRecordMgr
 	public string ParseRecorToJson(GameModes gameMode)
 	{
 		Dictionary<int, int> dictionary = new Dictionary<int, int>();
-		foreach (CareerRecord current in this.recordList)
+		foreach (CareerRecord record in this.recordList)
 		{
-			if (current.GameMode == gameMode)
+			if (record.GameMode == gameMode)
 			{
-				if (current.StarNum != 0)
+				if (record.StarNum != 0)
 				{
-					dictionary.Add(current.MissionID, current.StarNum);
+					dictionary.Add(record.MissionID, record.StarNum);
 				}
 			}
 		}
@@ -102,11 +102,11 @@ public class CareerRecordMgr
 	/// </summary>
 	public void LoadRecord(GameModes gameMode, string jsonRecord)
 	{
-		foreach (CareerRecord current in this.recordList)
+		foreach (CareerRecord record in this.recordList)
 		{
-			if (current.GameMode == gameMode)
+			if (record.GameMode == gameMode)
 			{
-				current.SetStarNum(0);
+				record.SetStarNum(0);
 			}
 		}
 		if (!string.IsNullOrEmpty(jsonRecord))
@@ -133,11 +133,11 @@ public class CareerRecordMgr
 	private CareerRecord GetOrCreateRecord(GameModes gameMode, int missionID)
 	{
 		CareerRecord careerRecord = null;
-		foreach (CareerRecord current in this.recordList)
+		foreach (CareerRecord record in this.recordList)
 		{
-			if (current.GameMode == gameMode && current.MissionID == missionID)
+			if (record.GameMode == gameMode && record.MissionID == missionID)
 			{
-				careerRecord = current;
+				careerRecord = record;
 				break;
 			}
 		}
@@ -172,9 +172,9 @@ public class CareerRecordMgr
 	public int GetTotalStar()
 	{
 		int totalStar = 0;
-		foreach (CareerRecord current in this.recordList)
+		foreach (CareerRecord record in this.recordList)
 		{
-			totalStar += current.StarNum;
+			totalStar += record.StarNum;
 		}
 		return totalStar;
 	}
@@ -218,9 +218,9 @@ public class CareerRecordMgr
 		{
 			List<CareerTask> taskListInStage = DataMgrSingleton<CareerTaskMgr>.Inst.GetTaskListInStage(i);
 			bool allPlayed = true;
-			foreach (CareerTask current in taskListInStage)
+			foreach (CareerTask task in taskListInStage)
 			{
-				int starNum = this.GetStarNum(current.MissionMode, current.MissionID);
+				int starNum = this.GetStarNum(task.MissionMode, task.MissionID);
 				if (starNum < 1)
 				{
 					allPlayed = false;
@@ -239,11 +239,11 @@ public class CareerRecordMgr
 	public int GetCompleteBossCnt()
 	{
 		int completeCount = 0;
-		foreach (CareerRecord current in this.recordList)
+		foreach (CareerRecord record in this.recordList)
 		{
-			if (current.GameMode == GameModes.BOSS)
+			if (record.GameMode == GameModes.BOSS)
 			{
-				if (current.StarNum > 0)
+				if (record.StarNum > 0)
 				{
 					completeCount++;
 				}
