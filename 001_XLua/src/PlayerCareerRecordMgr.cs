@@ -67,8 +67,7 @@ public class PlayerCareerRecordMgr
 				{
 					int missionID = int.Parse(entry.Key.ToString());
 					int starNum = int.Parse(entry.Value.ToString());
-					CareerRecord record = this.GetOrCreateRecord(gameMode, missionID);
-					record.SetStarNum(starNum);
+					this.GetOrCreateRecord(gameMode, missionID).SetStarNum(starNum);
 				}
 			}
 		}
@@ -98,8 +97,7 @@ public class PlayerCareerRecordMgr
 
 	public int GetStarNum(GameModes gameMode, int missionID)
 	{
-		CareerRecord record = this.GetOrCreateRecord(gameMode, missionID);
-		return record.StarNum;
+		return this.GetOrCreateRecord(gameMode, missionID).StarNum;
 	}
 
 	/// <summary>
